@@ -1,0 +1,43 @@
+using JALRINEX.Business;
+using JALRINEX.Models;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Web;
+using System.Web.Http;
+
+namespace JALRINEX.WebAPI.Controllers
+{
+    public class ApprovalIExportApiController : ApiController
+    {
+        public IApproval Approval;
+        public ApprovalIExportApiController(IApproval approval)
+        {
+            Approval = approval;
+        }
+
+        [HttpGet]
+        public HttpResponseMessage ExportClient(string reportType)
+        {
+            IEnumerable<ApprovalPhaseIModel> result = Approval.GetApprovalPhaseIList().ToList();
+
+            return ReportGeneratorWeb.GetReportResult(new ReportExportModel
+            {
+                FileName = "Client Approval I",
+                ReportType = reportType,
+                DataSetName = "dsClientApprovalPhase1",
+                ReportData = result,
+                ReportName = "rptClientApprovalPhaseI.rdlc",
+                DeviceInfo = "<DeviceInfo>" +
+                "  <OutputFormat></OutputFormat>" +
+                "  <PageWidth>11in</PageWidth>" +
+                "  <PageHeight>8.5in</PageHeight>" +
+                "  <MarginTop>0.5in</MarginTop>" +
+                "  <MarginLeft>1in</MarginLeft>" +
+                "  <MarginRight>1in</MarginRight>" +
+                "  <MarginBottom>0.5in</MarginBottom>" +
+                "</DeviceInfo>"
+            }, null);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using JALRINEX.Business;
+using JALRINEX.Models;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.Http;
+
+namespace JALRINEX.WebAPI.Controllers
+{
+    public class MasterCustomerNotesApiController : ApiController
+    {
+        public IMasterCustomerNotes Notes { get; set; }
+        public MasterCustomerNotesApiController(IMasterCustomerNotes note)
+        {
+            Notes = note;
+        }
+        [System.Web.Http.HttpPost]
+        public IHttpActionResult AddNotesForCustomer(MasterCustomerNotesModel note)
+        {
+            var responseModel = new ResponseModel();
+            if(ModelState.IsValid)
+            {
+                responseModel = Notes.AddNotesForCustomer(note);
+            }
+            else
+            {
+                responseModel.Message = ExtensionHelper.GetErrorMessages(ModelState);
+                responseModel.Status = 0;
+            }
+            return Ok(responseModel);
+            
+        }
+        [System.Web.Http.HttpGet]
+        public IEnumerable<MasterCustomerNotesModel> GetCustomerNotesList(int CustomerId)
+        {
+            return Notes.GetCustomerNotesList(CustomerId);
+        }
+    }
+}

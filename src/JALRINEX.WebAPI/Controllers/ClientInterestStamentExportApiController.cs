@@ -1,0 +1,35 @@
+using JALRINEX.Business;
+using JALRINEX.Models;
+using System.Net.Http;
+using System.Web;
+using System.Web.Http;
+
+namespace JALRINEX.WebAPI.Controllers
+{
+    public class ClientInterestStamentExportApiController : ApiController
+    {
+        private IClientList ClientList { get; set; }
+        public ClientInterestStamentExportApiController(IClientList clientlist)
+        {
+            ClientList = clientlist;
+        }
+
+		[HttpPost]
+        public System.Net.Http.HttpResponseMessage ExportClientInterestStatementReport(InterestStatementSearchModel interestsearch)
+        {
+			if (ModelState.IsValid)
+			{
+				var data = ClientList.ExportClientInterestStatementReport(interestsearch);
+				return ReportGeneratorWeb.GetReportResult(data);
+			}
+			else
+			{
+				var response = new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 };
+				var json = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(response);
+				var responses = Request.CreateResponse(System.Net.HttpStatusCode.OK);
+				responses.Content = new System.Net.Http.StringContent(json.ToString(), System.Text.Encoding.UTF8, "application/json");
+				return responses;
+			}
+        }
+    }
+}

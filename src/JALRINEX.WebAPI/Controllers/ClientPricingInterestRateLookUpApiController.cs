@@ -1,0 +1,40 @@
+namespace JALRINEX.WebAPI.Controllers
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Web.Http;
+
+    using JALRINEX.Business;
+    using JALRINEX.Common;
+    using JALRINEX.Models;
+
+    /// <summary>
+    /// The Client Pricing Interest Rate controller.
+    /// </summary>
+    public class ClientPricingInterestRateLookUpApiController : ApiController
+    {
+        /// <summary>
+        /// Gets or sets the ClientPricing.
+        /// </summary>
+        public IClientPricing ClientPricing { get; set; }
+
+        /// <summary>
+        /// Client Pricing constructor.
+        /// </summary>
+        /// <param name="clientPricing">ClientPricing model object</param>
+        public ClientPricingInterestRateLookUpApiController(IClientPricing clientPricing)
+        {
+            this.ClientPricing = clientPricing;
+        }
+
+        /// <summary>
+        /// Here we are returning the Interest Rate type Lookup.
+        /// </summary>
+        /// <returns>return an object</returns>
+        [HttpGet]
+        public List<BaseLookup> LoadInterestRateType()
+        {
+            return ClientPricing.GetInterestRateType().ToList();
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System.Web.Http;
+using JALRINEX.Business;
+using JALRINEX.Models;
+namespace JALRINEX.WebAPI.Controllers
+{
+    public class InvoiceApiController : ApiController
+    {
+        public IInvoice Invoice { get; set; }
+        public InvoiceApiController(IInvoice invoice)
+        {
+            this.Invoice = invoice;
+        }
+
+
+        [HttpPut]
+        public IHttpActionResult InsertInvoice(InvoiceModel Invoicedata)
+        {
+
+            if (ModelState.IsValid)
+            {
+                return Ok(Invoice.InsertInvoice(Invoicedata));
+            }
+            else
+            {
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+
+            }
+            
+        }
+
+        [HttpGet]
+        public ResponseModel DeleteInvoice(int InvoiceId)
+        {
+            return Invoice.DeleteInvoice(InvoiceId);
+        }
+    }
+}

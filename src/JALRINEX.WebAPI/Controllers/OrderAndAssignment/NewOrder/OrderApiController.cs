@@ -1,0 +1,40 @@
+using System.Web.Http;
+using JALRINEX.Business;
+using JALRINEX.Models;
+
+
+namespace JALRINEX.WebAPI.Controllers
+{
+    public class OrderApiController : ApiController
+    {
+        public IOrder Order { get; set; }
+
+        public OrderApiController(IOrder order)
+        {
+            Order = order;
+        }
+
+        [HttpPost]
+        public IHttpActionResult SubmitOrder(OrderSubmissionModel model)
+        {
+            if (ModelState.IsValid)
+            {
+                return Ok(Order.SubmitOrder(model));
+            }
+            else
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(this.ModelState), Status = 0 });
+            
+        }
+
+        [HttpPut]
+        public IHttpActionResult ValidateOrderDetail(OrderDetailModel order)
+        {
+            if (ModelState.IsValid)
+            {
+                return Ok(new ResponseModel { Message = "datas entered", Status = 1 });
+            }
+            else
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(this.ModelState), Status = 0 });
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Web.Http;
+using JALRINEX.Business;
+using JALRINEX.Common;
+using JALRINEX.Models.GridServerProcess;
+using JALRINEX.Repository;
+using Controller = System.Web.Mvc.Controller;
+using Task = System.Threading.Tasks.Task;
+
+namespace JALRINEX.WebAPI.Controllers
+{
+	public abstract class SearchController2 : ApiController
+	{
+        protected static IList<TDetail> PageResults<TDetail>(IEnumerable<TDetail> results, SearchRequest request)
+           where TDetail : SearchDetail
+        {
+            int start = request.Start;
+            int length = request.Length;
+
+            var pagedResults = OrderResults(results, request).ToList();
+
+            return pagedResults;
+        }
+
+        private static IEnumerable<TDetail> OrderResults<TDetail>(IEnumerable<TDetail> results, SearchRequest request)
+            where TDetail : SearchDetail
+        {
+            if (request.Order == null) return results;
+
+            var wca = request.Order[0].Column;
+            var dir = request.Order[0].Dir;
+
+            var name = request.Columns[wca].Data.AsPropertyName();
+            var pi = typeof(TDetail).GetProperty(name);
+
+            return dir == "asc" ?
+                results.OrderBy(pi.GetValue) :
+                results.OrderByDescending(pi.GetValue);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using log4net;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Web.Http.Filters;
+
+namespace JALRINEX.WebAPI.Filters
+{
+    public class ExceptionFilterHandler : ExceptionFilterAttribute
+    {
+        private log4net.ILog logger = null;
+        public override void OnException(HttpActionExecutedContext actionExecutedContext)
+        {
+            logger = log4net.LogManager.GetLogger(actionExecutedContext.ActionContext.ControllerContext.Controller.GetType());
+            logger.Error(actionExecutedContext.Exception.Message);
+        }
+
+        public override Task OnExceptionAsync(HttpActionExecutedContext actionExecutedContext,
+                       CancellationToken cancellationToken)
+        {            
+            logger = log4net.LogManager.GetLogger(actionExecutedContext.ActionContext.ControllerContext.Controller.GetType());
+            logger.Error(actionExecutedContext.Exception.Message);
+            return base.OnExceptionAsync(actionExecutedContext, cancellationToken);
+        }
+    }
+}
