@@ -1,0 +1,1 @@
+namespace JALRINEX.Business { public class ZzPlaceholder { } }
