@@ -43,7 +43,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             else
             {
-                return ReportGen.GetReportResult(new ReportExportModel()
+                return ReportGeneratorWeb.GetReportResult(new ReportExportModel()
                 {
                     FileName = "Client List",
                     ReportType = reportType, 

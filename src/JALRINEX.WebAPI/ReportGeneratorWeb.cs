@@ -10,9 +10,9 @@ using System.Configuration;
 
 namespace JALRINEX
 {
-    public static class ReportGen
+    public static class ReportGeneratorWeb
     {
-        public static HttpResponseMessage GetReportResult(ReportExportModel reportModel)
+        public static HttpResponseMessage GetReportResult(ReportExportModel reportModel, string deviceInfo = null)
         {
             string mimeType, encoding, extension;
             Warning[] warnings;
@@ -25,9 +25,10 @@ namespace JALRINEX
             localReport.ReportPath = reportPath;
             localReport.DataSources.Clear();
             AddReportData(reportModel, localReport);
+            AddReportParameters(reportModel, localReport);
             var renderedBytes = localReport.Render(
                 reportModel.ReportType,
-                reportModel.DeviceInfo,
+                deviceInfo ?? reportModel.DeviceInfo,
                 out mimeType,
                 out encoding,
                 out extension,
@@ -52,6 +53,10 @@ namespace JALRINEX
 
         public static void AddReportData(ReportExportModel reportModel, LocalReport rpt)
         {
+            if (!String.IsNullOrEmpty(reportModel.DataSetName) && reportModel.ReportData != null)
+            {
+                rpt.DataSources.Add(new ReportDataSource(reportModel.DataSetName, reportModel.ReportData));
+            }
             if (reportModel.ReportDataCollection != null && reportModel.ReportDataCollection.Count > 0)
             {
                 for (int i = 0; i < reportModel.ReportDataCollection.Count; i++)
