@@ -3,7 +3,24 @@ namespace JALRINEX.WebAPI.App_Start
     using System;
     using System.Linq;
     using Ninject;
+    using System.Web.Http;
     using System.Web.Http.Dependencies;
+    using JALRINEX.Business;
+
+    public static class NinjectWebCommon
+    {
+        public static void Start()
+        {
+            var kernel = new StandardKernel();
+            RegisterServices(kernel);
+            GlobalConfiguration.Configuration.DependencyResolver = new NinjectResolver(kernel);
+        }
+
+        private static void RegisterServices(IKernel kernel)
+        {
+            // Business bindings
+        }
+    }
 
     public class NinjectResolver : NinjectScope, IDependencyResolver
     {

@@ -13,6 +13,7 @@ namespace JALRINEX.WebAPI
         {
             log4net.Config.XmlConfigurator.Configure();
             GlobalConfiguration.Configure(WebApiConfig.Register);
+            App_Start.NinjectWebCommon.Start();
             GlobalConfiguration.Configuration.Filters.Add(new ExceptionFilterHandler());
         }
 

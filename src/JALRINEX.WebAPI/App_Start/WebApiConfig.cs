@@ -17,6 +17,7 @@ namespace JALRINEX.WebAPI
         {
             var cors = new EnableCorsAttribute(appUrlPrefix, "*", "GET, POST,PUT,DELETE, OPTIONS");
             config.EnableCors(cors);
+            config.Formatters.Insert(0, new MyJsonMediaTypeFormatter());
 
             config.MapHttpAttributeRoutes();
 
