@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using Dapper;
+using JALRINEX.Models;
+using JALRINEX.Repository;
+
+namespace JALRINEX.Business
+{
+    public interface IClientOrder
+    {
+        IEnumerable<ClientOrderModel> GetClientOrderList();
+        IEnumerable<ClientOrderModel> GetCustomerFilteredList(ClientOrderCustomerFilteredModel searchvalues);
+        IEnumerable<ClientOrderModel> SelectCustomerByName(int customerName);
+        IEnumerable<ClientOrderModel> SelectCustomerByNumber(int customerId);
+        ResponseModel Save(ClientOrderDetailModel model);
+    }
+
+    /// <summary>
+    /// Orders that clients submit online for their customers, and the customer picking that goes with them.
+    /// </summary>
+    public class ClientOrder : IClientOrder
+    {
+        private const string CustomerColumns = "cu.Id AS CustomerId, cu.CustomerNo, cu.CustomerName, cu.Address1, cu.City, cu.StateId, cu.Zip, cu.Phone";
+
+        public IEnumerable<ClientOrderModel> GetClientOrderList()
+        {
+            return DbHelper.Query<ClientOrderModel>("SELECT o.Id, o.ClientId, c.ClientName, " + CustomerColumns + @", o.PONumber, o.OrderDate, o.Amount, o.Status AS StatusName
+                FROM Orders o JOIN Client c ON c.Id = o.ClientId JOIN Customer cu ON cu.Id = o.CustomerId
+                WHERE o.IsClientOrder AND o.Status = 'Pending' AND NOT o.IsArchived ORDER BY o.CreatedDate, o.Id");
+        }
+
+        public IEnumerable<ClientOrderModel> GetCustomerFilteredList(ClientOrderCustomerFilteredModel searchvalues)
+        {
+            return DbHelper.Query<ClientOrderModel>("SELECT cc.ClientId, c.ClientName, " + CustomerColumns + @"
+                FROM ClientCustomer cc JOIN Client c ON c.Id = cc.ClientId JOIN Customer cu ON cu.Id = cc.CustomerId
+                WHERE cc.ClientId = @ClientId AND cu.IsActive
+                  AND (@CustomerName IS NULL OR cu.CustomerName ILIKE '%' || @CustomerName || '%')
+                  AND (@CustomerNo IS NULL OR cu.CustomerNo ILIKE @CustomerNo || '%')
+                ORDER BY cu.CustomerName", searchvalues);
+        }
+
+        public IEnumerable<ClientOrderModel> SelectCustomerByName(int customerName)
+        {
+            return SelectCustomer(customerName);
+        }
+
+        public IEnumerable<ClientOrderModel> SelectCustomerByNumber(int customerId)
+        {
+            return SelectCustomer(customerId);
+        }
+
+        public ResponseModel Save(ClientOrderDetailModel model)
+        {
+            var customerId = DbHelper.Transaction((conn, tx) =>
+            {
+                var id = model.CustomerId;
+                if (id > 0)
+                {
+                    conn.Execute(@"UPDATE Customer SET CustomerName = @CustomerName, Address1 = COALESCE(@Address1, Address1), City = COALESCE(@City, City),
+                        StateId = COALESCE(@StateId, StateId), Zip = COALESCE(@Zip, Zip), Phone = COALESCE(@Phone, Phone) WHERE Id = @CustomerId", model, tx);
+                }
+                else
+                {
+                    id = conn.ExecuteScalar<int>(@"INSERT INTO Customer (CustomerName, Address1, City, StateId, Zip, Phone)
+                        VALUES (@CustomerName, @Address1, @City, @StateId, @Zip, @Phone) RETURNING Id", model, tx);
+                    conn.Execute("INSERT INTO ClientCustomer (ClientId, CustomerId) VALUES (@ClientId, @id)", new { model.ClientId, id }, tx);
+                }
+                Order.InsertOrders(conn, tx, model.ClientId, id, model.UserId, model.Orders, true);
+                return id;
+            });
+            return new ResponseModel { Id = customerId, Status = 1, Message = model.Orders.Count + " order(s) submitted" };
+        }
+
+        private static IEnumerable<ClientOrderModel> SelectCustomer(int customerId)
+        {
+            return DbHelper.Query<ClientOrderModel>("SELECT " + CustomerColumns + " FROM Customer cu WHERE cu.Id = @customerId", new { customerId });
+        }
+    }
+}
