@@ -19,6 +19,14 @@ namespace JALRINEX.WebAPI.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             // Business bindings
+            kernel.Bind<IOrderList>().To<OrderList>();
+            kernel.Bind<IOrder>().To<Order>();
+            kernel.Bind<IClientOrder>().To<ClientOrder>();
+            kernel.Bind<IAssignment>().To<Assignment>();
+            kernel.Bind<IAssignmentArchiveList>().To<AssignmentArchiveList>();
+            kernel.Bind<IInvoice>().To<Invoice>();
+            kernel.Bind<ITerms>().To<Terms>();
+            kernel.Bind<JALRINEX.Repository.IOrderListRepository>().To<JALRINEX.Repository.OrderListRepository>();
         }
     }
 
