@@ -21,11 +21,12 @@ namespace JALRINEX.Business
         public IEnumerable<AssignmentArchiveListModel> getAssignmentArchiveFilteredList(AssignmentArchiveSearchModel searchvalues)
         {
             return DbHelper.Query<AssignmentArchiveListModel>(Assignment.Select + @"a.IsArchived
-                AND (@ClientId IS NULL OR a.ClientId = @ClientId)
-                AND (@AssignmentNumber IS NULL OR a.AssignmentNo = @AssignmentNumber)
-                AND (@FromDate IS NULL OR a.AssignmentDate >= @FromDate)
-                AND (@ToDate IS NULL OR a.AssignmentDate <= @ToDate)
-                ORDER BY a.AssignmentDate DESC, a.Id DESC", searchvalues);
+                AND (@ClientId::int IS NULL OR a.ClientId = @ClientId)
+                AND (@AssignmentNumber::text IS NULL OR a.AssignmentNo = @AssignmentNumber)
+                AND (@FromDate::date IS NULL OR a.AssignmentDate >= @FromDate::date)
+                AND (@ToDate::date IS NULL OR a.AssignmentDate <= @ToDate::date)
+                ORDER BY a.AssignmentDate DESC, a.Id DESC",
+                new { searchvalues.ClientId, searchvalues.AssignmentNumber, searchvalues.FromDate, searchvalues.ToDate });
         }
 
         public ResponseModel deleteAssignmentsArchiveList(DeleteBaseModel assignmentsIds)

@@ -33,9 +33,9 @@ namespace JALRINEX.Business
             return DbHelper.Query<ClientOrderModel>("SELECT cc.ClientId, c.ClientName, " + CustomerColumns + @"
                 FROM ClientCustomer cc JOIN Client c ON c.Id = cc.ClientId JOIN Customer cu ON cu.Id = cc.CustomerId
                 WHERE cc.ClientId = @ClientId AND cu.IsActive
-                  AND (@CustomerName IS NULL OR cu.CustomerName ILIKE '%' || @CustomerName || '%')
-                  AND (@CustomerNo IS NULL OR cu.CustomerNo ILIKE @CustomerNo || '%')
-                ORDER BY cu.CustomerName", searchvalues);
+                  AND (@CustomerName::text IS NULL OR cu.CustomerName ILIKE '%' || @CustomerName || '%')
+                  AND (@CustomerNo::text IS NULL OR cu.CustomerNo ILIKE @CustomerNo || '%')
+                ORDER BY cu.CustomerName", new { searchvalues.ClientId, searchvalues.CustomerName, searchvalues.CustomerNo });
         }
 
         public IEnumerable<ClientOrderModel> SelectCustomerByName(int customerName)

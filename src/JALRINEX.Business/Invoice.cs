@@ -48,8 +48,8 @@ namespace JALRINEX.Business
             {
                 return 0;
             }
-            const string values = @"@ClientId, @CustomerId, @AssignmentId, @InvoiceNo, @PONumber, COALESCE(@InvoiceDate, current_date),
-                COALESCE(@DueDate, COALESCE(@InvoiceDate, current_date) + COALESCE((SELECT Days FROM Terms WHERE Id = @TermId), 0)), @TermId, @Amount";
+            const string values = @"@ClientId, @CustomerId, @AssignmentId, @InvoiceNo, @PONumber, COALESCE(@InvoiceDate::date, current_date),
+                COALESCE(@DueDate, COALESCE(@InvoiceDate::date, current_date) + COALESCE((SELECT Days FROM Terms WHERE Id = @TermId), 0)), @TermId, @Amount";
             invoice.Id = invoice.Id > 0
                 ? conn.ExecuteScalar<int>("UPDATE Invoice SET (ClientId, CustomerId, AssignmentId, InvoiceNo, PONumber, InvoiceDate, DueDate, TermsId, Amount) = (" + values +
                     ") WHERE Id = @Id AND PaidAmount = 0 RETURNING Id", invoice, tx)
@@ -113,7 +113,7 @@ namespace JALRINEX.Business
         public IEnumerable<InvoiceEligibilityListModel> getInvoiceListForClientMaintenance(InvoiceEligibilityModel invoicesearch)
         {
             return Query<InvoiceEligibilityListModel>(@"i.ClientId = @ClientId AND i.Amount > i.PaidAmount
-                AND (@CustomerId IS NULL OR i.CustomerId = @CustomerId) AND (@InvoiceNo IS NULL OR i.InvoiceNo ILIKE @InvoiceNo || '%')
+                AND (@CustomerId::int IS NULL OR i.CustomerId = @CustomerId) AND (@InvoiceNo::text IS NULL OR i.InvoiceNo ILIKE @InvoiceNo || '%')
                 ORDER BY i.InvoiceDate, i.InvoiceNo", invoicesearch);
         }
 

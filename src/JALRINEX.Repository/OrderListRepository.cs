@@ -29,24 +29,25 @@ namespace JALRINEX.Repository
             WHERE ";
 
         private const string OrderFilter = @"
-              AND (@ClientId IS NULL OR o.ClientId = @ClientId)
-              AND (@CustomerId IS NULL OR o.CustomerId = @CustomerId)
-              AND (@Status IS NULL OR o.Status = @Status)
-              AND (@ReasonCodeId IS NULL OR o.ReasonCodeId = @ReasonCodeId)
-              AND (@PONumber IS NULL OR o.PONumber ILIKE '%' || @PONumber || '%')
-              AND (@FromDate IS NULL OR o.OrderDate >= @FromDate)
-              AND (@ToDate IS NULL OR o.OrderDate <= @ToDate)
+              AND (@ClientId::int IS NULL OR o.ClientId = @ClientId)
+              AND (@CustomerId::int IS NULL OR o.CustomerId = @CustomerId)
+              AND (@Status::text IS NULL OR o.Status = @Status)
+              AND (@ReasonCodeId::int IS NULL OR o.ReasonCodeId = @ReasonCodeId)
+              AND (@PONumber::text IS NULL OR o.PONumber ILIKE '%' || @PONumber || '%')
+              AND (@FromDate::date IS NULL OR o.OrderDate >= @FromDate::date)
+              AND (@ToDate::date IS NULL OR o.OrderDate <= @ToDate::date)
             ORDER BY o.OrderDate DESC, o.Id DESC";
 
         public List<T> GetOrders<T>(string condition, OrderSearchModel search)
         {
-            return DbHelper.Query<T>(OrderSelect + condition + OrderFilter, search);
+            return DbHelper.Query<T>(OrderSelect + condition + OrderFilter,
+                new { search.ClientId, search.CustomerId, search.Status, search.ReasonCodeId, search.PONumber, search.FromDate, search.ToDate });
         }
 
         public List<BaseLookup> GetOrderLookup(string table, string condition, int? clientId)
         {
             return DbHelper.Query<BaseLookup>("SELECT DISTINCT x." + table + "Name AS text, x.Id::text AS value FROM Orders o JOIN " + table +
-                " x ON x.Id = o." + table + "Id WHERE " + condition + " AND (@clientId IS NULL OR o.ClientId = @clientId) ORDER BY 1", new { clientId });
+                " x ON x.Id = o." + table + "Id WHERE " + condition + " AND (@clientId::int IS NULL OR o.ClientId = @clientId) ORDER BY 1", new { clientId });
         }
 
         public List<BaseLookup> GetReasonCodes(bool pendingOnly)
