@@ -19,6 +19,23 @@ namespace JALRINEX.WebAPI.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             // Business bindings
+            kernel.Bind<ICountry>().To<Country>();
+            kernel.Bind<IState>().To<State>();
+            kernel.Bind<IIndustry>().To<Industry>();
+            kernel.Bind<ISource>().To<Source>();
+            kernel.Bind<IBDO>().To<BDO>();
+            kernel.Bind<ILoanType>().To<LoanType>();
+            kernel.Bind<ICreditCode>().To<CreditCode>();
+            kernel.Bind<IChargeBackCode>().To<ChargeBackCode>();
+            kernel.Bind<IShippingCarrier>().To<ShippingCarrier>();
+            kernel.Bind<IUnderWriter>().To<UnderWriter>();
+            kernel.Bind<IAccountExecutive>().To<AccountExecutive>();
+            kernel.Bind<INonFactored>().To<NonFactored>();
+            kernel.Bind<IIneligibleCode>().To<IneligibleCode>();
+            kernel.Bind<ICompanyType>().To<CompanyType>();
+            kernel.Bind<ISystemMaintenance>().To<SystemMaintenance>();
+            kernel.Bind<IEligibilityCriteria>().To<EligibilityCriteria>();
+            kernel.Bind<ICustomerMaintenance>().To<CustomerMaintenance>();
         }
     }
 

@@ -20,7 +20,7 @@ namespace JALRINEX.Business
 
         public IEnumerable<BaseLookup> GetLoanTypeListForLookup(int selectedId)
         {
-            return RefTable.Lookup<BaseLookup>("LoanType", "Description", "IsActive OR Id = @selectedId", new { selectedId });
+            return RefTable.Lookup<BaseLookup>("LoanType", RefTable.CodeText, "IsActive OR Id = @selectedId", new { selectedId });
         }
 
         public ResponseModel Save(LoanTypeModel model)
