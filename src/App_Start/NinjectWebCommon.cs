@@ -19,6 +19,17 @@ namespace JALRINEX.WebAPI.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             // Business bindings
+            kernel.Bind<IUserAuthority>().To<UserAuthority>();
+            kernel.Bind<IScreenAccess>().To<ScreenAccess>();
+            kernel.Bind<IClientLogin>().To<ClientLogin>();
+            kernel.Bind<IAuditTrail>().To<AuditTrail>();
+            kernel.Bind<IAuditHeader>().To<AuditHeader>();
+            kernel.Bind<IAuditDetail>().To<AuditDetail>();
+            kernel.Bind<IAuditTrailExport>().To<AuditTrailExport>();
+            kernel.Bind<IRefactorMaintenance>().To<RefactorMaintenance>();
+            kernel.Bind<ICITAximReport>().To<CITAximReport>();
+            kernel.Bind<ICreditDecisionUpdate>().To<CreditDecisionUpdate>();
+            kernel.Bind<IBatchOrderTransmission>().To<BatchOrderTransmission>();
         }
     }
 
