@@ -44,7 +44,7 @@ namespace JALRINEX.Business
                 from AuditTrail t join AuditHeader h on h.Id = t.AuditHeaderId left join Screen s on s.Id = h.ScreenId left join AppUser u on u.Id = t.UserId
                 where (coalesce(@ScreenId, 0) = 0 or h.ScreenId = @ScreenId) and (coalesce(@AuditHeaderId, 0) = 0 or t.AuditHeaderId = @AuditHeaderId)
                 and (coalesce(@FieldName, '') = '' or lower(t.FieldName) = lower(@FieldName)) and (coalesce(@ModifiedBy, 0) = 0 or t.UserId = @ModifiedBy)
-                and (@FromDate is null or t.CreatedDate >= @FromDate) and (@ToDate is null or t.CreatedDate < @ToDate + interval '1 day')
+                and (@FromDate::timestamp is null or t.CreatedDate >= @FromDate) and (@ToDate::timestamp is null or t.CreatedDate < @ToDate::timestamp + interval '1 day')
                 order by " + column + " " + dir + ", t.Id desc" + limit,
                 new { search.ScreenId, search.AuditHeaderId, search.FieldName, search.ModifiedBy, search.FromDate, search.ToDate, search.Length, Offset = (System.Math.Max(search.Index, 1) - 1) * search.Length });
         }

@@ -17,7 +17,7 @@ namespace JALRINEX.Business
         public IEnumerable<CitAximListModel> GetAximReportList(CitAximReportSearchModel model)
         {
             return CitFiles.List<CitAximListModel>("Axim", @" and (coalesce(@FileName, '') = '' or FileName ilike '%' || @FileName || '%')
-                and (@FromDate is null or FileDate >= @FromDate) and (@ToDate is null or FileDate < @ToDate + interval '1 day')", new { model.FileName, model.FromDate, model.ToDate });
+                and (@FromDate::timestamp is null or FileDate >= @FromDate) and (@ToDate::timestamp is null or FileDate < @ToDate::timestamp + interval '1 day')", new { model.FileName, model.FromDate, model.ToDate });
         }
 
         public DocumentLiteModel GetAximReportById(int id)

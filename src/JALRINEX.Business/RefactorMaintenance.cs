@@ -71,7 +71,7 @@ namespace JALRINEX.Business
         public IEnumerable<CITCreditLineChangesModel> GetCITCreditLineChanges(CITCreditLineChangesModel model)
         {
             return DbHelper.Query<CITCreditLineChangesModel>(@"select Id, CitFileId as BatchProcessId, JALRINEXCustomerNo, RefactorCustomerNo, CustomerName, OldLineType, NewLineType, OldLineAmount, NewLineAmount, DateOfUpdate, Status, coalesce(Exception, '') as Exception
-                from CitCreditLineChange where (@BatchProcessId = 0 or CitFileId = @BatchProcessId) and (@FromDate is null or DateOfUpdate >= @FromDate) and (@ToDate is null or DateOfUpdate < @ToDate + interval '1 day')
+                from CitCreditLineChange where (@BatchProcessId = 0 or CitFileId = @BatchProcessId) and (@FromDate::timestamp is null or DateOfUpdate >= @FromDate) and (@ToDate::timestamp is null or DateOfUpdate < @ToDate::timestamp + interval '1 day')
                 order by DateOfUpdate desc, Id desc", new { model.BatchProcessId, model.FromDate, model.ToDate });
         }
 

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Configuration;
+using System.Net.Configuration;
 using System.Net.Mail;
 using System.Security.Cryptography;
 using System.Text;
@@ -144,8 +146,9 @@ namespace JALRINEX.Business
             {
                 return;
             }
-            using (var smtp = new SmtpClient())
-            using (var message = new MailMessage())
+            var settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+            using (var smtp = new SmtpClient { DeliveryMethod = settings.DeliveryMethod, PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation })
+            using (var message = new MailMessage { From = new MailAddress(settings.From) })
             {
                 message.To.Add(email);
                 message.Subject = "JALRINEX login";
