@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using System.Linq;
+using JALRINEX.Models;
+using JALRINEX.Repository;
+
+namespace JALRINEX.Business
+{
+    public interface IClientContact
+    {
+        ResponseModel DeleteClientContact(int[] contactIds);
+        ClientContactSetupModel GetClientContactList(int clientId);
+        ResponseModel Save(ClientContactModel model);
+        ResponseModel SelectorDeselectCreditEmail(IEnumerable<ContactEmailSetupModel> emailModel);
+        ResponseModel SelectorDeselectEmail(IEnumerable<ContactEmailSetupModel> emailModel);
+        ResponseModel SelectorDeselectOnlineAccess(IEnumerable<ContactEmailSetupModel> emailModel);
+    }
+
+    /// <summary>
+    /// Client contacts and which of them get mails, credit mails and online access.
+    /// </summary>
+    public class ClientContact : IClientContact
+    {
+        public ResponseModel DeleteClientContact(int[] contactIds)
+        {
+            return ClientSql.Deleted(DbHelper.Execute("DELETE FROM ClientContact WHERE Id = ANY(@contactIds)", new { contactIds }));
+        }
+
+        public ClientContactSetupModel GetClientContactList(int clientId)
+        {
+            var setup = DbHelper.Single<ClientContactSetupModel>("SELECT Id AS ClientId, ClientName, IsNotEmail FROM Client WHERE Id = @clientId", new { clientId })
+                ?? new ClientContactSetupModel { ClientId = clientId };
+            setup.ClientContacts = DbHelper.Query<ClientContactModel>("SELECT * FROM ClientContact WHERE ClientId = @clientId ORDER BY LastName, FirstName", new { clientId });
+            return setup;
+        }
+
+        public ResponseModel Save(ClientContactModel model)
+        {
+            return ClientSql.Save(model.Id,
+                @"INSERT INTO ClientContact (ClientId, FirstName, LastName, Title, Phone, Fax, Email, IsEmail, IsCreditEmail, IsOnlineAccess, CreatedBy)
+                  VALUES (@ClientId, @FirstName, @LastName, @Title, @Phone, @Fax, @Email, @IsEmail, @IsCreditEmail, @IsOnlineAccess, @UserId)",
+                @"UPDATE ClientContact SET FirstName = @FirstName, LastName = @LastName, Title = @Title, Phone = @Phone, Fax = @Fax, Email = @Email,
+                    IsEmail = @IsEmail, IsCreditEmail = @IsCreditEmail, IsOnlineAccess = @IsOnlineAccess",
+                model);
+        }
+
+        public ResponseModel SelectorDeselectCreditEmail(IEnumerable<ContactEmailSetupModel> emailModel)
+        {
+            return Select("IsCreditEmail", emailModel);
+        }
+
+        public ResponseModel SelectorDeselectEmail(IEnumerable<ContactEmailSetupModel> emailModel)
+        {
+            return Select("IsEmail", emailModel);
+        }
+
+        public ResponseModel SelectorDeselectOnlineAccess(IEnumerable<ContactEmailSetupModel> emailModel)
+        {
+            return Select("IsOnlineAccess", emailModel);
+        }
+
+        private static ResponseModel Select(string column, IEnumerable<ContactEmailSetupModel> emailModel)
+        {
+            var rows = DbHelper.Execute("UPDATE ClientContact SET " + column + " = @IsSelected WHERE Id = @Id", (emailModel ?? Enumerable.Empty<ContactEmailSetupModel>()).ToList());
+            return rows > 0 ? ClientSql.Saved(0) : ClientSql.Failed("No contact updated.");
+        }
+    }
+}
