@@ -19,6 +19,15 @@ namespace JALRINEX.WebAPI.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             // Business bindings
+            kernel.Bind<IClientDetail>().To<ClientDetail>();
+            kernel.Bind<IMasterClientSetup>().To<MasterClientSetup>();
+            kernel.Bind<ICorporateInfo>().To<CorporateInfo>();
+            kernel.Bind<IClientContact>().To<ClientContact>();
+            kernel.Bind<IOwnerInfo>().To<OwnerInfo>();
+            kernel.Bind<IBankRelationship>().To<BankRelationship>();
+            kernel.Bind<IDocument>().To<ClientDocument>();
+            kernel.Bind<INotesHistory>().To<NotesHistory>();
+            kernel.Bind<IClientPricing>().To<ClientPricing>();
         }
     }
 
