@@ -106,7 +106,7 @@ CREATE TABLE DocumentType (
     Name varchar(50) NOT NULL
 );
 
-INSERT INTO DocumentType (Id, Name) VALUES (1, 'Client'), (2, 'Customer'), (3, 'Participant'), (4, 'Client Approval'), (5, 'Assignment');
+INSERT INTO DocumentType (Name) VALUES ('Client'), ('Customer'), ('Participant'), ('Client Approval'), ('Assignment');
 
 CREATE TABLE Document (
     Id serial primary key,
