@@ -19,6 +19,17 @@ namespace JALRINEX.WebAPI.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             // Business bindings
+            kernel.Bind<ISubLoanSetup>().To<SubLoanSetup>();
+            kernel.Bind<IClientList>().To<ClientList>();
+            kernel.Bind<IClientStatus>().To<ClientStatus>();
+            kernel.Bind<IClientMaintenance>().To<ClientMaintenance>();
+            kernel.Bind<IClientLoanAdjustment>().To<ClientLoanAdjustment>();
+            kernel.Bind<IClientCollateralAdjustment>().To<ClientCollateralAdjustment>();
+            kernel.Bind<IContingentLiability>().To<ContingentLiability>();
+            kernel.Bind<IParticipantSetup>().To<ParticipantSetup>();
+            kernel.Bind<IParticipantMaintenance>().To<ParticipantMaintenance>();
+            kernel.Bind<IParticipantList>().To<ParticipantList>();
+            kernel.Bind<IParticipantLoanAdjustment>().To<ParticipantLoanAdjustment>();
         }
     }
 
