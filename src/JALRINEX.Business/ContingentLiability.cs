@@ -26,7 +26,7 @@ namespace JALRINEX.Business
 
         private static List<ContingentLiabilityQueueModel> Queue(params string[] statuses)
         {
-            return DbHelper.Query<ContingentLiabilityQueueModel>(QueueSql + "WHERE l.Status IN @statuses ORDER BY l.IssueDate, l.Id", new { statuses });
+            return DbHelper.Query<ContingentLiabilityQueueModel>(QueueSql + "WHERE l.Status = ANY(@statuses) ORDER BY l.IssueDate, l.Id", new { statuses });
         }
 
         public IEnumerable<BaseLookup> getLiabilityTypeLookUp()
@@ -55,7 +55,7 @@ namespace JALRINEX.Business
                 @"UPDATE ContingentLiability SET ApprovedBy = @UserId, ApprovedDate = now(), Comment = COALESCE(@Comment, Comment),
                     Status = CASE WHEN @IsApproved THEN CASE Status WHEN 'Pending' THEN 'Active' WHEN 'Release Initiated' THEN 'Released' ELSE 'Closed' END
                                   ELSE CASE Status WHEN 'Pending' THEN 'Rejected' ELSE 'Active' END END
-                  WHERE Id IN @Ids AND Status IN ('Pending', 'Release Initiated', 'Close Initiated')", model);
+                  WHERE Id = ANY(@Ids) AND Status IN ('Pending', 'Release Initiated', 'Close Initiated')", model);
             return count == 0
                 ? new ResponseModel { Status = 0, Message = "No contingent liability awaiting approval was selected" }
                 : new ResponseModel { Status = 1, Message = count + (model.IsApproved ? " contingent liability(s) approved" : " contingent liability(s) rejected") };
