@@ -56,6 +56,17 @@ namespace JALRINEX.WebAPI.App_Start
             kernel.Bind<IDocument>().To<ClientDocument>();
             kernel.Bind<INotesHistory>().To<NotesHistory>();
             kernel.Bind<IClientPricing>().To<ClientPricing>();
+            kernel.Bind<ISubLoanSetup>().To<SubLoanSetup>();
+            kernel.Bind<IClientList>().To<ClientList>();
+            kernel.Bind<IClientStatus>().To<ClientStatus>();
+            kernel.Bind<IClientMaintenance>().To<ClientMaintenance>();
+            kernel.Bind<IClientLoanAdjustment>().To<ClientLoanAdjustment>();
+            kernel.Bind<IClientCollateralAdjustment>().To<ClientCollateralAdjustment>();
+            kernel.Bind<IContingentLiability>().To<ContingentLiability>();
+            kernel.Bind<IParticipantSetup>().To<ParticipantSetup>();
+            kernel.Bind<IParticipantMaintenance>().To<ParticipantMaintenance>();
+            kernel.Bind<IParticipantList>().To<ParticipantList>();
+            kernel.Bind<IParticipantLoanAdjustment>().To<ParticipantLoanAdjustment>();
         }
     }
 
