@@ -14,13 +14,15 @@ namespace JALRINEX.Models
         public string Address1 { get; set; }
         public string Address2 { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public string Zip { get; set; }
+        public int? CountryId { get; set; }
         public string Country { get; set; }
         public string Phone { get; set; }
         public string Fax { get; set; }
         public string Email { get; set; }
         public string Website { get; set; }
+        public string DBAName { get; set; }
         public int? CustomerTypeId { get; set; }
         public string CustomerType { get; set; }
         public decimal CreditLimit { get; set; }
@@ -53,7 +55,7 @@ namespace JALRINEX.Models
         public string Address1 { get; set; }
         public string Address2 { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public string Zip { get; set; }
         public string Phone { get; set; }
         public string ClientCustomerNo { get; set; }
@@ -75,7 +77,7 @@ namespace JALRINEX.Models
         public string CustomerName { get; set; }
         public string CustomerNo { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public string Phone { get; set; }
         public int? CustomerTypeId { get; set; }
         public int? ClientId { get; set; }
@@ -88,7 +90,7 @@ namespace JALRINEX.Models
         public string CustomerName { get; set; }
         public string Address1 { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public string Zip { get; set; }
         public string Phone { get; set; }
         public string CustomerType { get; set; }
@@ -197,9 +199,9 @@ namespace JALRINEX.Models
         public string Address1 { get; set; }
         public string Address2 { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public string Zip { get; set; }
-        public string Country { get; set; }
+        public int? CountryId { get; set; }
         public string Phone { get; set; }
         public bool IsDBA { get; set; }
         public int UserId { get; set; }
@@ -234,7 +236,7 @@ namespace JALRINEX.Models
         public int? CustomerId { get; set; }
         public string CustomerName { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public bool getLookUps { get; set; }
     }
 
@@ -249,7 +251,7 @@ namespace JALRINEX.Models
         public string CustomerName { get; set; }
         public string ClientCustomerNo { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public decimal CreditLimit { get; set; }
         public decimal Balance { get; set; }
     }
@@ -272,7 +274,7 @@ namespace JALRINEX.Models
         public string BillingAddress1 { get; set; }
         public string BillingAddress2 { get; set; }
         public string BillingCity { get; set; }
-        public string BillingState { get; set; }
+        public int? BillingStateId { get; set; }
         public string BillingZip { get; set; }
         public string BillingPhone { get; set; }
         public string BillingEmail { get; set; }
@@ -290,7 +292,7 @@ namespace JALRINEX.Models
         public string CustomerName { get; set; }
         public string Phone { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public string Zip { get; set; }
     }
 
@@ -298,6 +300,7 @@ namespace JALRINEX.Models
     {
         public int Id { get; set; }
         public int ClientId { get; set; }
+        public int? OrderId { get; set; }
         public string ClientName { get; set; }
         public int? CustomerId { get; set; }
         public string CustomerNo { get; set; }
@@ -305,9 +308,9 @@ namespace JALRINEX.Models
         public string Address1 { get; set; }
         public string Address2 { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public string Zip { get; set; }
-        public string Country { get; set; }
+        public int? CountryId { get; set; }
         public string Phone { get; set; }
         public string Status { get; set; }
         public DateTime? CreatedDate { get; set; }
@@ -327,7 +330,7 @@ namespace JALRINEX.Models
         public string CustomerName { get; set; }
         public string Address1 { get; set; }
         public string City { get; set; }
-        public string State { get; set; }
+        public int? StateId { get; set; }
         public string Zip { get; set; }
         public string Phone { get; set; }
         public int ClientCount { get; set; }
