@@ -19,6 +19,18 @@ namespace JALRINEX.WebAPI.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             // Business bindings
+            kernel.Bind<ICustomerDetail>().To<CustomerDetail>();
+            kernel.Bind<IMasterCustomer>().To<MasterCustomer>();
+            kernel.Bind<IMasterCustomerList>().To<MasterCustomerList>();
+            kernel.Bind<IMasterCustomerBalances>().To<MasterCustomerBalances>();
+            kernel.Bind<IMasterCustomerContacts>().To<MasterCustomerContacts>();
+            kernel.Bind<IMasterCustomerCreditInfo>().To<MasterCustomerCreditInfo>();
+            kernel.Bind<IMasterCustomerNamesAdderess>().To<MasterCustomerNamesAdderess>();
+            kernel.Bind<IMasterCustomerNotes>().To<MasterCustomerNotes>();
+            kernel.Bind<ICustomerClientList>().To<CustomerClientList>();
+            kernel.Bind<ICustomerClientRelationship>().To<CustomerClientRelationship>();
+            kernel.Bind<ICustomerQueue>().To<CustomerQueue>();
+            kernel.Bind<ICustomerMerge>().To<CustomerMerge>();
         }
     }
 
