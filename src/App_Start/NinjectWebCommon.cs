@@ -19,6 +19,13 @@ namespace JALRINEX.WebAPI.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             // Business bindings
+            kernel.Bind<IApproval>().To<Approval>();
+            kernel.Bind<IInEligibleSetAside>().To<InEligibleSetAside>();
+            kernel.Bind<IClientCash>().To<ClientCash>();
+            kernel.Bind<IClientFunding>().To<ClientFunding>();
+            kernel.Bind<IClientOnAccountCash>().To<ClientOnAccountCash>();
+            kernel.Bind<IFundingApproval>().To<FundingApproval>();
+            kernel.Bind<IParticipantFunding>().To<ParticipantFunding>();
         }
     }
 
