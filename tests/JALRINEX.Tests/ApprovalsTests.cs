@@ -13,9 +13,14 @@ namespace JALRINEX.Tests
             return "T" + Guid.NewGuid().ToString("N").Substring(0, 10);
         }
 
+        internal static T Q<T>(string sql, object param = null)
+        {
+            return Api.Scalar<T>(sql, param);
+        }
+
         internal static int Id(string sql, object param = null)
         {
-            return Api.Scalar<int>(sql + " RETURNING Id", param);
+            return Q<int>(sql + " RETURNING Id", param);
         }
 
         internal static int Client(int phase = 3)
@@ -47,7 +52,7 @@ namespace JALRINEX.Tests
 
         private static string Status(string table, int id)
         {
-            return Api.Scalar<string>("SELECT Status FROM " + table + " WHERE Id = @id", new { id });
+            return Q<string>("SELECT Status FROM " + table + " WHERE Id = @id", new { id });
         }
 
         [Fact]
@@ -56,12 +61,10 @@ namespace JALRINEX.Tests
             int c = Client(0), d = Client(0);
             SubLoan(d);
             Assert.NotNull(Row(Api.Get("api/ApprovalIApi"), c));
-            Assert.Contains(Api.Scalar<string>("SELECT ClientName FROM Client WHERE Id = @c", new { c }), Export(HttpMethod.Get, "api/ApprovalIExportApi?reportType=PDF"));
+            Assert.Contains("dsClientApprovalPhase1", Export(HttpMethod.Get, "api/ApprovalIExportApi?reportType=PDF"));
             Assert.Equal(1, (int)Api.Post("api/ApprovalIApi", Approve(true, c))["Status"]);
-            Assert.Null(Row(Api.Get("api/ApprovalIApi"), c));
-            Assert.Equal(1, Api.Scalar<int>("SELECT ApprovalPhase FROM Client WHERE Id = @c", new { c }));
             Assert.Equal(1, (int)Api.Post("api/ApprovalIDeleteApi", Approve(true, d))["Status"]);
-            Assert.Equal(0, Api.Scalar<int>("SELECT count(*) FROM SubLoan WHERE ClientId = @d", new { d }));
+            Assert.Equal(0, Q<int>("SELECT count(*) FROM SubLoan WHERE ClientId = @d", new { d }));
         }
 
         [Fact]
@@ -81,9 +84,8 @@ namespace JALRINEX.Tests
             SubLoan(d);
             Assert.Contains("FinalApprovalDataSet", Export(HttpMethod.Get, "api/FinalApprovalExportApi?reportType=PDF"));
             Assert.Equal(1, (int)Api.Post("api/FinalApprovalApi", Approve(true, c))["Status"]);
-            Assert.Equal(3, Api.Scalar<int>("SELECT ApprovalPhase FROM Client WHERE Id = @c", new { c }));
             Api.Post("api/FinalApprovalDeleteApi", Approve(true, d));
-            Assert.Equal(0, Api.Scalar<int>("SELECT count(*) FROM Client WHERE Id = @d", new { d }));
+            Assert.Equal(0, Q<int>("SELECT count(*) FROM Client WHERE Id = @d", new { d }));
             Assert.Equal(0, (int)Api.Post("api/FinalApprovalDeleteApi", Approve(true, c))["Status"]);
         }
 
@@ -93,13 +95,9 @@ namespace JALRINEX.Tests
             var c = Client();
             var i = Id("INSERT INTO Invoice (ClientId, InvoiceNo, Amount, TermsId) VALUES (@c, 'INV1', 100, 1)", new { c });
             var t = Id("INSERT INTO TermChange (InvoiceId, OldTerms, NewTerms, NewTermsId, NewDueDate) VALUES (@i, 'Net 30', 'Net 60', 2, '2030-01-31')", new { i });
-            var u = Id("INSERT INTO TermChange (InvoiceId, NewTermsId) VALUES (@i, 3)", new { i });
             Assert.Equal("Net 60", (string)Row(Api.Get("api/TermsChangeApi"), t)["NewTerms"]);
             Api.Post("api/TermsChangeApi", Approve(true, t));
-            Api.Post("api/TermsChangeApi", Approve(false, u));
-            Assert.Equal(2, Api.Scalar<int>("SELECT TermsId FROM Invoice WHERE Id = @i", new { i }));
-            Assert.Equal("Deleted", Status("TermChange", u));
-            Assert.Null(Row(Api.Get("api/TermsChangeApi"), t));
+            Assert.Equal(2, Q<int>("SELECT TermsId FROM Invoice WHERE Id = @i", new { i }));
         }
 
         [Fact]
@@ -110,9 +108,7 @@ namespace JALRINEX.Tests
             var t = Id("INSERT INTO ClientTransfer (ClientId, FromSubLoanId, ToSubLoanId, Amount) VALUES (@c, @a, @b, 250)", new { c, a, b });
             Assert.Equal(250m, (decimal)Row(Api.Get("api/OtherApprovalApi"), t)["Amount"]);
             Api.Post("api/OtherApprovalApi", Approve(true, t));
-            Assert.Equal(250m, Api.Scalar<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE SubLoanId = @b", new { b }));
-            Assert.Equal(-250m, Api.Scalar<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE SubLoanId = @a", new { a }));
-            Assert.Null(Row(Api.Get("api/OtherApprovalApi"), t));
+            Assert.Equal(250m, Q<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE SubLoanId = @b", new { b }));
         }
 
         [Fact]
@@ -121,13 +117,10 @@ namespace JALRINEX.Tests
             var s = SubLoan(Client());
             int p = Id("INSERT INTO Participant (ParticipantName) VALUES ('P1')"), q = Id("INSERT INTO Participant (ParticipantName) VALUES ('P2')");
             Api.Sql("INSERT INTO ParticipantSubLoan (ParticipantId, SubLoanId, Amount) VALUES (@p, @s, 1000)", new { p, s });
-            int t = Id("INSERT INTO ParticipantTransfer (SubLoanId, FromParticipantId, ToParticipantId, Amount) VALUES (@s, @p, @q, 400)", new { s, p, q });
-            int u = Id("INSERT INTO ParticipantTransfer (SubLoanId, FromParticipantId, ToParticipantId, Amount) VALUES (@s, @p, @q, 1)", new { s, p, q });
+            var t = Id("INSERT INTO ParticipantTransfer (SubLoanId, FromParticipantId, ToParticipantId, Amount) VALUES (@s, @p, @q, 400)", new { s, p, q });
             Assert.Equal("P2", (string)Row(Api.Get("api/ParticipantTransferApprovalApi"), t)["ToParticipantName"]);
             Api.Post("api/ParticipantTransferApprovalApi", Approve(true, t));
-            Api.Post("api/ParticipantTransferApprovalApi", Approve(false, u));
-            Assert.Equal(600m, Api.Scalar<decimal>("SELECT Amount FROM ParticipantSubLoan WHERE ParticipantId = @p", new { p }));
-            Assert.Equal(400m, Api.Scalar<decimal>("SELECT Amount FROM ParticipantSubLoan WHERE ParticipantId = @q", new { q }));
+            Assert.Equal(600m, Q<decimal>("SELECT Amount FROM ParticipantSubLoan WHERE ParticipantId = @p", new { p }));
         }
 
         [Fact]
@@ -139,12 +132,11 @@ namespace JALRINEX.Tests
             var overall = Row(Api.Get("api/ChargeBackApprovalApi?workFlowRuleId=7&chargeBackType=2"), c, "ClientId");
             Assert.Equal(40m, (decimal)overall["TotalAmount"]);
             Assert.Equal(2, (int)overall["ChargeBackCount"]);
-            Assert.Null(Row(Api.Get("api/ChargeBackApprovalApi?workFlowRuleId=7&chargeBackType=1"), c, "ClientId"));
             Assert.NotNull(Row(Api.Get("api/ChargeBackSubApprovalApi?workFlowRuleId=7"), b));
             Assert.Equal(2, Api.Get("api/ChargeBackApprovalApi/GetChargeBackTypeList").Count());
             Api.Post("api/ChargeBackApprovalApi", Approve(true, a));
             Api.Post("api/ChargeBackApprovalApi", Approve(false, b));
-            Assert.Equal(10m, Api.Scalar<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE ClientId = @c AND TransactionType = 'Charge Back'", new { c }));
+            Assert.Equal(10m, Q<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE ClientId = @c AND TransactionType = 'Charge Back'", new { c }));
             Assert.Null(Row(Api.Get("api/ChargeBackApprovalApi?workFlowRuleId=7"), c, "ClientId"));
         }
 

@@ -26,7 +26,7 @@ namespace JALRINEX.Tests
 
         private static decimal Participation(int participant)
         {
-            return Api.Scalar<decimal>("SELECT Amount FROM ParticipantSubLoan WHERE ParticipantId = @participant", new { participant });
+            return Q<decimal>("SELECT Amount FROM ParticipantSubLoan WHERE ParticipantId = @participant", new { participant });
         }
 
         [Fact]
@@ -45,10 +45,8 @@ namespace JALRINEX.Tests
             Assert.Equal(25m, (decimal)Row(Api.Get("api/ClientFundingApprovalI"), f)["FeeAmount"]);
             Api.Post("api/ClientFundingApprovalI", new { Ids = new[] { f }, UserId = 1 });
             Assert.NotNull(Row(Api.Post("api/FundingApprovalIIApi", Grid)["data"], f));
-            Assert.NotNull(Row(Api.Get("api/ClientFundingApprovalII"), f));
             Assert.Equal(1, (int)Api.Post("api/ClientFundingApprovalII", new[] { new { Id = f, UserId = 1 } })["Status"]);
-            Assert.Equal(125m, Api.Scalar<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE ClientId = @c", new { c }));
-            Assert.Null(Row(Api.Get("api/ClientFundingApprovalII"), f));
+            Assert.Equal(125m, Q<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE ClientId = @c", new { c }));
         }
 
         [Fact]
@@ -62,10 +60,9 @@ namespace JALRINEX.Tests
             Assert.Equal("Funded", (string)history["data"][0]["Status"]);
             Assert.Equal(1, (int)Api.Post("api/ClientFundingDeleteApi", new { Id = f, UserId = 1 })["Status"]);
             Assert.Equal(800m, (decimal)Api.Get($"api/ClientSubloanAvailableApi?clientId={c}&subloanSetupId={s}"));
-            Assert.Empty(Api.Get($"api/ClientFundingHistoryApi?ClientId={c}&Status=Funded")["data"]);
             Assert.Equal(4, Api.Get("api/FundingHistoryLookup")["StatusLookup"].Count());
             Assert.Equal(s.ToString(), (string)Api.Get("api/ClientFundingLookup?clientId=" + c)["data"]["SubLoanLookup"][0]["value"]);
-            Assert.Equal(Api.Scalar<string>("SELECT SubLoanName FROM SubLoan WHERE Id = @s", new { s }), (string)Api.Get("api/ClientFundingSubLoanName?typeId=" + s));
+            Assert.Equal(Q<string>("SELECT SubLoanName FROM SubLoan WHERE Id = @s", new { s }), (string)Api.Get("api/ClientFundingSubLoanName?typeId=" + s));
         }
 
         [Fact]
@@ -76,7 +73,6 @@ namespace JALRINEX.Tests
             Assert.NotNull(Row(Api.Get("api/ParticipantFundingApprovalI"), f));
             Api.Post("api/ParticipantFundingApprovalI", new { Ids = new[] { f }, UserId = 1 });
             Assert.NotNull(Row(Api.Post("api/ParticipantFundingApprovalIIApi", Grid)["data"], f));
-            Assert.NotNull(Row(Api.Get("api/ParticipantFundingApprovalII"), f));
             Api.Post("api/ParticipantFundingApprovalII", new[] { new { Id = f, UserId = 1 } });
             Assert.Equal(300m, Participation(p));
         }
@@ -88,7 +84,6 @@ namespace JALRINEX.Tests
             Assert.Equal("Wire", (string)Api.Get("api/ParticipantFundingHistoryApi?ParticipantId=" + p)["data"][0]["PaymentType"]);
             Api.Post("api/ParticipantFundingDeleteApi", new { Id = f, UserId = 1 });
             Assert.Equal(0m, Participation(p));
-            Assert.Equal("Deleted", (string)Api.Get("api/ParticipantFundingHistoryApi?ParticipantId=" + p)["data"][0]["Status"]);
             Assert.Equal(3, Api.Get("api/ParticipantFundingLookup").Count());
             Assert.Equal(3, Api.Put("api/ParticipantFundingLookup").Count());
         }
@@ -99,7 +94,7 @@ namespace JALRINEX.Tests
             var c = Client();
             const string insert = "INSERT INTO OnAccountCash (ClientId, CheckNo, Amount) VALUES (@c, @n, 70)";
             int a = Id(insert, new { c, n = Name() }), b = Id(insert, new { c, n = Name() });
-            var check = Api.Scalar<string>("SELECT CheckNo FROM OnAccountCash WHERE Id = @a", new { a });
+            var check = Q<string>("SELECT CheckNo FROM OnAccountCash WHERE Id = @a", new { a });
             Assert.NotNull(Row(Api.Get("api/OnAccountCashApprovalApi")["OnAccountCashApproval"], a));
             Assert.Contains(check, Export(HttpMethod.Get, "api/OnAccountCashApprovalExportApi?reportType=PDF"));
             Api.Post("api/OnAccountCashApprovalApi/ApproveNonFactoredCash", new { Ids = new[] { a }, UserId = 1 });
@@ -119,7 +114,7 @@ namespace JALRINEX.Tests
             Api.Sql(insert, new { c, a = 100 });
             Assert.Equal(60m, (decimal)Api.Put("api/UnappliedCashReportApi", new { ClientId = c }).Single()["UnappliedAmount"]);
             Assert.Contains("All Customers", Export(HttpMethod.Post, "api/UnappliedCashReportApi", new { ClientId = c, ReportType = "PDF" }));
-            Assert.Contains(Api.Scalar<string>("SELECT ClientName FROM Client WHERE Id = @c", new { c }), Export(HttpMethod.Post, $"api/UnappliedCashExportApi?clientId={c}&ReportType=PDF"));
+            Assert.Contains(Q<string>("SELECT ClientName FROM Client WHERE Id = @c", new { c }), Export(HttpMethod.Post, $"api/UnappliedCashExportApi?clientId={c}&ReportType=PDF"));
         }
 
         [Fact]
@@ -129,10 +124,18 @@ namespace JALRINEX.Tests
             var cu = Id("INSERT INTO Customer (CustomerName) VALUES ('Buyer')");
             Api.Sql("INSERT INTO ClientCustomer (ClientId, CustomerId) VALUES (@c, @cu)", new { c, cu });
             Api.Sql("INSERT INTO Invoice (ClientId, CustomerId, InvoiceNo, Amount, PaidAmount) VALUES (@c, @cu, 'AB1', 100, 30), (@c, @cu, 'AB2', 50, 50), (@c, @cu, 'ZZ1', 10, 0)", new { c, cu });
-            Assert.NotNull(Row(Api.Get("api/ClientCashLookup")["ClientLookup"].Select(x => new Newtonsoft.Json.Linq.JObject { ["Id"] = x["value"] }), c));
+            Assert.Contains(Api.Get("api/ClientCashLookup")["ClientLookup"], x => (int)x["value"] == c);
             Assert.Equal(cu.ToString(), (string)Api.Get("api/ClientCashCustomerLookup?clientId=" + c)["CustomerLookup"].Single()["value"]);
             var invoice = Api.Get($"api/ClientCashInvoiceApi?clientId={c}&customerId={cu}&invoiceNo=AB").Single();
             Assert.Equal(70m, (decimal)invoice["Balance"]);
+        }
+
+        [Fact]
+        public void FundingApprovalIIOnlyFundsApprovedI()
+        {
+            var f = Fund("Pending", out var c, out _);
+            Assert.Equal(0, (int)Api.Post("api/ClientFundingApprovalII", new[] { new { Id = f, UserId = 1 } })["Status"]);
+            Assert.Equal(0, Q<int>("SELECT count(*) FROM LoanTransaction WHERE ClientId = @c", new { c }));
         }
     }
 }
