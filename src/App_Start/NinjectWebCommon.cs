@@ -79,6 +79,13 @@ namespace JALRINEX.WebAPI.App_Start
             kernel.Bind<ICustomerClientRelationship>().To<CustomerClientRelationship>();
             kernel.Bind<ICustomerQueue>().To<CustomerQueue>();
             kernel.Bind<ICustomerMerge>().To<CustomerMerge>();
+            kernel.Bind<IApproval>().To<Approval>();
+            kernel.Bind<IInEligibleSetAside>().To<InEligibleSetAside>();
+            kernel.Bind<IClientCash>().To<ClientCash>();
+            kernel.Bind<IClientFunding>().To<ClientFunding>();
+            kernel.Bind<IClientOnAccountCash>().To<ClientOnAccountCash>();
+            kernel.Bind<IFundingApproval>().To<FundingApproval>();
+            kernel.Bind<IParticipantFunding>().To<ParticipantFunding>();
         }
     }
 
