@@ -19,6 +19,28 @@ namespace JALRINEX.WebAPI.App_Start
         private static void RegisterServices(IKernel kernel)
         {
             // Business bindings
+            kernel.Bind<IARAging>().To<ARAging>();
+            kernel.Bind<IInvoiceDateAging>().To<InvoiceDateAging>();
+            kernel.Bind<IIneligibleInvoice>().To<IneligibleInvoice>();
+            kernel.Bind<IPaidInvoice>().To<PaidInvoice>();
+            kernel.Bind<INonFactoredInvoice>().To<NonFactoredInvoice>();
+            kernel.Bind<IOpenDiscount>().To<OpenDiscount>();
+            kernel.Bind<ICustomerAging>().To<CustomerAging>();
+            kernel.Bind<IChargeBack>().To<ChargeBack>();
+            kernel.Bind<IChargeBackReport>().To<ChargeBackReport>();
+            kernel.Bind<ISurchargeReport>().To<SurchargeReport>();
+            kernel.Bind<ICustomerStatement>().To<CustomerStatement>();
+            kernel.Bind<ITransactionReport>().To<TransactionReport>();
+            kernel.Bind<ILoanLedgerReport>().To<LoanLedgerReport>();
+            kernel.Bind<IAvailabilityReport>().To<AvailabilityReport>();
+            kernel.Bind<IManagementDashBoard>().To<ManagementDashBoard>();
+            kernel.Bind<ICashTransactionDetail>().To<CashTransactionDetail>();
+            kernel.Bind<ITermChanges>().To<TermChanges>();
+            kernel.Bind<INOAReport>().To<NOAReport>();
+            kernel.Bind<IVerificationDetail>().To<VerificationDetail>();
+            kernel.Bind<IVerificationReport>().To<VerificationReport>();
+            kernel.Bind<IERS_C01Report>().To<ERS_C01Report>();
+            kernel.Bind<IERS_T01Report>().To<ERS_T01Report>();
         }
     }
 
