@@ -39,7 +39,7 @@ namespace JALRINEX.Business
                 WHERE t.TransactionType = 'ChargeBack' AND NOT t.IsReversed AND t.ReversalOfId IS NULL
                   AND (@ClientId = 0 OR t.ClientId = @ClientId) AND (@CustomerId = 0 OR t.CustomerId = @CustomerId)
                   AND (@Type = 0 OR t.ChargeBackType = @Type)
-                  AND (@FromDate IS NULL OR t.TransactionDate >= @FromDate) AND (@ToDate IS NULL OR t.TransactionDate <= @ToDate)";
+                  AND (@FromDate::date IS NULL OR t.TransactionDate >= @FromDate) AND (@ToDate::date IS NULL OR t.TransactionDate <= @ToDate)";
             var sql = perCustomer
                 ? @"SELECT t.ClientId, MIN(c.ClientName) ClientName, COALESCE(t.CustomerId, 0) CustomerId, MIN(cu.CustomerName) CustomerName,
                     COUNT(*) ChargeBackCount, SUM(t.Amount) Amount " + from + " GROUP BY t.ClientId, t.CustomerId ORDER BY 2, 4"

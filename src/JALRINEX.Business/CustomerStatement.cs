@@ -58,7 +58,10 @@ namespace JALRINEX.Business
             using (var mail = new MailMessage { Subject = "Statement for " + customerName, Body = "Please find your statement attached." })
             using (var smtp = new SmtpClient())
             {
-                mail.From = new MailAddress(((SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp")).From);
+                var settings = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                smtp.DeliveryMethod = settings.DeliveryMethod;
+                smtp.PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+                mail.From = new MailAddress(settings.From);
                 emails.ForEach(e => mail.To.Add(e));
                 mail.Attachments.Add(new Attachment(filePath));
                 smtp.Send(mail);

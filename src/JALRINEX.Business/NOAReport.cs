@@ -25,8 +25,8 @@ namespace JALRINEX.Business
                     COALESCE((SELECT SUM(i.Amount - i.PaidAmount) FROM Invoice i WHERE i.ClientId = cc.ClientId AND i.CustomerId = cc.CustomerId), 0) Balance
                 FROM ClientCustomer cc JOIN Client c ON c.Id = cc.ClientId JOIN Customer cu ON cu.Id = cc.CustomerId
                 WHERE (@ClientId = 0 OR cc.ClientId = @ClientId) AND (@CustomerId = 0 OR cc.CustomerId = @CustomerId)
-                  AND (@NOASent IS NULL OR (cc.NOADate IS NOT NULL) = @NOASent)
-                  AND (@StartDate IS NULL OR cc.NOADate >= @StartDate) AND (@EndDate IS NULL OR cc.NOADate <= @EndDate)
+                  AND (@NOASent::boolean IS NULL OR (cc.NOADate IS NOT NULL) = @NOASent)
+                  AND (@StartDate::date IS NULL OR cc.NOADate >= @StartDate) AND (@EndDate::date IS NULL OR cc.NOADate <= @EndDate)
                 ORDER BY c.ClientName, cu.CustomerName", search);
         }
 

@@ -17,7 +17,7 @@ namespace JALRINEX.Business
         private const string NonFactored = @"FROM Invoice i JOIN Client c ON c.Id = i.ClientId JOIN Customer cu ON cu.Id = i.CustomerId
             WHERE NOT i.IsFactored AND (@ClientId = 0 OR i.ClientId = @ClientId) AND (@CustomerId = 0 OR i.CustomerId = @CustomerId)
               AND (COALESCE(@InvoiceNo, '') = '' OR i.InvoiceNo ILIKE @InvoiceNo || '%')
-              AND (@FromDate IS NULL OR i.InvoiceDate >= @FromDate) AND (@ToDate IS NULL OR i.InvoiceDate <= @ToDate)";
+              AND (@FromDate::date IS NULL OR i.InvoiceDate >= @FromDate) AND (@ToDate::date IS NULL OR i.InvoiceDate <= @ToDate)";
 
         public IEnumerable<BaseLookupInt> GetCustomerNameList(int clientId)
         {

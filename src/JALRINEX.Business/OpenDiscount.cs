@@ -37,7 +37,7 @@ namespace JALRINEX.Business
                 WHERE i.DiscountAmount > 0 AND i.Amount > i.PaidAmount
                   AND (@ClientId = 0 OR i.ClientId = @ClientId) AND (@CustomerId = 0 OR i.CustomerId = @CustomerId)
                   AND (COALESCE(@InvoiceNo, '') = '' OR i.InvoiceNo ILIKE @InvoiceNo || '%')
-                  AND (@AsOfDate IS NULL OR i.InvoiceDate <= @AsOfDate)
+                  AND (@AsOfDate::date IS NULL OR i.InvoiceDate <= @AsOfDate)
                 ORDER BY c.ClientName, cu.CustomerName, i.InvoiceDate", filter);
         }
     }

@@ -18,7 +18,7 @@ namespace JALRINEX.Business
         private const string Paid = @"FROM Invoice i JOIN Client c ON c.Id = i.ClientId JOIN Customer cu ON cu.Id = i.CustomerId
             WHERE i.PaidAmount > 0 AND i.ClientId = @ClientId AND (@CustomerId = 0 OR i.CustomerId = @CustomerId)
               AND (COALESCE(@InvoiceNo, '') = '' OR i.InvoiceNo ILIKE @InvoiceNo || '%')
-              AND (@FromDate IS NULL OR i.PaidDate >= @FromDate) AND (@ToDate IS NULL OR i.PaidDate <= @ToDate)";
+              AND (@FromDate::date IS NULL OR i.PaidDate >= @FromDate) AND (@ToDate::date IS NULL OR i.PaidDate <= @ToDate)";
 
         public IEnumerable<BaseLookupInt> GetPaidCustomerNameList(int clientId)
         {

@@ -37,7 +37,7 @@ namespace JALRINEX.Business
                     COUNT(*) SurchargeCount, SUM(t.Amount) SurchargeAmount
                 FROM LoanTransaction t JOIN Client c ON c.Id = t.ClientId
                 WHERE t.TransactionType = 'Surcharge' AND (@ClientId = 0 OR t.ClientId = @ClientId)
-                  AND (@FromDate IS NULL OR t.TransactionDate >= @FromDate) AND t.TransactionDate <= @ToDate
+                  AND (@FromDate::date IS NULL OR t.TransactionDate >= @FromDate) AND t.TransactionDate <= @ToDate
                 GROUP BY c.Id, c.ClientNo, c.ClientName ORDER BY c.ClientName",
                 new { ClientId = clientId, FromDate = fromDate, ToDate = (toDate ?? DateTime.Today).Date });
         }

@@ -25,7 +25,7 @@ namespace JALRINEX.Business
                     tc.OldDueDate, tc.NewDueDate, tc.Status, tc.ChangeDate
                 FROM TermChange tc JOIN Invoice i ON i.Id = tc.InvoiceId JOIN Client c ON c.Id = i.ClientId LEFT JOIN Customer cu ON cu.Id = i.CustomerId
                 WHERE (@ClientId = 0 OR i.ClientId = @ClientId) AND (COALESCE(@Status, '') = '' OR tc.Status = @Status)
-                  AND (@StartDate IS NULL OR tc.ChangeDate >= @StartDate) AND (@EndDate IS NULL OR tc.ChangeDate <= @EndDate)
+                  AND (@StartDate::date IS NULL OR tc.ChangeDate >= @StartDate) AND (@EndDate::date IS NULL OR tc.ChangeDate <= @EndDate)
                 ORDER BY tc.ChangeDate DESC, tc.Id", filter);
         }
 

@@ -35,7 +35,7 @@ namespace JALRINEX.Business
                 LEFT JOIN Invoice i ON i.Id = v.InvoiceId
                 WHERE (@ClientId = 0 OR v.ClientId = @ClientId) AND (@CustomerId = 0 OR v.CustomerId = @CustomerId)
                   AND (COALESCE(@Status, '') = '' OR v.Status = @Status)
-                  AND (@StartDate IS NULL OR v.VerificationDate >= @StartDate) AND (@EndDate IS NULL OR v.VerificationDate <= @EndDate)";
+                  AND (@StartDate::date IS NULL OR v.VerificationDate >= @StartDate) AND (@EndDate::date IS NULL OR v.VerificationDate <= @EndDate)";
             return DbHelper.Query<VerificationListModel>(perCustomer
                 ? @"SELECT v.ClientId, MIN(c.ClientName) ClientName, COALESCE(v.CustomerId, 0) CustomerId, MIN(cu.CustomerName) CustomerName,
                     COUNT(*) VerifiedCount, COALESCE(SUM(i.Amount), 0) VerifiedAmount, MAX(v.VerificationDate) VerificationDate "

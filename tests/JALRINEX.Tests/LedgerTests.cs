@@ -1,0 +1,136 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace JALRINEX.Tests
+{
+    public class LedgerTests
+    {
+        private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+        private readonly int client;
+        private readonly int customer;
+        private readonly int subLoan;
+        private readonly object filter;
+
+        public LedgerTests()
+        {
+            client = Api.Scalar<int>("INSERT INTO Client (ClientNo, ClientName) VALUES (@tag, 'Client ' || @tag) RETURNING Id", new { tag });
+            customer = Api.Scalar<int>("INSERT INTO Customer (CustomerName) VALUES ('Cust ' || @tag) RETURNING Id", new { tag });
+            subLoan = Api.Scalar<int>("INSERT INTO SubLoan (ClientId, SubLoanNo, CreditLimit, AdvanceRate) VALUES (@client, @tag, 100000, 80) RETURNING Id", new { client, tag });
+            Api.Sql(@"INSERT INTO Invoice (ClientId, CustomerId, SubLoanId, InvoiceNo, Amount, IsEligible) VALUES (@client, @customer, @subLoan, 'I' || @tag, 10000, true), (@client, @customer, @subLoan, 'J' || @tag, 1000, false);
+                INSERT INTO LoanTransaction (ClientId, SubLoanId, TransactionType, Amount, TransactionDate) VALUES (@client, @subLoan, 'Advance', 5000, current_date - 2), (@client, @subLoan, 'Collection', 300, current_date - 1)", new { client, customer, subLoan, tag });
+            filter = new { ClientId = client, reportType = "PDF", Length = 10 };
+        }
+
+        private string Export(string path, object body = null)
+        {
+            var response = Api.Send(HttpMethod.Post, path, body ?? filter);
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            return response.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void Ledger1_TransactionReport()
+        {
+            Assert.Contains(Api.Get("api/TransactionReportApi")["data"]["Extra"], t => (string)t["text"] == "Collection");
+            Assert.NotEmpty(Api.Get("api/TransactionReportApi?typeId=" + Api.Scalar<int>("SELECT Id FROM TransactionType WHERE TypeName = 'Fee'"))["data"]["FeeTypes"]);
+            var rows = Api.Put("api/TransactionReportApi", filter)["data"];
+            Assert.Equal(4700m, (decimal)rows.Last()["Balance"]);
+            Assert.Equal(300m, (decimal)Api.Put("api/TransactionExportApi", filter)["TotalCredit"]);
+            Assert.Equal(2, Api.Post("api/TransactionReportClientApi", filter)["data"].Count());
+            Assert.Contains("Collection", Export("api/TransactionExportApi") + Export("api/ClientTransactionExportApi"));
+        }
+
+        [Fact]
+        public void Ledger1_ReverseTransactionOnce()
+        {
+            var id = Api.Scalar<int>("SELECT Id FROM LoanTransaction WHERE ClientId = @client AND TransactionType = 'Collection'", new { client });
+            Assert.Equal(1, (int)Api.Post("api/TransactionReportApi", new { TransactionId = id, UserId = 1 })["Status"]);
+            Assert.True(Api.Scalar<bool>("SELECT IsReversed FROM LoanTransaction WHERE Id = @id", new { id }));
+            Assert.Equal(5000m, (decimal)Api.Put("api/TransactionReportApi", filter)["data"].Last()["Balance"]);
+            Assert.Equal(0, (int)Api.Post("api/TransactionReportApi", new { TransactionId = id, UserId = 1 })["Status"]);
+        }
+
+        [Fact]
+        public void Ledger2_TransactionSummary()
+        {
+            Assert.Equal(5000m, (decimal)Api.Put("api/TransactionSummaryApi", filter)["data"].Single(r => (string)r["TransactionType"] == "Advance")["Amount"]);
+            Assert.Equal(2, Api.Put("api/ClientTransactionSummaryApi", filter)["data"].Count());
+            Assert.Equal(1, (int)Api.Put("api/ClientTransactionReportApi", filter)["Status"]);
+            Assert.Contains("Advance", Export("api/TransactionSummaryApi") + Export("api/ClientTransactionSummaryApi") + Export("api/ClientTransactionReportApi"));
+        }
+
+        [Fact]
+        public void Ledger3_LoanLedger()
+        {
+            Assert.Equal(4700m, (decimal)Api.Put("api/LoanLedgerReportApi", new { SubLoanId = subLoan })["data"]["Ledger"].Last()["Balance"]);
+            Assert.Contains("4700", Export("api/LoanLedgerExportApi", new { SubLoanId = subLoan, SubLoanNo = tag }));
+        }
+
+        [Fact]
+        public void Ledger4_AvailabilityReport()
+        {
+            var row = Api.Put("api/AvailabilityReportApi", filter)["data"].Single();
+            Assert.Equal(10000m, (decimal)row["EligibleAR"]);
+            Assert.Equal(3300m, (decimal)row["NetAvailability"]);
+            Assert.NotEmpty(Api.Get("api/AvailabilityReportApi")["data"]["SubLoans"]);
+            Assert.Contains("Client " + tag, Export("api/AvailabilityReportApi"));
+        }
+
+        [Fact]
+        public void Ledger5_ManagementDashboard()
+        {
+            Assert.Equal(4700m, (decimal)Api.Put("api/ManagementDashBoardApi", filter)["data"]["Clients"].Single()["LoanBalance"]);
+            Assert.Contains("Client " + tag, Export("api/ManagementDashBoardApi"));
+            Assert.Contains("Total", Export("api/ManagementDashboardSummaryApi"));
+        }
+
+        [Fact]
+        public void Ledger6_CashTransactionDetail()
+        {
+            Assert.Equal(300m, (decimal)Api.Put("api/CashTransactionDetailApi", filter)["data"].Single()["Amount"]);
+            Assert.Contains("Collection", Export("api/CashTransactionDetailApi"));
+        }
+
+        [Fact]
+        public void Ledger7_TermChanges()
+        {
+            Api.Sql("INSERT INTO TermChange (InvoiceId, Status) SELECT Id, 'Approved' FROM Invoice WHERE InvoiceNo = 'I' || @tag", new { tag });
+            Assert.Contains(Api.Get("api/TermsChangeReportApi")["data"]["Extra"], s => (string)s["value"] == "Approved");
+            Assert.Equal("I" + tag, (string)Api.Post("api/TermsChangeReportApi", filter).Single()["InvoiceNo"]);
+            Assert.Contains("I" + tag, Export("api/TermsChangeReportExportApi"));
+        }
+
+        [Fact]
+        public void Ledger8_NOAReport()
+        {
+            Api.Sql("INSERT INTO ClientCustomer (ClientId, CustomerId, NOADate) VALUES (@client, @customer, current_date)", new { client, customer });
+            var list = Api.Put("api/NOAReportApi", new { ClientId = client, NOASent = true, Draw = 3 });
+            Assert.Equal(11000m, (decimal)list["data"].Single()["Balance"]);
+            Assert.Empty(Api.Put("api/NOAReportApi", new { ClientId = client, NOASent = false })["data"]);
+            Assert.Contains("Cust " + tag, Export("api/NOAReportApi"));
+        }
+
+        [Fact]
+        public void Ledger9_Verification()
+        {
+            Api.Sql("INSERT INTO Verification (ClientId, CustomerId, InvoiceId, ContactName) SELECT ClientId, CustomerId, Id, 'Ann' FROM Invoice WHERE ClientId = @client", new { client });
+            Assert.Equal(2, Api.Put("api/VerificationDetailApi", filter)["data"].Count());
+            Assert.Equal(11000m, (decimal)Api.Put("api/VerificationReportApi", filter)["data"].Single()["VerifiedAmount"]);
+            Assert.Contains("Ann", Export("api/VerificationDetailApi"));
+            Assert.Contains("Cust " + tag, Export("api/VerificationReportApi"));
+        }
+
+        [Fact]
+        public void Ledger10_ERSReports()
+        {
+            Assert.Equal(11000m, (decimal)Api.Put("api/ERS_C01ReportApi", filter)["data"].Single()["GrossAR"]);
+            Assert.Equal(2, Api.Put("api/ERS_T01ReportApi", filter)["ResponseObject"].Count());
+            Assert.StartsWith("PK", Export("api/ERS_C01ReportApi", new { ClientId = client, reportType = "Excel" }));
+            Assert.StartsWith("%PDF", Export("api/ERS_T01ReportApi"));
+        }
+    }
+}

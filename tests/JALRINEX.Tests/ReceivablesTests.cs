@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace JALRINEX.Tests
+{
+    public class ReceivablesTests
+    {
+        private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
+        private readonly int client;
+        private readonly int customer;
+
+        public ReceivablesTests()
+        {
+            client = Api.Scalar<int>("INSERT INTO Client (ClientNo, ClientName) VALUES (@tag, 'Client ' || @tag) RETURNING Id", new { tag });
+            customer = Api.Scalar<int>("INSERT INTO Customer (CustomerNo, CustomerName, Email) VALUES (@tag, 'Cust ' || @tag, @tag || '@example.com') RETURNING Id", new { tag });
+        }
+
+        private int Invoice(string no, int age, decimal amount, string extra = "", string values = "")
+        {
+            return Api.Scalar<int>($@"INSERT INTO Invoice (ClientId, CustomerId, InvoiceNo, InvoiceDate, DueDate, Amount{extra})
+                VALUES (@client, @customer, @no, current_date - @age, current_date - @age + 30, @amount{values}) RETURNING Id",
+                new { client, customer, no = no + tag, age, amount });
+        }
+
+        private string Export(string path, object body)
+        {
+            var response = Api.Send(HttpMethod.Post, path, body);
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            return response.Content.ReadAsStringAsync().Result;
+        }
+
+        private JToken Row(JToken rows)
+        {
+            return rows.Single(r => (int)r["CustomerId"] == customer);
+        }
+
+        [Fact]
+        public void Receivables1_ARAging()
+        {
+            Invoice("A", 10, 100);
+            Invoice("B", 80, 250);
+            Assert.Contains(Api.Get("api/ARAgingApi")["data"]["Clients"], c => (int)c["value"] == client);
+            var row = Row(Api.Put("api/ARAgingApi", new { ClientId = client })["data"]);
+            Assert.Equal(100m, (decimal)row["Current"]);
+            Assert.Equal(250m, (decimal)row["Days31To60"]);
+            Assert.Contains("B" + tag, Export("api/ARAgingApi", new { ClientId = client, reportType = "PDF" }) + Export("api/ClientAgingExportApi", new { ClientId = client, AsOfDate = DateTime.Today, reportType = "PDF", AssignmentNo = "null", InvoiceNo = "null" }));
+        }
+
+        [Fact]
+        public void Receivables2_InvoiceDateAging()
+        {
+            Invoice("A", 100, 70);
+            Assert.Equal(70m, (decimal)Row(Api.Put("api/InvoiceDateAgingApi", new { ClientId = client })["data"])["Days91To120"]);
+            Assert.Contains("Cust " + tag, Export("api/InvoiceDateAgingApi", new { ClientId = client }));
+        }
+
+        [Fact]
+        public void Receivables3_IneligibleInvoices()
+        {
+            Invoice("A", 5, 10);
+            Invoice("X", 5, 20, ", IsEligible, IneligibleCodeId", ", false, 7");
+            var rows = Api.Put("api/IneligibleInvoiceApi", new { ClientId = client, ReasonCode = "7" })["data"];
+            Assert.Equal("X" + tag, (string)rows.Single()["InvoiceNo"]);
+            Assert.Single(Api.Put("api/ClientIneligibleInvoiceApi", new { ClientId = client, ReasonCode = "0" })["data"]);
+            Assert.Contains("X" + tag, Export("api/ClientIneligibleInvoiceApi", new { ClientId = client, InvoiceNo = "null", ReasonCode = "null" }));
+        }
+
+        [Fact]
+        public void Receivables3_ClientVersionNeedsClient()
+        {
+            Assert.Equal(0, (int)Api.Put("api/ClientIneligibleInvoiceApi", new { ClientId = 0 })["Status"]);
+        }
+
+        [Fact]
+        public void Receivables4_ClientAging()
+        {
+            Invoice("A", 5, 10);
+            Invoice("B", 40, 30);
+            Assert.Equal("Cust " + tag, (string)Api.Get("api/ClientAgingApi?clientId=" + client).Single()["text"]);
+            var model = new { ClientId = client, AsOfDate = DateTime.Today, InvoiceNo = "B" + tag };
+            Assert.Equal(40m, (decimal)Row(Api.Post("api/ClientAgingApi", model))["Balance"]);
+            Assert.Equal(2, Api.Post("api/ClientAgingInvoiceApi", model).Count());
+            Assert.Equal(30m, (decimal)Row(Api.Post("api/ClientAgingFilteredApi", model))["Balance"]);
+            Assert.Equal(40, (int)Api.Put("api/ClientAgingFilteredApi", model).Single()["Days"]);
+        }
+
+        [Fact]
+        public void Receivables5_PaidInvoices()
+        {
+            Invoice("P", 20, 50, ", PaidAmount, PaidDate", ", 50, current_date");
+            Invoice("O", 20, 60);
+            Assert.Single(Api.Get("api/PaidInvoiceApi?clientId=" + client));
+            Assert.Equal(50m, (decimal)Api.Post("api/PaidInvoiceApi", new { ClientId = client }).Single()["PaidAmount"]);
+            Assert.Equal("P" + tag, (string)Api.Put("api/PaidInvoiceApi", new { ClientId = client, FromDate = DateTime.Today }).Single()["InvoiceNo"]);
+            Assert.Equal(1, (int)Api.Put("api/PaidInvoiceExportApi", new { ClientId = client }).Single()["InvoiceCount"]);
+            Assert.Contains("P" + tag, Export("api/PaidInvoiceExportApi", new { ClientId = client, reportType = "PDF" }));
+        }
+
+        [Fact]
+        public void Receivables6_NonFactoredInvoices()
+        {
+            Invoice("N", 3, 80, ", IsFactored", ", false");
+            Invoice("F", 3, 90);
+            Assert.Single(Api.Get("api/NonFactoredInvoiceFilteredListApi?ClientId=" + client));
+            Assert.Equal(80m, (decimal)Api.Put("api/NonFactoredInvoiceFilteredListApi", new { ClientId = client }).Single()["Amount"]);
+            Assert.Equal("N" + tag, (string)Api.Post("api/NonFactoredInvoiceFilteredListApi", new { ClientId = client }).Single()["InvoiceNo"]);
+            Assert.Contains("N" + tag, Export("api/NonFactoredInvoiceExportListApi", new { ClientId = client, reportType = "Excel" }));
+        }
+
+        [Fact]
+        public void Receivables7_OpenDiscount()
+        {
+            Invoice("D", 3, 100, ", DiscountAmount", ", 2");
+            Invoice("E", 3, 100);
+            Assert.Equal(2m, (decimal)Api.Put("api/OpenDiscountApi", new { ClientId = client })["data"].Single()["DiscountAmount"]);
+            Assert.Contains("D" + tag, Export("api/OpenDiscountApi", new { ClientId = client, InvoiceNo = "null" }) + Export("api/OpenDiscountExportApi", new { ClientId = client }));
+        }
+
+        [Fact]
+        public void Receivables8_CustomerAging()
+        {
+            Invoice("A", 150, 40);
+            Assert.Equal(40m, (decimal)Row(Api.Put("api/CustomerAgingApi", new { CustomerId = customer })["data"])["Over120"]);
+            Assert.Contains("Cust " + tag, Export("api/CustomerAgingApi", new { CustomerId = customer }));
+        }
+
+        [Fact]
+        public void Receivables9_ChargeBacks()
+        {
+            var invoice = Invoice("C", 3, 100);
+            Api.Sql("INSERT INTO LoanTransaction (ClientId, CustomerId, InvoiceId, TransactionType, ChargeBackType, Amount) VALUES (@client, @customer, @invoice, 'ChargeBack', 1, 45)", new { client, customer, invoice });
+            Assert.Equal(2, Api.Get("api/ChargeBackApi")["data"]["Extra"].Count());
+            Assert.Equal("C" + tag, (string)Api.Put("api/ChargeBackApi", new { ClientId = client, ChargeBackType = 1 }).Single()["InvoiceNo"]);
+            Assert.Empty(Api.Put("api/ChargeBackApi", new { ClientId = client, ChargeBackType = 2 }));
+            Assert.Equal(customer.ToString(), (string)Api.Get("api/ChargeBackCustomerLookUpApi/GetChargeBackCustomerNameLookUp?clientId=" + client).Single()["value"]);
+            Assert.Equal(45m, (decimal)Api.Get("api/ChargeBackCustomerLookUpApi/GetChargeBackFilteredCustomerList?ClientId=" + client).Single()["Amount"]);
+            Assert.Single(Api.Get("api/ChargeBackCustomerLookUpApi/GetChargeBackFilteredInvoiceList?ClientId=" + client));
+            Assert.Contains("C" + tag, Export("api/ChargeBackCustomerLookUpApi", new { ClientId = client, reportType = "Excel" }) + Export("api/ChargeBackApi", new { ClientId = client }));
+        }
+
+        [Fact]
+        public void Receivables10_Surcharge()
+        {
+            Api.Sql("INSERT INTO LoanTransaction (ClientId, TransactionType, Amount, TransactionDate) VALUES (@client, 'Surcharge', 12, current_date - 1), (@client, 'Surcharge', 8, current_date)", new { client });
+            Assert.Equal(20m, (decimal)Api.Put("api/SurchargeReportApi", new { ClientId = client })["data"].Single()["SurchargeAmount"]);
+            Assert.Equal(12m, (decimal)Api.Put("api/SurchargeReportOnClientListApi", new { ClientId = client, AsOfDate = DateTime.Today.AddDays(-1) })["ResponseObject"].Single()["SurchargeAmount"]);
+            Assert.Contains("Client " + tag, Export("api/SurchargeReportApi", new { ClientId = client }) + Export("api/SurchargeReportOnClientListApi", new { ClientId = client, ReportType = "PDF" }));
+        }
+
+        [Fact]
+        public void Receivables11_CustomerStatement()
+        {
+            Invoice("S", 3, 75);
+            Assert.Contains("S" + tag, Export("api/CustomerStatementApi", new { CustomerId = customer, CustomerName = "Cust " + tag }));
+            Assert.Contains(Directory.GetFiles("/tmp/jalrinex-mail"), f => File.ReadAllText(f).Contains(tag + "@example.com"));
+        }
+
+        [Fact]
+        public void Receivables11_StatementWithoutInvoicesIsNotFound()
+        {
+            Assert.Equal(HttpStatusCode.NotFound, Api.Send(HttpMethod.Post, "api/CustomerStatementApi", new { CustomerId = customer, CustomerName = "x" }).StatusCode);
+        }
+    }
+}
