@@ -29,10 +29,9 @@ namespace JALRINEX.Business
             return ReportKit.Export("Open Discount", filter.reportType, "OpenDiscountDataSet", Rows(filter), "rptOpenDiscountClient.rdlc");
         }
 
-        private static List<OpenDiscountListModel> Rows(OpenDiscountSearchModel filter)
+        private static List<ClientAgingListModel> Rows(OpenDiscountSearchModel filter)
         {
-            return DbHelper.Query<OpenDiscountListModel>(@"SELECT i.ClientId, c.ClientName, cu.CustomerName, i.InvoiceNo, i.InvoiceDate, i.DueDate,
-                    i.Amount, i.Amount - i.PaidAmount Balance, i.DiscountAmount
+            return DbHelper.Query<ClientAgingListModel>(@"SELECT i.ClientId, c.ClientName, cu.CustomerName, i.InvoiceNo, i.InvoiceDate, i.DueDate, i.Amount, i.Amount - i.PaidAmount Balance, i.DiscountAmount
                 FROM Invoice i JOIN Client c ON c.Id = i.ClientId LEFT JOIN Customer cu ON cu.Id = i.CustomerId
                 WHERE i.DiscountAmount > 0 AND i.Amount > i.PaidAmount
                   AND (@ClientId = 0 OR i.ClientId = @ClientId) AND (@CustomerId = 0 OR i.CustomerId = @CustomerId)

@@ -64,8 +64,7 @@ namespace JALRINEX.Business
             {
                 TransactionCount = rows.Count,
                 TotalDebit = rows.Sum(r => r.Debit),
-                TotalCredit = rows.Sum(r => r.Credit),
-                NetAmount = rows.Sum(r => r.Debit - r.Credit)
+                TotalCredit = rows.Sum(r => r.Credit)
             };
         }
 

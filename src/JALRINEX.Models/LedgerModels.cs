@@ -107,7 +107,6 @@ namespace JALRINEX.Models
         public int TransactionCount { get; set; }
         public decimal TotalDebit { get; set; }
         public decimal TotalCredit { get; set; }
-        public decimal NetAmount { get; set; }
     }
 
     public class TransactionReversalModel : UserIdentity

@@ -95,6 +95,7 @@ namespace JALRINEX.Models
         public decimal Days61To90 { get; set; }
         public decimal Days91To120 { get; set; }
         public decimal Over120 { get; set; }
+        public decimal DiscountAmount { get; set; }
     }
 
     public class PaidInvoiceModel
@@ -157,19 +158,6 @@ namespace JALRINEX.Models
         public int SurchargeCount { get; set; }
         public decimal SurchargeAmount { get; set; }
         public string ReportType { get; set; }
-    }
-
-    public class OpenDiscountListModel
-    {
-        public int ClientId { get; set; }
-        public string ClientName { get; set; }
-        public string CustomerName { get; set; }
-        public string InvoiceNo { get; set; }
-        public DateTime InvoiceDate { get; set; }
-        public DateTime? DueDate { get; set; }
-        public decimal Amount { get; set; }
-        public decimal Balance { get; set; }
-        public decimal DiscountAmount { get; set; }
     }
 
     public class CustomerStatementModel

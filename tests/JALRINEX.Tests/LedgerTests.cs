@@ -25,9 +25,11 @@ namespace JALRINEX.Tests
             filter = new { ClientId = client, reportType = "PDF", Length = 10 };
         }
 
+        private JToken Data(string api) => Api.Put("api/" + api, filter)["data"];
+
         private string Export(string path, object body = null)
         {
-            var response = Api.Send(HttpMethod.Post, path, body ?? filter);
+            var response = Api.Send(HttpMethod.Post, "api/" + path, body ?? filter);
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             return response.Content.ReadAsStringAsync().Result;
         }
@@ -37,11 +39,11 @@ namespace JALRINEX.Tests
         {
             Assert.Contains(Api.Get("api/TransactionReportApi")["data"]["Extra"], t => (string)t["text"] == "Collection");
             Assert.NotEmpty(Api.Get("api/TransactionReportApi?typeId=" + Api.Scalar<int>("SELECT Id FROM TransactionType WHERE TypeName = 'Fee'"))["data"]["FeeTypes"]);
-            var rows = Api.Put("api/TransactionReportApi", filter)["data"];
+            var rows = Data("TransactionReportApi");
             Assert.Equal(4700m, (decimal)rows.Last()["Balance"]);
             Assert.Equal(300m, (decimal)Api.Put("api/TransactionExportApi", filter)["TotalCredit"]);
             Assert.Equal(2, Api.Post("api/TransactionReportClientApi", filter)["data"].Count());
-            Assert.Contains("Collection", Export("api/TransactionExportApi") + Export("api/ClientTransactionExportApi"));
+            Assert.Contains("Collection", Export("TransactionExportApi") + Export("ClientTransactionExportApi"));
         }
 
         [Fact]
@@ -50,49 +52,49 @@ namespace JALRINEX.Tests
             var id = Api.Scalar<int>("SELECT Id FROM LoanTransaction WHERE ClientId = @client AND TransactionType = 'Collection'", new { client });
             Assert.Equal(1, (int)Api.Post("api/TransactionReportApi", new { TransactionId = id, UserId = 1 })["Status"]);
             Assert.True(Api.Scalar<bool>("SELECT IsReversed FROM LoanTransaction WHERE Id = @id", new { id }));
-            Assert.Equal(5000m, (decimal)Api.Put("api/TransactionReportApi", filter)["data"].Last()["Balance"]);
+            Assert.Equal(5000m, (decimal)Data("TransactionReportApi").Last()["Balance"]);
             Assert.Equal(0, (int)Api.Post("api/TransactionReportApi", new { TransactionId = id, UserId = 1 })["Status"]);
         }
 
         [Fact]
         public void Ledger2_TransactionSummary()
         {
-            Assert.Equal(5000m, (decimal)Api.Put("api/TransactionSummaryApi", filter)["data"].Single(r => (string)r["TransactionType"] == "Advance")["Amount"]);
-            Assert.Equal(2, Api.Put("api/ClientTransactionSummaryApi", filter)["data"].Count());
+            Assert.Equal(5000m, (decimal)Data("TransactionSummaryApi").Single(r => (string)r["TransactionType"] == "Advance")["Amount"]);
+            Assert.Equal(2, Data("ClientTransactionSummaryApi").Count());
             Assert.Equal(1, (int)Api.Put("api/ClientTransactionReportApi", filter)["Status"]);
-            Assert.Contains("Advance", Export("api/TransactionSummaryApi") + Export("api/ClientTransactionSummaryApi") + Export("api/ClientTransactionReportApi"));
+            Assert.Contains("Advance", Export("TransactionSummaryApi") + Export("ClientTransactionSummaryApi") + Export("ClientTransactionReportApi"));
         }
 
         [Fact]
         public void Ledger3_LoanLedger()
         {
             Assert.Equal(4700m, (decimal)Api.Put("api/LoanLedgerReportApi", new { SubLoanId = subLoan })["data"]["Ledger"].Last()["Balance"]);
-            Assert.Contains("4700", Export("api/LoanLedgerExportApi", new { SubLoanId = subLoan, SubLoanNo = tag }));
+            Assert.Contains("4700", Export("LoanLedgerExportApi", new { SubLoanId = subLoan, SubLoanNo = tag }));
         }
 
         [Fact]
         public void Ledger4_AvailabilityReport()
         {
-            var row = Api.Put("api/AvailabilityReportApi", filter)["data"].Single();
+            var row = Data("AvailabilityReportApi").Single();
             Assert.Equal(10000m, (decimal)row["EligibleAR"]);
             Assert.Equal(3300m, (decimal)row["NetAvailability"]);
             Assert.NotEmpty(Api.Get("api/AvailabilityReportApi")["data"]["SubLoans"]);
-            Assert.Contains("Client " + tag, Export("api/AvailabilityReportApi"));
+            Assert.Contains("Client " + tag, Export("AvailabilityReportApi"));
         }
 
         [Fact]
         public void Ledger5_ManagementDashboard()
         {
-            Assert.Equal(4700m, (decimal)Api.Put("api/ManagementDashBoardApi", filter)["data"]["Clients"].Single()["LoanBalance"]);
-            Assert.Contains("Client " + tag, Export("api/ManagementDashBoardApi"));
-            Assert.Contains("Total", Export("api/ManagementDashboardSummaryApi"));
+            Assert.Equal(4700m, (decimal)Data("ManagementDashBoardApi")["Clients"].Single()["LoanBalance"]);
+            Assert.Contains("Client " + tag, Export("ManagementDashBoardApi"));
+            Assert.Contains("Total", Export("ManagementDashboardSummaryApi"));
         }
 
         [Fact]
         public void Ledger6_CashTransactionDetail()
         {
-            Assert.Equal(300m, (decimal)Api.Put("api/CashTransactionDetailApi", filter)["data"].Single()["Amount"]);
-            Assert.Contains("Collection", Export("api/CashTransactionDetailApi"));
+            Assert.Equal(300m, (decimal)Data("CashTransactionDetailApi").Single()["Amount"]);
+            Assert.Contains("Collection", Export("CashTransactionDetailApi"));
         }
 
         [Fact]
@@ -101,7 +103,7 @@ namespace JALRINEX.Tests
             Api.Sql("INSERT INTO TermChange (InvoiceId, Status) SELECT Id, 'Approved' FROM Invoice WHERE InvoiceNo = 'I' || @tag", new { tag });
             Assert.Contains(Api.Get("api/TermsChangeReportApi")["data"]["Extra"], s => (string)s["value"] == "Approved");
             Assert.Equal("I" + tag, (string)Api.Post("api/TermsChangeReportApi", filter).Single()["InvoiceNo"]);
-            Assert.Contains("I" + tag, Export("api/TermsChangeReportExportApi"));
+            Assert.Contains("I" + tag, Export("TermsChangeReportExportApi"));
         }
 
         [Fact]
@@ -111,26 +113,26 @@ namespace JALRINEX.Tests
             var list = Api.Put("api/NOAReportApi", new { ClientId = client, NOASent = true, Draw = 3 });
             Assert.Equal(11000m, (decimal)list["data"].Single()["Balance"]);
             Assert.Empty(Api.Put("api/NOAReportApi", new { ClientId = client, NOASent = false })["data"]);
-            Assert.Contains("Cust " + tag, Export("api/NOAReportApi"));
+            Assert.Contains("Cust " + tag, Export("NOAReportApi"));
         }
 
         [Fact]
         public void Ledger9_Verification()
         {
             Api.Sql("INSERT INTO Verification (ClientId, CustomerId, InvoiceId, ContactName) SELECT ClientId, CustomerId, Id, 'Ann' FROM Invoice WHERE ClientId = @client", new { client });
-            Assert.Equal(2, Api.Put("api/VerificationDetailApi", filter)["data"].Count());
-            Assert.Equal(11000m, (decimal)Api.Put("api/VerificationReportApi", filter)["data"].Single()["VerifiedAmount"]);
-            Assert.Contains("Ann", Export("api/VerificationDetailApi"));
-            Assert.Contains("Cust " + tag, Export("api/VerificationReportApi"));
+            Assert.Equal(2, Data("VerificationDetailApi").Count());
+            Assert.Equal(11000m, (decimal)Data("VerificationReportApi").Single()["VerifiedAmount"]);
+            Assert.Contains("Ann", Export("VerificationDetailApi"));
+            Assert.Contains("Cust " + tag, Export("VerificationReportApi"));
         }
 
         [Fact]
         public void Ledger10_ERSReports()
         {
-            Assert.Equal(11000m, (decimal)Api.Put("api/ERS_C01ReportApi", filter)["data"].Single()["GrossAR"]);
+            Assert.Equal(11000m, (decimal)Data("ERS_C01ReportApi").Single()["GrossAR"]);
             Assert.Equal(2, Api.Put("api/ERS_T01ReportApi", filter)["ResponseObject"].Count());
-            Assert.StartsWith("PK", Export("api/ERS_C01ReportApi", new { ClientId = client, reportType = "Excel" }));
-            Assert.StartsWith("%PDF", Export("api/ERS_T01ReportApi"));
+            Assert.StartsWith("PK", Export("ERS_C01ReportApi", new { ClientId = client, reportType = "Excel" }));
+            Assert.StartsWith("%PDF", Export("ERS_T01ReportApi"));
         }
     }
 }

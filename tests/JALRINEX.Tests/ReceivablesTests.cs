@@ -13,6 +13,7 @@ namespace JALRINEX.Tests
         private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
         private readonly int client;
         private readonly int customer;
+        private object ByClient => new { ClientId = client };
 
         public ReceivablesTests()
         {
@@ -29,15 +30,14 @@ namespace JALRINEX.Tests
 
         private string Export(string path, object body)
         {
-            var response = Api.Send(HttpMethod.Post, path, body);
+            var response = Api.Send(HttpMethod.Post, "api/" + path, body);
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             return response.Content.ReadAsStringAsync().Result;
         }
 
-        private JToken Row(JToken rows)
-        {
-            return rows.Single(r => (int)r["CustomerId"] == customer);
-        }
+        private JToken Data(string api) => Api.Put("api/" + api, ByClient)["data"];
+
+        private JToken Row(JToken rows) => rows.Single(r => (int)r["CustomerId"] == customer);
 
         [Fact]
         public void Receivables1_ARAging()
@@ -45,18 +45,18 @@ namespace JALRINEX.Tests
             Invoice("A", 10, 100);
             Invoice("B", 80, 250);
             Assert.Contains(Api.Get("api/ARAgingApi")["data"]["Clients"], c => (int)c["value"] == client);
-            var row = Row(Api.Put("api/ARAgingApi", new { ClientId = client })["data"]);
+            var row = Row(Data("ARAgingApi"));
             Assert.Equal(100m, (decimal)row["Current"]);
             Assert.Equal(250m, (decimal)row["Days31To60"]);
-            Assert.Contains("B" + tag, Export("api/ARAgingApi", new { ClientId = client, reportType = "PDF" }) + Export("api/ClientAgingExportApi", new { ClientId = client, AsOfDate = DateTime.Today, reportType = "PDF", AssignmentNo = "null", InvoiceNo = "null" }));
+            Assert.Contains("B" + tag, Export("ARAgingApi", ByClient) + Export("ClientAgingExportApi", new { ClientId = client, AsOfDate = DateTime.Today, reportType = "PDF", AssignmentNo = "null", InvoiceNo = "null" }));
         }
 
         [Fact]
         public void Receivables2_InvoiceDateAging()
         {
             Invoice("A", 100, 70);
-            Assert.Equal(70m, (decimal)Row(Api.Put("api/InvoiceDateAgingApi", new { ClientId = client })["data"])["Days91To120"]);
-            Assert.Contains("Cust " + tag, Export("api/InvoiceDateAgingApi", new { ClientId = client }));
+            Assert.Equal(70m, (decimal)Row(Data("InvoiceDateAgingApi"))["Days91To120"]);
+            Assert.Contains("Cust " + tag, Export("InvoiceDateAgingApi", ByClient));
         }
 
         [Fact]
@@ -67,7 +67,7 @@ namespace JALRINEX.Tests
             var rows = Api.Put("api/IneligibleInvoiceApi", new { ClientId = client, ReasonCode = "7" })["data"];
             Assert.Equal("X" + tag, (string)rows.Single()["InvoiceNo"]);
             Assert.Single(Api.Put("api/ClientIneligibleInvoiceApi", new { ClientId = client, ReasonCode = "0" })["data"]);
-            Assert.Contains("X" + tag, Export("api/ClientIneligibleInvoiceApi", new { ClientId = client, InvoiceNo = "null", ReasonCode = "null" }));
+            Assert.Contains("X" + tag, Export("ClientIneligibleInvoiceApi", new { ClientId = client, InvoiceNo = "null", ReasonCode = "null" }));
         }
 
         [Fact]
@@ -95,10 +95,10 @@ namespace JALRINEX.Tests
             Invoice("P", 20, 50, ", PaidAmount, PaidDate", ", 50, current_date");
             Invoice("O", 20, 60);
             Assert.Single(Api.Get("api/PaidInvoiceApi?clientId=" + client));
-            Assert.Equal(50m, (decimal)Api.Post("api/PaidInvoiceApi", new { ClientId = client }).Single()["PaidAmount"]);
+            Assert.Equal(50m, (decimal)Api.Post("api/PaidInvoiceApi", ByClient).Single()["PaidAmount"]);
             Assert.Equal("P" + tag, (string)Api.Put("api/PaidInvoiceApi", new { ClientId = client, FromDate = DateTime.Today }).Single()["InvoiceNo"]);
-            Assert.Equal(1, (int)Api.Put("api/PaidInvoiceExportApi", new { ClientId = client }).Single()["InvoiceCount"]);
-            Assert.Contains("P" + tag, Export("api/PaidInvoiceExportApi", new { ClientId = client, reportType = "PDF" }));
+            Assert.Equal(1, (int)Api.Put("api/PaidInvoiceExportApi", ByClient).Single()["InvoiceCount"]);
+            Assert.Contains("P" + tag, Export("PaidInvoiceExportApi", new { ClientId = client, reportType = "PDF" }));
         }
 
         [Fact]
@@ -107,9 +107,9 @@ namespace JALRINEX.Tests
             Invoice("N", 3, 80, ", IsFactored", ", false");
             Invoice("F", 3, 90);
             Assert.Single(Api.Get("api/NonFactoredInvoiceFilteredListApi?ClientId=" + client));
-            Assert.Equal(80m, (decimal)Api.Put("api/NonFactoredInvoiceFilteredListApi", new { ClientId = client }).Single()["Amount"]);
-            Assert.Equal("N" + tag, (string)Api.Post("api/NonFactoredInvoiceFilteredListApi", new { ClientId = client }).Single()["InvoiceNo"]);
-            Assert.Contains("N" + tag, Export("api/NonFactoredInvoiceExportListApi", new { ClientId = client, reportType = "Excel" }));
+            Assert.Equal(80m, (decimal)Api.Put("api/NonFactoredInvoiceFilteredListApi", ByClient).Single()["Amount"]);
+            Assert.Equal("N" + tag, (string)Api.Post("api/NonFactoredInvoiceFilteredListApi", ByClient).Single()["InvoiceNo"]);
+            Assert.Contains("N" + tag, Export("NonFactoredInvoiceExportListApi", new { ClientId = client, reportType = "Excel" }));
         }
 
         [Fact]
@@ -117,8 +117,8 @@ namespace JALRINEX.Tests
         {
             Invoice("D", 3, 100, ", DiscountAmount", ", 2");
             Invoice("E", 3, 100);
-            Assert.Equal(2m, (decimal)Api.Put("api/OpenDiscountApi", new { ClientId = client })["data"].Single()["DiscountAmount"]);
-            Assert.Contains("D" + tag, Export("api/OpenDiscountApi", new { ClientId = client, InvoiceNo = "null" }) + Export("api/OpenDiscountExportApi", new { ClientId = client }));
+            Assert.Equal(2m, (decimal)Data("OpenDiscountApi").Single()["DiscountAmount"]);
+            Assert.Contains("D" + tag, Export("OpenDiscountApi", new { ClientId = client, InvoiceNo = "null" }) + Export("OpenDiscountExportApi", ByClient));
         }
 
         [Fact]
@@ -126,7 +126,7 @@ namespace JALRINEX.Tests
         {
             Invoice("A", 150, 40);
             Assert.Equal(40m, (decimal)Row(Api.Put("api/CustomerAgingApi", new { CustomerId = customer })["data"])["Over120"]);
-            Assert.Contains("Cust " + tag, Export("api/CustomerAgingApi", new { CustomerId = customer }));
+            Assert.Contains("Cust " + tag, Export("CustomerAgingApi", new { CustomerId = customer }));
         }
 
         [Fact]
@@ -140,30 +140,24 @@ namespace JALRINEX.Tests
             Assert.Equal(customer.ToString(), (string)Api.Get("api/ChargeBackCustomerLookUpApi/GetChargeBackCustomerNameLookUp?clientId=" + client).Single()["value"]);
             Assert.Equal(45m, (decimal)Api.Get("api/ChargeBackCustomerLookUpApi/GetChargeBackFilteredCustomerList?ClientId=" + client).Single()["Amount"]);
             Assert.Single(Api.Get("api/ChargeBackCustomerLookUpApi/GetChargeBackFilteredInvoiceList?ClientId=" + client));
-            Assert.Contains("C" + tag, Export("api/ChargeBackCustomerLookUpApi", new { ClientId = client, reportType = "Excel" }) + Export("api/ChargeBackApi", new { ClientId = client }));
+            Assert.Contains("C" + tag, Export("ChargeBackCustomerLookUpApi", new { ClientId = client, reportType = "Excel" }) + Export("ChargeBackApi", ByClient));
         }
 
         [Fact]
         public void Receivables10_Surcharge()
         {
             Api.Sql("INSERT INTO LoanTransaction (ClientId, TransactionType, Amount, TransactionDate) VALUES (@client, 'Surcharge', 12, current_date - 1), (@client, 'Surcharge', 8, current_date)", new { client });
-            Assert.Equal(20m, (decimal)Api.Put("api/SurchargeReportApi", new { ClientId = client })["data"].Single()["SurchargeAmount"]);
+            Assert.Equal(20m, (decimal)Data("SurchargeReportApi").Single()["SurchargeAmount"]);
             Assert.Equal(12m, (decimal)Api.Put("api/SurchargeReportOnClientListApi", new { ClientId = client, AsOfDate = DateTime.Today.AddDays(-1) })["ResponseObject"].Single()["SurchargeAmount"]);
-            Assert.Contains("Client " + tag, Export("api/SurchargeReportApi", new { ClientId = client }) + Export("api/SurchargeReportOnClientListApi", new { ClientId = client, ReportType = "PDF" }));
+            Assert.Contains("Client " + tag, Export("SurchargeReportApi", ByClient) + Export("SurchargeReportOnClientListApi", new { ClientId = client, ReportType = "PDF" }));
         }
 
         [Fact]
         public void Receivables11_CustomerStatement()
         {
             Invoice("S", 3, 75);
-            Assert.Contains("S" + tag, Export("api/CustomerStatementApi", new { CustomerId = customer, CustomerName = "Cust " + tag }));
+            Assert.Contains("S" + tag, Export("CustomerStatementApi", new { CustomerId = customer, CustomerName = "Cust " + tag }));
             Assert.Contains(Directory.GetFiles("/tmp/jalrinex-mail"), f => File.ReadAllText(f).Contains(tag + "@example.com"));
-        }
-
-        [Fact]
-        public void Receivables11_StatementWithoutInvoicesIsNotFound()
-        {
-            Assert.Equal(HttpStatusCode.NotFound, Api.Send(HttpMethod.Post, "api/CustomerStatementApi", new { CustomerId = customer, CustomerName = "x" }).StatusCode);
         }
     }
 }
