@@ -68,7 +68,7 @@ start() {
     sed -e "s#__RUN__#$RUN#g" -e "s#__PORT__#$PORT#g" -e "s#__FCGI__#$FCGI#g" -e "s#__WEB__#$WEB#g" nginx.conf > "$RUN/nginx.conf"
     (cd "$WEB" && nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$FCGI > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid")
     nginx -c "$RUN/nginx.conf" -p "$RUN"
-    until curl -s -o /dev/null "http://127.0.0.1:$PORT/"; do sleep 1; done
+    until [[ "$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/api/")" =~ ^[1-4] ]]; do sleep 1; done
     echo "JALRINEX API on http://127.0.0.1:$PORT/api/"
 }
 
@@ -79,6 +79,7 @@ stop() {
             rm -f "$RUN/$p.pid"
         fi
     done
+    pkill -f "socket=tcp:127.0.0.1:$FCGI" || true
 }
 
 run_tests() {

@@ -25,17 +25,6 @@ SELECT t.Id, v.SubTypeName, v.IsFee FROM (VALUES ('Advance', 'Wire', false), ('A
     ('Fee', 'Wire Fee', true), ('Fee', 'Audit Fee', true), ('Fee', 'Late Fee', true)) v(TypeName, SubTypeName, IsFee)
 JOIN TransactionType t ON t.TypeName = v.TypeName;
 
-CREATE TABLE IF NOT EXISTS TermChange (
-    Id serial primary key,
-    InvoiceId int NOT NULL,
-    OldTermsId int,
-    NewTermsId int,
-    OldDueDate date,
-    NewDueDate date,
-    Status varchar(30) NOT NULL DEFAULT 'Pending',
-    ChangeDate date NOT NULL DEFAULT current_date
-);
-
 CREATE TABLE IF NOT EXISTS Verification (
     Id serial primary key,
     ClientId int NOT NULL,

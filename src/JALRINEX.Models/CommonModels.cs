@@ -23,6 +23,7 @@ namespace JALRINEX.Models
         public int Id { get; set; }
         public int Status { get; set; }
         public string Message { get; set; }
+        public object ResponseObject { get; set; }
     }
 
     public class ResultModel
@@ -42,6 +43,7 @@ namespace JALRINEX.Models
     {
         public List<int> Ids { get; set; }
         public int UserId { get; set; }
+        public int CreatedBy { get; set; }
         public string Comment { get; set; }
     }
 
