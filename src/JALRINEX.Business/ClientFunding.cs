@@ -99,7 +99,7 @@ namespace JALRINEX.Business
         {
             return DbHelper.Scalar<decimal>(@"SELECT LEAST(s.CreditLimit, s.AdvanceRate / 100 * COALESCE((SELECT SUM(i.Amount - i.PaidAmount) FROM Invoice i
                     WHERE i.ClientId = s.ClientId AND COALESCE(i.SubLoanId, s.Id) = s.Id AND i.IsFactored AND i.IsEligible AND i.Amount > i.PaidAmount), 0))
-                - COALESCE((SELECT SUM(t.Amount) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND NOT t.IsReversed), 0)
+                - COALESCE((SELECT SUM(" + Ledger.Signed + @") FROM LoanTransaction t WHERE t.SubLoanId = s.Id), 0)
                 - COALESCE((SELECT SUM(f.Amount + f.FeeAmount) FROM ClientFunding f WHERE f.SubLoanId = s.Id AND f.Status IN ('Pending', 'ApprovedI')), 0)
                 FROM SubLoan s WHERE s.Id = @Id AND s.ClientId = @ClientId", new { Id = subloanSetupId, ClientId = clientId });
         }

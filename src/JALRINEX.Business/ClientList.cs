@@ -20,7 +20,7 @@ namespace JALRINEX.Business
     /// </summary>
     public class ClientList : IClientList
     {
-        internal const string Balances = "(SELECT SubLoanId, SUM(Amount) AS Balance FROM LoanTransaction WHERE NOT IsReversed GROUP BY SubLoanId)";
+        internal const string Balances = "(SELECT t.SubLoanId, SUM(" + Ledger.Signed + ") AS Balance FROM LoanTransaction t GROUP BY t.SubLoanId)";
 
         private const string ListSql = @"SELECT c.Id AS ClientId, c.ClientNo, c.ClientName, s.Id AS SubLoanId, s.SubLoanNo, s.SubLoanName, s.LoanTypeId,
                 c.ClientTypeId, c.AccountExecutiveId, s.CreditLimit, COALESCE(b.Balance, 0) AS LoanBalance, s.Status
@@ -32,7 +32,7 @@ namespace JALRINEX.Business
         /// <summary>Interest per sub-loan in a period: interest transactions, the minimum interest fee, and the balance at the end.</summary>
         internal const string InterestSql = @"SELECT *, GREATEST(InterestAmount, MinimumInterestFee) AS InterestDue FROM (
             SELECT c.Id AS ClientId, c.ClientName, s.Id AS SubLoanId, s.SubLoanNo, s.SubLoanName, s.InterestRate, s.MinimumInterestFee{0},
-                COALESCE((SELECT SUM(t.Amount) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND NOT t.IsReversed AND t.TransactionDate <= @ToDate), 0) AS LoanBalance,
+                COALESCE((SELECT SUM(" + Ledger.Signed + @") FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND t.TransactionDate <= @ToDate), 0) AS LoanBalance,
                 COALESCE((SELECT SUM(t.Amount) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND NOT t.IsReversed AND t.TransactionType = 'Interest'
                     AND t.TransactionDate BETWEEN @FromDate AND @ToDate), 0) AS InterestAmount
             FROM SubLoan s JOIN Client c ON c.Id = s.ClientId {1}

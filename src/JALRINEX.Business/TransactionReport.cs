@@ -118,7 +118,7 @@ namespace JALRINEX.Business
             var id = DbHelper.Scalar<int?>(@"WITH o AS (UPDATE LoanTransaction SET IsReversed = true
                     WHERE Id = @TransactionId AND NOT IsReversed AND ReversalOfId IS NULL RETURNING *)
                 INSERT INTO LoanTransaction (ClientId, SubLoanId, CustomerId, InvoiceId, TransactionType, FeeTypeId, Amount, Description, IsReversed, ReversalOfId, CreatedBy)
-                SELECT ClientId, SubLoanId, CustomerId, InvoiceId, TransactionType, FeeTypeId, -Amount, 'Reversal: ' || COALESCE(@Reason, Description, ''), false, Id, @UserId FROM o
+                SELECT ClientId, SubLoanId, CustomerId, InvoiceId, TransactionType, FeeTypeId, -Amount, 'Reversal: ' || COALESCE(@Reason, Description, ''), true, Id, @UserId FROM o
                 RETURNING Id", reversal);
             return id == null
                 ? new ResponseModel { Status = 0, Message = "Transaction not found or already reversed" }
@@ -142,7 +142,7 @@ namespace JALRINEX.Business
     /// <summary>Transaction and collateral queries the ledger reports share.</summary>
     internal static class Ledger
     {
-        public const string Signed = "t.Amount * COALESCE((SELECT tt.Sign FROM TransactionType tt WHERE tt.TypeName = t.TransactionType), 1)";
+        public const string Signed = "CASE WHEN t.IsReversed THEN 0 ELSE t.Amount * COALESCE((SELECT tt.Sign FROM TransactionType tt WHERE tt.TypeName = t.TransactionType), 1) END";
         public const string Scope = @"(@ClientId = 0 OR t.ClientId = @ClientId) AND (@SubLoanId = 0 OR t.SubLoanId = @SubLoanId)
             AND (@CustomerId = 0 OR t.CustomerId = @CustomerId) AND t.TransactionDate <= @EndDate";
         public const string Period = "(COALESCE(@TransactionType, '') = '' OR t.TransactionType = @TransactionType) AND (@StartDate::date IS NULL OR t.TransactionDate >= @StartDate)";
@@ -177,7 +177,7 @@ namespace JALRINEX.Business
         public static List<ERS_C01ReportListModel> Position(LedgerFilterModel filter, string groupBy = null)
         {
             const string open = "SELECT SUM(i.Amount - i.PaidAmount) FROM Invoice i WHERE i.SubLoanId = s.Id AND i.IsFactored AND i.Amount > i.PaidAmount AND i.InvoiceDate <= @AsOf";
-            const string moved = "SELECT SUM(t.Amount) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND (@StartDate::date IS NULL OR t.TransactionDate >= @StartDate) AND t.TransactionDate <= @AsOf AND t.TransactionType = ";
+            const string moved = "SELECT SUM(t.Amount) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND NOT t.IsReversed AND (@StartDate::date IS NULL OR t.TransactionDate >= @StartDate) AND t.TransactionDate <= @AsOf AND t.TransactionType = ";
             var rows = $@"SELECT s.ClientId, c.ClientNo, c.ClientName, s.Id SubLoanId, s.SubLoanNo, s.CreditLimit, s.AdvanceRate,
                     COALESCE(({open}), 0) GrossAR, COALESCE(({open} AND NOT i.IsEligible), 0) Ineligible,
                     COALESCE((SELECT SUM({Signed}) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND t.TransactionDate <= @AsOf), 0) LoanBalance,
