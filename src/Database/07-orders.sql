@@ -24,16 +24,15 @@ CREATE TABLE AssignmentDocumentType (
 );
 INSERT INTO AssignmentDocumentType (DocumentType) VALUES ('Invoice'), ('Credit Memo'), ('Bill of Lading'), ('Purchase Order');
 
-CREATE TABLE IF NOT EXISTS Terms (Id serial primary key);
-ALTER TABLE Terms ADD COLUMN IF NOT EXISTS TermName varchar(100);
-ALTER TABLE Terms ADD COLUMN IF NOT EXISTS Days int NOT NULL DEFAULT 0;
-ALTER TABLE Terms ADD COLUMN IF NOT EXISTS DiscountPercent numeric(9,4);
-ALTER TABLE Terms ADD COLUMN IF NOT EXISTS DiscountDays int;
-ALTER TABLE Terms ADD COLUMN IF NOT EXISTS IsActive boolean NOT NULL DEFAULT true;
+CREATE TABLE Terms (
+    Id serial primary key,
+    TermName varchar(100) NOT NULL,
+    Days int NOT NULL DEFAULT 0,
+    DiscountPercent numeric(9,4),
+    DiscountDays int,
+    IsActive boolean NOT NULL DEFAULT true
+);
 INSERT INTO Terms (TermName, Days, DiscountPercent, DiscountDays) VALUES ('Net 30', 30, NULL, NULL), ('2% 10 Net 30', 30, 2, 10);
-
-CREATE TABLE IF NOT EXISTS AccountExecutive (Id serial primary key);
-ALTER TABLE AccountExecutive ADD COLUMN IF NOT EXISTS AccountExecutiveName varchar(200);
 
 ALTER TABLE Orders ADD COLUMN IF NOT EXISTS ShipDate date;
 ALTER TABLE Orders ADD COLUMN IF NOT EXISTS TermsId int;

@@ -28,7 +28,7 @@ namespace JALRINEX.Business
                 a.DocumentTypeId, d.DocumentType, a.Comments, a.ApproverNotes, a.ArchivedDate, a.Status <> 'New' AS IsSubmitted,
                 (SELECT count(*) FROM Invoice i WHERE i.AssignmentId = a.Id)::int AS InvoiceCount,
                 COALESCE((SELECT sum(i.Amount) FROM Invoice i WHERE i.AssignmentId = a.Id), 0) AS TotalAmount,
-                ae.AccountExecutiveName AS AccountExecutive
+                ae.Name AS AccountExecutive
             FROM Assignment a
             JOIN Client c ON c.Id = a.ClientId
             LEFT JOIN AssignmentDocumentType d ON d.Id = a.DocumentTypeId
