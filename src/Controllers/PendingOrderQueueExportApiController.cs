@@ -18,7 +18,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpGet]
         public HttpResponseMessage ExportClient(string reportType)
         {
-            var result = (System.Collections.IEnumerable)Order.GetOrderPendingLookUps().data;
+            var result = Order.GetOrderPendingLookUps().Data;
             var reportExportModel = new ReportExportModel
             {
                 FileName = "Pending Order Queue",

@@ -91,7 +91,7 @@ namespace JALRINEX.Business
     {
         public static ResultModel Ok(object data)
         {
-            return new ResultModel { Status = 1, data = data };
+            return new ResultModel { Status = 1, Data = data };
         }
 
         public static ResultModel Lookups(object extra = null)

@@ -87,7 +87,7 @@ namespace JALRINEX.Business
             var assignment = GetAssignmentById(assignmentId, null);
             return assignment == null
                 ? new ResultModel { Status = 0, Message = "Assignment not found" }
-                : new ResultModel { Status = 1, data = assignment };
+                : new ResultModel { Status = 1, Data = assignment };
         }
 
         public IEnumerable<InvoiceModel> GetInvoicesForAssignment(int assignmentId)

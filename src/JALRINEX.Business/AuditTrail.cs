@@ -26,7 +26,7 @@ namespace JALRINEX.Business
             return new ResultModel
             {
                 Status = 1,
-                data = new
+                Data = new
                 {
                     Screens = DbHelper.Query<BaseLookup>("select Name as text, Id::text as value from Screen s where exists (select 1 from AuditHeader h where h.ScreenId = s.Id) order by Name"),
                     Users = new UserAuthority().GetUsersForLookup()

@@ -97,7 +97,7 @@ namespace JALRINEX.Business
 
         public static ResultModel Result(object data)
         {
-            return new ResultModel { Status = data == null ? 0 : 1, Message = data == null ? "Not found." : "", data = data };
+            return new ResultModel { Status = data == null ? 0 : 1, Message = data == null ? "Not found." : "", Data = data };
         }
 
         public static ResponseModel Saved(int id)

@@ -82,7 +82,7 @@ namespace JALRINEX.Business
             return new ResultModel
             {
                 Status = 1,
-                data = new
+                Data = new
                 {
                     FeeTypeLookup = DbHelper.Query<BaseLookup>("SELECT FeeTypeName || ' (' || FeeAmount || ')' AS text, Id::text AS value FROM FundingFeeType ORDER BY Id"),
                     SubLoanLookup = DbHelper.Query<BaseLookup>("SELECT SubLoanName AS text, Id::text AS value FROM SubLoan WHERE ClientId = @ClientId AND IsActive ORDER BY SubLoanName", new { ClientId = clientId })

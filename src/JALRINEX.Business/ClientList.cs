@@ -46,7 +46,7 @@ namespace JALRINEX.Business
 
         public ResultModel GetClientList(int accountExecutive, int loanType, int clientType)
         {
-            return new ResultModel { Status = 1, data = List(accountExecutive, loanType, clientType, false) };
+            return new ResultModel { Status = 1, Data = List(accountExecutive, loanType, clientType, false) };
         }
 
         public IEnumerable<ClientListDataModel> GetClientList()

@@ -66,14 +66,14 @@ namespace JALRINEX.Business
             var model = DbHelper.Single<ClientMaintenanceModel>(
                 @"SELECT m.*, m.CreatedBy AS UserId, l.Id AS ContingentId, l.LiabilityTypeId, l.Beneficiary, l.ControlNumber, l.IssueDate, l.ExpirationDate, l.LiabilityAmount, l.TotalFee
                   FROM ClientMaintenance m LEFT JOIN ContingentLiability l ON l.MaintenanceId = m.Id WHERE m.Id = @id", new { id });
-            return new ResultModel { Status = model == null ? 0 : 1, Message = model == null ? "Client maintenance not found" : "", data = model };
+            return new ResultModel { Status = model == null ? 0 : 1, Message = model == null ? "Client maintenance not found" : "", Data = model };
         }
 
         public ResultModel GetContingentFundingbyId(int maintenanceId, int contingentId)
         {
             var model = DbHelper.Single<ContingentLiabilityQueueModel>(
                 ContingentLiability.QueueSql + "WHERE l.Id = @contingentId OR (@contingentId <= 0 AND l.MaintenanceId = @maintenanceId)", new { maintenanceId, contingentId });
-            return new ResultModel { Status = model == null ? 0 : 1, Message = model == null ? "Contingent liability not found" : "", data = model };
+            return new ResultModel { Status = model == null ? 0 : 1, Message = model == null ? "Contingent liability not found" : "", Data = model };
         }
 
         public ClientMaintenanceLookupModel GetLookup(int userId)

@@ -41,7 +41,7 @@ namespace JALRINEX.Business
             return new ResultModel
             {
                 Status = 1,
-                data = new
+                Data = new
                 {
                     ClientLookup = DbHelper.Query<BaseLookupInt>("SELECT Id AS value, ClientName AS text FROM Client WHERE IsActive ORDER BY ClientName"),
                     CustomerLookup = DbHelper.Query<BaseLookupInt>("SELECT Id AS value, CustomerName AS text FROM Customer WHERE IsActive ORDER BY CustomerName")

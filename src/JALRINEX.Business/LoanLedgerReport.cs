@@ -16,7 +16,7 @@ namespace JALRINEX.Business
         {
             return ReportKit.Ok(new
             {
-                LookUps = filter.GetLookUps ? ReportKit.Lookups().data : null,
+                LookUps = filter.GetLookUps ? ReportKit.Lookups().Data : null,
                 Ledger = Ledger.Transactions(filter)
             });
         }

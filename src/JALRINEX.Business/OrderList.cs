@@ -138,7 +138,7 @@ namespace JALRINEX.Business
 
         private static ResultModel Result(object data)
         {
-            return new ResultModel { Status = 1, data = data };
+            return new ResultModel { Status = 1, Data = data };
         }
 
         private static ResponseModel Changed(List<int> ids, System.Func<int[], int> change, string done)

@@ -38,7 +38,7 @@ namespace JALRINEX.Business
 
         public ResultModel GetSubLoanForParticipant(int participantId, int clientId)
         {
-            return new ResultModel { Status = 1, data = ParticipantMaintenance.SubLoans(participantId, clientId) };
+            return new ResultModel { Status = 1, Data = ParticipantMaintenance.SubLoans(participantId, clientId) };
         }
     }
 }

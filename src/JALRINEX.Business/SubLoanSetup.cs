@@ -63,7 +63,7 @@ namespace JALRINEX.Business
         public ResultModel GetSubloanSetupbyId(int id)
         {
             var model = DbHelper.Single<SubLoanSetupModel>("SELECT * FROM SubLoan WHERE Id = @id", new { id });
-            return new ResultModel { Status = model == null ? 0 : 1, Message = model == null ? "Sub-loan not found" : "", data = model };
+            return new ResultModel { Status = model == null ? 0 : 1, Message = model == null ? "Sub-loan not found" : "", Data = model };
         }
 
         public ResponseModel Save(SubLoanSetupModel model)

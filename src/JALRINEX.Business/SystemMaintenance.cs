@@ -20,7 +20,7 @@ namespace JALRINEX.Business
             var current = DbHelper.Single<SystemMaintenanceModel>("SELECT * FROM SystemMaintenance ORDER BY Id DESC LIMIT 1");
             return current == null
                 ? new ResultModel { Status = 0, Message = "No system settings saved." }
-                : new ResultModel { Status = 1, Message = "Success", data = current };
+                : new ResultModel { Status = 1, Message = "Success", Data = current };
         }
 
         public SystemMaintenanceLookupModel GetSystemMaintenanceLookupList()

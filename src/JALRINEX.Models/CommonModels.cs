@@ -30,7 +30,7 @@ namespace JALRINEX.Models
     {
         public int Status { get; set; }
         public string Message { get; set; }
-        public object data { get; set; }
+        public dynamic Data { get; set; }
     }
 
     public class DeleteBaseModel

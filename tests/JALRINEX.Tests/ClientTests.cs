@@ -37,7 +37,7 @@ namespace JALRINEX.Tests
             var tag = Tag();
             var id = NewClient(tag);
             Assert.Equal(1, (int)Api.Post("api/ClientApi", new { Id = id, ClientName = "Detail " + tag, City = "Austin", Phone = "555" })["Status"]);
-            Assert.Equal("Austin", (string)Api.Get("api/ClientApi?clientId=" + id)["data"]["City"]);
+            Assert.Equal("Austin", (string)Api.Get("api/ClientApi?clientId=" + id)["Data"]["City"]);
             Api.Put("api/ClientApi", new { ClientId = id, IsNotEmail = true });
             Assert.True(Api.Scalar<bool>("SELECT IsNotEmail FROM Client WHERE Id = @id", new { id }));
             Assert.Equal("Detail " + tag, (string)Api.Get("api/ClientNameApi?clientId=" + id));
@@ -72,7 +72,7 @@ namespace JALRINEX.Tests
             Assert.Equal("Pending", Api.Scalar<string>("SELECT Status FROM Client WHERE Id = @id", new { id }));
 
             Api.Put("api/MasterClientSetupApi", new { Id = id, IneligibleSetAside = 2500m, IneligibleSetAsideReason = "Disputes" });
-            var setup = Api.Get("api/MasterClientSetupApi?clientId=" + id)["data"];
+            var setup = Api.Get("api/MasterClientSetupApi?clientId=" + id)["Data"];
             Assert.Equal(2500m, (decimal)setup["IneligibleSetAside"]);
             Assert.Equal(verification, (string)setup["VerificationId"]);
             Assert.Equal(no, (string)Api.Get("api/ClientNoLookup?ClientId=" + id));
@@ -94,7 +94,7 @@ namespace JALRINEX.Tests
         {
             var id = NewClient(Tag());
             var first = Api.Post("api/CorporateInfoApi", new { ClientId = id, FederalTaxId = "12-345", TradeStyles = new[] { new { TradeStyleName = "A" }, new { TradeStyleName = "B" } } });
-            var info = Api.Get("api/CorporateInfoApi?clientId=" + id)["data"];
+            var info = Api.Get("api/CorporateInfoApi?clientId=" + id)["Data"];
             Assert.Equal("12-345", (string)info["FederalTaxId"]);
             Assert.Equal(2, info["TradeStyles"].Count());
 
@@ -132,7 +132,7 @@ namespace JALRINEX.Tests
                 ClientId = id, FirstName = "Olga", LastName = "Owner", SuffixId = (string)suffix["value"], OwnershipPercent = 60m,
                 FileName = "license.txt", FileData = Convert.ToBase64String(Encoding.UTF8.GetBytes("owner file"))
             })["Id"];
-            var list = Api.Get("api/OwnerInfoApi/GetOwnerInfoList?clientId=" + id)["data"];
+            var list = Api.Get("api/OwnerInfoApi/GetOwnerInfoList?clientId=" + id)["Data"];
             Assert.Equal("Jr.", (string)list.Single()["Suffix"]);
             Assert.Equal("Olga", (string)Api.Get("api/OwnerInfoGetApi?id=" + owner)["FirstName"]);
             Assert.Equal("owner file", Download("api/OwnerInfoApi/DownloadFile?id=" + owner));
@@ -143,7 +143,7 @@ namespace JALRINEX.Tests
             Assert.Equal("Changed", Api.Scalar<string>("SELECT LastName FROM OwnerInfo WHERE ClientContactId = @contact", new { contact }));
 
             Api.Delete("api/OwnerInfoApi", new { Id = owner });
-            Assert.Equal(1, Api.Get("api/OwnerInfoApi/GetOwnerInfoList?clientId=" + id)["data"].Count());
+            Assert.Equal(1, Api.Get("api/OwnerInfoApi/GetOwnerInfoList?clientId=" + id)["Data"].Count());
         }
 
         [Fact]
@@ -217,7 +217,7 @@ namespace JALRINEX.Tests
             var first = Api.Post("api/ClientPricingApi", new { ClientId = id, InterestRateTypeId = rateType, InterestRate = 2.5m });
             var second = Api.Post("api/ClientPricingApi", new { ClientId = id, InterestRateTypeId = rateType, InterestRate = 3.25m, FactoringFee = 1.5m });
             Assert.Equal((int)first["Id"], (int)second["Id"]);
-            var pricing = Api.Get("api/ClientPricingApi?clientId=" + id)["data"];
+            var pricing = Api.Get("api/ClientPricingApi?clientId=" + id)["Data"];
             Assert.Equal(3.25m, (decimal)pricing["InterestRate"]);
             Assert.Equal(rateType, (string)pricing["InterestRateTypeId"]);
         }

@@ -61,7 +61,7 @@ namespace JALRINEX.Tests
             Assert.Equal(1, (int)Api.Post("api/ClientFundingDeleteApi", new { Id = f, UserId = 1 })["Status"]);
             Assert.Equal(800m, (decimal)Api.Get($"api/ClientSubloanAvailableApi?clientId={c}&subloanSetupId={s}"));
             Assert.Equal(4, Api.Get("api/FundingHistoryLookup")["StatusLookup"].Count());
-            Assert.Equal(s.ToString(), (string)Api.Get("api/ClientFundingLookup?clientId=" + c)["data"]["SubLoanLookup"][0]["value"]);
+            Assert.Equal(s.ToString(), (string)Api.Get("api/ClientFundingLookup?clientId=" + c)["Data"]["SubLoanLookup"][0]["value"]);
             Assert.Equal(Q<string>("SELECT SubLoanName FROM SubLoan WHERE Id = @s", new { s }), (string)Api.Get("api/ClientFundingSubLoanName?typeId=" + s));
         }
 

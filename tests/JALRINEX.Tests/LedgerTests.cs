@@ -25,7 +25,7 @@ namespace JALRINEX.Tests
             filter = new { ClientId = client, reportType = "PDF", Length = 10 };
         }
 
-        private JToken Data(string api) => Api.Put("api/" + api, filter)["data"];
+        private JToken Data(string api) => Api.Put("api/" + api, filter)["Data"];
 
         private string Export(string path, object body = null)
         {
@@ -37,12 +37,12 @@ namespace JALRINEX.Tests
         [Fact]
         public void Ledger1_TransactionReport()
         {
-            Assert.Contains(Api.Get("api/TransactionReportApi")["data"]["Extra"], t => (string)t["text"] == "Collection");
-            Assert.NotEmpty(Api.Get("api/TransactionReportApi?typeId=" + Api.Scalar<int>("SELECT Id FROM TransactionType WHERE TypeName = 'Fee'"))["data"]["FeeTypes"]);
-            var rows = Data("TransactionReportApi");
+            Assert.Contains(Api.Get("api/TransactionReportApi")["Data"]["Extra"], t => (string)t["text"] == "Collection");
+            Assert.NotEmpty(Api.Get("api/TransactionReportApi?typeId=" + Api.Scalar<int>("SELECT Id FROM TransactionType WHERE TypeName = 'Fee'"))["Data"]["FeeTypes"]);
+            var rows = Api.Put("api/TransactionReportApi", filter)["data"];
             Assert.Equal(4700m, (decimal)rows.Last()["Balance"]);
             Assert.Equal(300m, (decimal)Api.Put("api/TransactionExportApi", filter)["TotalCredit"]);
-            Assert.Equal(2, Api.Post("api/TransactionReportClientApi", filter)["data"].Count());
+            Assert.Equal(2, Api.Post("api/TransactionReportClientApi", filter)["Data"].Count());
             Assert.Contains("Collection", Export("TransactionExportApi") + Export("ClientTransactionExportApi"));
         }
 
@@ -52,7 +52,7 @@ namespace JALRINEX.Tests
             var id = Api.Scalar<int>("SELECT Id FROM LoanTransaction WHERE ClientId = @client AND TransactionType = 'Collection'", new { client });
             Assert.Equal(1, (int)Api.Post("api/TransactionReportApi", new { TransactionId = id, UserId = 1 })["Status"]);
             Assert.True(Api.Scalar<bool>("SELECT IsReversed FROM LoanTransaction WHERE Id = @id", new { id }));
-            Assert.Equal(5000m, (decimal)Data("TransactionReportApi").Last()["Balance"]);
+            Assert.Equal(5000m, (decimal)Api.Put("api/TransactionReportApi", filter)["data"].Last()["Balance"]);
             Assert.Equal(0, (int)Api.Post("api/TransactionReportApi", new { TransactionId = id, UserId = 1 })["Status"]);
         }
 
@@ -68,7 +68,7 @@ namespace JALRINEX.Tests
         [Fact]
         public void Ledger3_LoanLedger()
         {
-            Assert.Equal(4700m, (decimal)Api.Put("api/LoanLedgerReportApi", new { SubLoanId = subLoan })["data"]["Ledger"].Last()["Balance"]);
+            Assert.Equal(4700m, (decimal)Api.Put("api/LoanLedgerReportApi", new { SubLoanId = subLoan })["Data"]["Ledger"].Last()["Balance"]);
             Assert.Contains("4700", Export("LoanLedgerExportApi", new { SubLoanId = subLoan, SubLoanNo = tag }));
         }
 
@@ -78,7 +78,7 @@ namespace JALRINEX.Tests
             var row = Data("AvailabilityReportApi").Single();
             Assert.Equal(10000m, (decimal)row["EligibleAR"]);
             Assert.Equal(3300m, (decimal)row["NetAvailability"]);
-            Assert.NotEmpty(Api.Get("api/AvailabilityReportApi")["data"]["SubLoans"]);
+            Assert.NotEmpty(Api.Get("api/AvailabilityReportApi")["Data"]["SubLoans"]);
             Assert.Contains("Client " + tag, Export("AvailabilityReportApi"));
         }
 
@@ -101,7 +101,7 @@ namespace JALRINEX.Tests
         public void Ledger7_TermChanges()
         {
             Api.Sql("INSERT INTO TermChange (InvoiceId, Status) SELECT Id, 'Approved' FROM Invoice WHERE InvoiceNo = 'I' || @tag", new { tag });
-            Assert.Contains(Api.Get("api/TermsChangeReportApi")["data"]["Extra"], s => (string)s["value"] == "Approved");
+            Assert.Contains(Api.Get("api/TermsChangeReportApi")["Data"]["Extra"], s => (string)s["value"] == "Approved");
             Assert.Equal("I" + tag, (string)Api.Post("api/TermsChangeReportApi", filter).Single()["InvoiceNo"]);
             Assert.Contains("I" + tag, Export("TermsChangeReportExportApi"));
         }
@@ -129,7 +129,7 @@ namespace JALRINEX.Tests
         [Fact]
         public void Ledger10_ERSReports()
         {
-            Assert.Equal(11000m, (decimal)Data("ERS_C01ReportApi").Single()["GrossAR"]);
+            Assert.Equal(11000m, (decimal)Api.Put("api/ERS_C01ReportApi", filter)["data"].Single()["GrossAR"]);
             Assert.Equal(2, Api.Put("api/ERS_T01ReportApi", filter)["ResponseObject"].Count());
             Assert.StartsWith("PK", Export("ERS_C01ReportApi", new { ClientId = client, reportType = "Excel" }));
             Assert.StartsWith("%PDF", Export("ERS_T01ReportApi"));

@@ -43,7 +43,7 @@ namespace JALRINEX.Tests
         {
             var saved = Api.Post("api/SubLoanSetupApi", new { ClientId = client, SubLoanNo = "S2", SubLoanName = "AR", AdvanceRate = 85 });
             var id = (int)saved["Id"];
-            Assert.Equal(85m, (decimal)Api.Get("api/SubLoanSetupApi/" + id)["data"]["AdvanceRate"]);
+            Assert.Equal(85m, (decimal)Api.Get("api/SubLoanSetupApi/" + id)["Data"]["AdvanceRate"]);
             Assert.Contains(Api.Get("api/SubLoanLookupApi?clientId=" + client), l => (string)l["value"] == id.ToString());
             Assert.Contains(Api.Get("api/InterestRateTypeLookup"), l => (string)l["text"] == "Fixed");
             Assert.Equal(31, Api.Get("api/SubLoanSetupSettlementTypeApi")["SettlementDayLookup"].Count());
@@ -55,7 +55,7 @@ namespace JALRINEX.Tests
         public void Loans2_ClientList()
         {
             Transaction(client, subLoan, "Funding", 700);
-            var list = Api.Get("api/ClientListApi?accountExecutive=77&lType=9&cType=3")["data"];
+            var list = Api.Get("api/ClientListApi?accountExecutive=77&lType=9&cType=3")["Data"];
             Assert.Equal(700m, (decimal)list.Single(r => (int)r["ClientId"] == client)["LoanBalance"]);
             Assert.DoesNotContain(Api.Get("api/ClientFilteredListApi?accountExecutive=0&loanType=0&clientType=2"), r => (int)r["ClientId"] == client);
             Assert.Contains(Api.Get("api/ClientSubLoanListApi"), r => (int)r["SubLoanId"] == subLoan);
@@ -98,14 +98,14 @@ namespace JALRINEX.Tests
             var saved = Api.Post("api/ClientMaintenanceApi", new { ClientId = client, SubLoanId = subLoan, AdjustmentTypeId = 3, FeeTypeId = 1, Amount = 25, Comment = "audit", UserId = 1 });
             Assert.Equal(1, (int)saved["Status"]);
             Assert.Equal(25m, Api.Scalar<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE SubLoanId = @subLoan AND TransactionType = 'Adjustment'", new { subLoan }));
-            Assert.Equal("audit", (string)Api.Get("api/ClientMaintenanceApi/" + saved["Id"])["data"]["Comment"]);
+            Assert.Equal("audit", (string)Api.Get("api/ClientMaintenanceApi/" + saved["Id"])["Data"]["Comment"]);
             Assert.Contains(Api.Get("api/ClientMaintenanceLookup?userId=1")["ClientLookup"], l => (int)l["value"] == client);
             Assert.Single(Api.Get("api/ClientMaintenanceSubloanLookup?clientId=" + client + "&isMasterLoan=false")["SubLoanLookup"]);
             Assert.Single(Api.Get("api/ClientMaintenanceSubloanLookup?clientId=" + client));
             Assert.Single(Api.Get("api/ClientMaintenanceSubloanLookupbyNo?clientNo=" + tag)["SubLoanLookup"]);
             var contingent = Api.Post("api/ClientMaintenanceApi", new { ClientId = client, SubLoanId = subLoan, AdjustmentTypeId = 4, LiabilityTypeId = 1, Beneficiary = tag, LiabilityAmount = 300, UserId = 1 });
             var funding = Api.Get("api/ClientMaintenanceContingentApi?maintenanceId=" + contingent["Id"] + "&contingentId=0");
-            Assert.Equal(tag, (string)funding["data"]["Beneficiary"]);
+            Assert.Equal(tag, (string)funding["Data"]["Beneficiary"]);
         }
 
         [Fact]

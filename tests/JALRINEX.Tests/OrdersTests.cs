@@ -85,8 +85,8 @@ namespace JALRINEX.Tests
             Order(ids, "PO" + Tag(), "Approved");
             var list = Api.Post("api/OrderPendingListApi", Search(ids[0]));
             Assert.Equal(id, (int)list["data"].Single()["Id"]);
-            Assert.Contains(Api.Get("api/OrderPendingListApi")["data"], o => (int)o["Id"] == id);
-            Assert.Single(Api.Get("api/ClientOrderPendingListApi?clientId=" + ids[0])["data"]["CustomerLookup"]);
+            Assert.Contains(Api.Get("api/OrderPendingListApi")["Data"], o => (int)o["Id"] == id);
+            Assert.Single(Api.Get("api/ClientOrderPendingListApi?clientId=" + ids[0])["Data"]["CustomerLookup"]);
             Assert.Equal(1, (int)Api.Post("api/ClientOrderPendingListApi", Search(ids[0]))["recordsTotal"]);
             var reason = Api.Scalar<int>("SELECT Id FROM OrderReasonCode WHERE ReasonCode = 'CL'");
             Assert.Equal(1, (int)Api.Put("api/OrderPendingUpdateReasonApi", new { Ids = new[] { id }, ReasonCodeId = reason, UserId = 1 })["Status"]);
@@ -107,9 +107,9 @@ namespace JALRINEX.Tests
             Order(ids, "PO" + Tag());
             var list = Api.Post("api/OrderHistoryListApi", Search(ids[0]));
             Assert.Equal(po, (string)list["data"].Single()["PONumber"]);
-            Assert.Contains(Api.Get("api/OrderHistoryListApi")["data"]["ClientLookup"], c => (int)c["value"] == ids[0]);
+            Assert.Contains(Api.Get("api/OrderHistoryListApi")["Data"]["ClientLookup"], c => (int)c["value"] == ids[0]);
             Assert.DoesNotContain(Api.Get("api/OrderHistoryRelatedStatusLookupApi"), s => (string)s["value"] == "Pending");
-            Assert.Single(Api.Get("api/ClientOrderHistoryListApi?clientId=" + ids[0])["data"]["CustomerLookup"]);
+            Assert.Single(Api.Get("api/ClientOrderHistoryListApi?clientId=" + ids[0])["Data"]["CustomerLookup"]);
             Assert.Equal(1, (int)Api.Post("api/ClientOrderHistoryListApi", Search(ids[0]))["recordsTotal"]);
             Assert.Contains(po, Export(HttpMethod.Post, "api/OrderHistoryExportApi", Search(ids[0])));
             Assert.Contains(po, Export(HttpMethod.Put, "api/OrderHistoryFilteredExportApi?reportType=PDF", Search(ids[0])));
@@ -122,7 +122,7 @@ namespace JALRINEX.Tests
             var ids = Seed();
             var po = "PO" + Tag();
             var id = Order(ids, po, "Pending", true);
-            Assert.Contains(Api.Get("api/OrderArchiveListApi")["data"]["ClientLookup"], c => (int)c["value"] == ids[0]);
+            Assert.Contains(Api.Get("api/OrderArchiveListApi")["Data"]["ClientLookup"], c => (int)c["value"] == ids[0]);
             Assert.Equal(id, (int)Api.Post("api/OrderArchiveListApi", Search(ids[0]))["data"].Single()["Id"]);
             Assert.Contains(po, Export(HttpMethod.Post, "api/OrderArchiveExportApi", Search(ids[0])));
             Assert.Equal(1, (int)Api.Put("api/OrderArchiveListApi", new { Ids = new[] { id } })["Status"]);
@@ -148,7 +148,7 @@ namespace JALRINEX.Tests
             var id = (int)saved["Id"];
             Assert.Equal(300m, Api.Scalar<decimal>("SELECT Amount FROM Assignment WHERE Id = @id", new { id }));
             Assert.Equal("Submitted", (string)Api.Get("api/AssignmentApi?AssignmentId=" + id + "&screenAccessbility=View")["StatusName"]);
-            Assert.Equal(no, (string)Api.Get("api/AssignmentDetailApi?assignmentId=" + id)["data"]["Invoices"][0]["InvoiceNo"]);
+            Assert.Equal(no, (string)Api.Get("api/AssignmentDetailApi?assignmentId=" + id)["Data"]["Invoices"][0]["InvoiceNo"]);
             Assert.Equal("2024-05-01", ((DateTime)Api.Get("api/AssignmentInvoiceListApi?AssignmentId=" + id)[0]["DueDate"]).ToString("yyyy-MM-dd"));
             Assert.NotEmpty(Api.Get("api/AssignmentDocTypeLookUpApi"));
             var draft = Assignment(ids[0], "New");

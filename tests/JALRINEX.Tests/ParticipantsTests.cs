@@ -64,7 +64,7 @@ namespace JALRINEX.Tests
             Assert.Equal(80m, (decimal)row["ParticipantInterest"]);
             var export = Api.Send(HttpMethod.Post, "api/ParticipantInterestStamentExportApi", new { ParticipantId = participant, FromDate = from, ToDate = DateTime.Today, reportType = "PDF" });
             Assert.Contains("P" + tag, export.Content.ReadAsStringAsync().Result);
-            Assert.Single(Api.Get("api/ParticipantListSubloanLookup?ParticipantId=" + participant + "&ClientId=" + client)["data"]);
+            Assert.Single(Api.Get("api/ParticipantListSubloanLookup?ParticipantId=" + participant + "&ClientId=" + client)["Data"]);
         }
 
         [Fact]

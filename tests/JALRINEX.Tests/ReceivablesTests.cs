@@ -35,7 +35,7 @@ namespace JALRINEX.Tests
             return response.Content.ReadAsStringAsync().Result;
         }
 
-        private JToken Data(string api) => Api.Put("api/" + api, ByClient)["data"];
+        private JToken Data(string api) => Api.Put("api/" + api, ByClient)["Data"];
 
         private JToken Row(JToken rows) => rows.Single(r => (int)r["CustomerId"] == customer);
 
@@ -44,7 +44,7 @@ namespace JALRINEX.Tests
         {
             Invoice("A", 10, 100);
             Invoice("B", 80, 250);
-            Assert.Contains(Api.Get("api/ARAgingApi")["data"]["Clients"], c => (int)c["value"] == client);
+            Assert.Contains(Api.Get("api/ARAgingApi")["Data"]["Clients"], c => (int)c["value"] == client);
             var row = Row(Data("ARAgingApi"));
             Assert.Equal(100m, (decimal)row["Current"]);
             Assert.Equal(250m, (decimal)row["Days31To60"]);
@@ -64,9 +64,9 @@ namespace JALRINEX.Tests
         {
             Invoice("A", 5, 10);
             Invoice("X", 5, 20, ", IsEligible, IneligibleCodeId", ", false, 7");
-            var rows = Api.Put("api/IneligibleInvoiceApi", new { ClientId = client, ReasonCode = "7" })["data"];
+            var rows = Api.Put("api/IneligibleInvoiceApi", new { ClientId = client, ReasonCode = "7" })["Data"];
             Assert.Equal("X" + tag, (string)rows.Single()["InvoiceNo"]);
-            Assert.Single(Api.Put("api/ClientIneligibleInvoiceApi", new { ClientId = client, ReasonCode = "0" })["data"]);
+            Assert.Single(Api.Put("api/ClientIneligibleInvoiceApi", new { ClientId = client, ReasonCode = "0" })["Data"]);
             Assert.Contains("X" + tag, Export("ClientIneligibleInvoiceApi", new { ClientId = client, InvoiceNo = "null", ReasonCode = "null" }));
         }
 
@@ -125,7 +125,7 @@ namespace JALRINEX.Tests
         public void Receivables8_CustomerAging()
         {
             Invoice("A", 150, 40);
-            Assert.Equal(40m, (decimal)Row(Api.Put("api/CustomerAgingApi", new { CustomerId = customer })["data"])["Over120"]);
+            Assert.Equal(40m, (decimal)Row(Api.Put("api/CustomerAgingApi", new { CustomerId = customer })["Data"])["Over120"]);
             Assert.Contains("Cust " + tag, Export("CustomerAgingApi", new { CustomerId = customer }));
         }
 
@@ -134,7 +134,7 @@ namespace JALRINEX.Tests
         {
             var invoice = Invoice("C", 3, 100);
             Api.Sql("INSERT INTO LoanTransaction (ClientId, CustomerId, InvoiceId, TransactionType, ChargeBackType, Amount) VALUES (@client, @customer, @invoice, 'ChargeBack', 1, 45)", new { client, customer, invoice });
-            Assert.Equal(2, Api.Get("api/ChargeBackApi")["data"]["Extra"].Count());
+            Assert.Equal(2, Api.Get("api/ChargeBackApi")["Data"]["Extra"].Count());
             Assert.Equal("C" + tag, (string)Api.Put("api/ChargeBackApi", new { ClientId = client, ChargeBackType = 1 }).Single()["InvoiceNo"]);
             Assert.Empty(Api.Put("api/ChargeBackApi", new { ClientId = client, ChargeBackType = 2 }));
             Assert.Equal(customer.ToString(), (string)Api.Get("api/ChargeBackCustomerLookUpApi/GetChargeBackCustomerNameLookUp?clientId=" + client).Single()["value"]);

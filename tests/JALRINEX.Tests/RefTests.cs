@@ -168,8 +168,8 @@ namespace JALRINEX.Tests
             var id = Saved(Api.Post("api/SystemMaintenanceApi", new { CompanyName = company, StateId = state, PrimeRate = 8.5m, ProcessingDate = "2024-03-01" }));
             var current = Api.Get("api/SystemMaintenanceApi");
             Assert.Equal(1, (int)current["Status"]);
-            Assert.Equal(id, (int)current["data"]["Id"]);
-            Assert.Equal(8.5m, (decimal)current["data"]["PrimeRate"]);
+            Assert.Equal(id, (int)current["Data"]["Id"]);
+            Assert.Equal(8.5m, (decimal)current["Data"]["PrimeRate"]);
         }
 
         [Fact]

@@ -99,7 +99,7 @@ namespace JALRINEX.Tests
             var clientId = Api.Scalar<int>("insert into Client (ClientName) values (@n) returning Id", new { n = Unique("c") });
             var ids = Enumerable.Range(0, 2).Select(i => Api.Scalar<int>("insert into ClientLogin (ClientId, LoginName, Email, PasswordHash) values (@clientId, @n, 'x@test.local', @h) returning Id",
                 new { clientId, n = Unique("l"), h = Hash("Old#Pass1") })).ToArray();
-            Assert.Equal(2, Api.Get("api/OnlineUserApi/GetOnlineUser?clientId=" + clientId)["data"].Count());
+            Assert.Equal(2, Api.Get("api/OnlineUserApi/GetOnlineUser?clientId=" + clientId)["Data"].Count());
 
             var change = new { UserId = ids[0], OldPassword = "Old#Pass1", NewPassword = "New#Pass2", ConfirmPassword = "New#Pass2" };
             Assert.Equal(1, (int)Api.Post("api/OnlineUserApi/ClientChangePassword", change)["Status"]);
@@ -109,7 +109,7 @@ namespace JALRINEX.Tests
             Assert.NotEqual(Hash("New#Pass2"), Api.Scalar<string>("select PasswordHash from ClientLogin where Id = @id", new { id = ids[0] }));
 
             Assert.Equal(1, (int)Api.Put("api/OnlineUserApi/DeleteClientLogin", new[] { ids[1] })["Status"]);
-            Assert.Equal(ids[0], (int)Api.Get("api/OnlineUserApi/GetOnlineUser?clientId=" + clientId)["data"].Single()["Id"]);
+            Assert.Equal(ids[0], (int)Api.Get("api/OnlineUserApi/GetOnlineUser?clientId=" + clientId)["Data"].Single()["Id"]);
         }
 
         [Fact]
@@ -121,7 +121,7 @@ namespace JALRINEX.Tests
             SaveUser(name, SaveUser(name, 0, "Ann", actor), "Bob", actor);
             var headerId = (int)Api.Get("api/AuditTrailListApi/getAuditHeaderLookUp?screenid=2").Single(h => (string)h["text"] == "User")["value"];
             Assert.Contains(Api.Get("api/AuditTrailListApi/getAuditDetailLookUp?auditheaderId=" + headerId), d => (string)d["value"] == "firstname");
-            Assert.Contains(Api.Get("api/AuditTrailListApi/GetLookUpsforAudiTrail")["data"]["Screens"], s => (string)s["text"] == "Users");
+            Assert.Contains(Api.Get("api/AuditTrailListApi/GetLookUpsforAudiTrail")["Data"]["Screens"], s => (string)s["text"] == "Users");
 
             var search = new
             {
