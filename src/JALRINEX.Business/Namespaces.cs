@@ -1,1 +1,0 @@
-namespace JALRINEX.Business { public class ZzPlaceholder { } }
