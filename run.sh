@@ -66,7 +66,7 @@ start() {
     stop 2>/dev/null || true
     mkdir -p "$RUN" /tmp/jalrinex-mail
     sed -e "s#__RUN__#$RUN#g" -e "s#__PORT__#$PORT#g" -e "s#__FCGI__#$FCGI#g" -e "s#__WEB__#$WEB#g" nginx.conf > "$RUN/nginx.conf"
-    (cd "$WEB" && nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$FCGI > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid")
+    (cd "$WEB"; nohup fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$FCGI > "$RUN/fastcgi.log" 2>&1 < /dev/null & echo $! > "$RUN/fastcgi.pid")
     nginx -c "$RUN/nginx.conf" -p "$RUN"
     until [[ "$(curl -s -o /dev/null -w '%{http_code}' "http://127.0.0.1:$PORT/api/")" =~ ^[1-4] ]]; do sleep 1; done
     echo "JALRINEX API on http://127.0.0.1:$PORT/api/"
