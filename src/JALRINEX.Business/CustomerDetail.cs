@@ -30,7 +30,8 @@ namespace JALRINEX.Business
     /// </summary>
     public class CustomerDetail : ICustomerDetail
     {
-        private const string Detail = @"SELECT c.*, t.Name AS CustomerType FROM Customer c LEFT JOIN CustomerType t ON t.Id = c.CustomerTypeId ";
+        internal const string Detail = @"SELECT c.*, t.Name AS CustomerType, co.Name AS Country FROM Customer c LEFT JOIN CustomerType t ON t.Id = c.CustomerTypeId
+            LEFT JOIN Country co ON co.Id = c.CountryId ";
 
         private const string Info = @"SELECT c.Id AS CustomerId, cc.ClientId, c.CustomerNo, c.CustomerName, c.Address1, c.Address2, c.City, c.StateId, c.Zip, c.Phone,
             cc.ClientCustomerNo, cc.CreditCodeId, COALESCE(cc.CreditLimit, c.CreditLimit) AS CreditLimit,

@@ -11,11 +11,12 @@ namespace JALRINEX.Business
 
     /// <summary>
     /// Merges a duplicate master customer into another: its client links, orders, invoices, transactions,
-    /// contacts, notes and names move to the surviving customer, and the duplicate is made inactive.
+    /// charge-backs, set-asides, cash, verifications, contacts, notes and names move to the surviving customer, and the duplicate is made inactive.
     /// </summary>
     public class CustomerMerge : ICustomerMerge
     {
-        private static readonly string[] Moved = { "Orders", "Invoice", "LoanTransaction", "CustomerContact", "CustomerNote", "CustomerNameAddress", "CustomerLineTypeHistory", "CustomerQueue" };
+        private static readonly string[] Moved = { "Orders", "Invoice", "LoanTransaction", "CustomerContact", "CustomerNote", "CustomerNameAddress", "CustomerLineTypeHistory", "CustomerQueue",
+            "ChargeBack", "InEligibleSetAside", "OnAccountCash", "Verification", "ClientMaintenance", "CitCreditLineChange" };
 
         public CustomerMergeModel GetCustomerInfo(int customerId)
         {

@@ -16,11 +16,11 @@ namespace JALRINEX.Business
     {
         public MasterCustomerEditModel GetMasterCustomerById(int CustomerId)
         {
-            var model = DbHelper.Single<MasterCustomerEditModel>("SELECT c.*, t.Name AS CustomerType FROM Customer c LEFT JOIN CustomerType t ON t.Id = c.CustomerTypeId WHERE c.Id = @CustomerId", new { CustomerId });
+            var model = DbHelper.Single<MasterCustomerEditModel>(CustomerDetail.Detail + "WHERE c.Id = @CustomerId", new { CustomerId });
             if (model != null)
             {
-                model.CustomerTypeLookup = DbHelper.Query<BaseLookupInt>("SELECT Id AS value, Name AS text FROM CustomerType ORDER BY Name");
-                model.DBANames = DbHelper.Query<MasterCustomerNameAddressModel>("SELECT * FROM CustomerNameAddress WHERE CustomerId = @CustomerId AND IsDBA ORDER BY Name", new { CustomerId });
+                model.CustomerTypeLookup = new CustomerDetail().GetCustomerType();
+                model.DBANames = new MasterCustomerList().GetDBACustomerList(CustomerId);
             }
             return model;
         }

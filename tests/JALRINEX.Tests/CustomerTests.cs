@@ -39,13 +39,14 @@ namespace JALRINEX.Tests
         public void Customer1_MasterCustomerDetail()
         {
             var name = Unique("Acme");
-            var saved = Api.Post("api/MasterCustomerApi", new { CustomerName = name, City = "Austin", Zip = "73301", CustomerTypeId = 1, CreditLimit = 2500 });
+            var saved = Api.Post("api/MasterCustomerApi", new { CustomerName = name, City = "Austin", Zip = "73301", CountryId = 1, CustomerTypeId = 1, CreditLimit = 2500 });
             Assert.Equal(1, (int)saved["Status"]);
             var id = (int)saved["Id"];
             var number = Api.Scalar<string>("SELECT CustomerNo FROM Customer WHERE Id = @id", new { id });
             Assert.False(string.IsNullOrEmpty(number));
 
             Assert.Equal(name, (string)Api.Get("api/CustomerApi?customerID=" + id)["CustomerName"]);
+            Assert.Equal("United States", (string)Api.Get("api/MasterCustomerEditApi?CustomerId=" + id)["Country"]);
             Assert.Equal("Commercial", (string)Api.Get("api/CustomerNameSearchApi?customerName=" + id)["CustomerType"]);
             Assert.Equal(name, (string)Api.Get("api/MasterCustomerEditApi?CustomerId=" + id)["CustomerName"]);
             Assert.Equal(number, (string)Api.Get("api/CustomerNumberforCustomerApi?customerid=" + id));
@@ -221,11 +222,13 @@ namespace JALRINEX.Tests
             var from = Customer(Unique("Dup"), client);
             var to = Customer(Unique("Keep"), client);
             Invoice(client, from, 40, 0, 1);
+            Api.Sql("INSERT INTO ChargeBack (ClientId, CustomerId) VALUES (@client, @from)", new { client, from });
             Assert.Equal(40m, (decimal)Api.Get("api/CustomerMergeApi?customerId=" + from)["Balance"]);
             Assert.Equal(1, (int)Api.Post("api/CustomerMergeApi", new { CustomerId = from, MergeToCustomerId = to })["Status"]);
             Assert.Equal(40m, (decimal)Api.Get("api/CustomerMergeApi?customerId=" + to)["Balance"]);
             Assert.Equal(1, Api.Scalar<int>("SELECT count(*) FROM ClientCustomer WHERE ClientId = @client", new { client }));
             Assert.False(Api.Scalar<bool>("SELECT IsActive FROM Customer WHERE Id = @from", new { from }));
+            Assert.Equal(1, Api.Scalar<int>("SELECT count(*) FROM ChargeBack WHERE CustomerId = @to", new { to }));
         }
 
         [Fact]
