@@ -60,9 +60,11 @@ namespace JALRINEX.Business
                     lines.Select(f => new { fileId, RefactorNo = f[0], CustomerNo = f[1], Name = f[2], LineType = f[3], Amount = decimal.Parse(f[4], CultureInfo.InvariantCulture), Date = DateTime.Parse(f[5], CultureInfo.InvariantCulture) }), t);
                 c.Execute(@"update CitCreditLineChange l set CustomerId = c.Id, OldLineType = c.LineType, OldLineAmount = c.CreditLimit, Status = 'Updated' from Customer c where l.CitFileId = @fileId and c.CustomerNo = l.JALRINEXCustomerNo;
                     update CitCreditLineChange set Status = 'Exception', Exception = 'Customer ' || coalesce(JALRINEXCustomerNo, '') || ' not found' where CitFileId = @fileId and CustomerId is null;
-                    update Customer c set CreditLimit = l.NewLineAmount, LineType = l.NewLineType, RefactorCustomerNo = l.RefactorCustomerNo from CitCreditLineChange l where l.CitFileId = @fileId and l.CustomerId = c.Id;
+                    insert into CustomerLineTypeHistory (CustomerId, LineType, CreditLimit, UserId) select CustomerId, NewLineType, NewLineAmount, @UserId from CitCreditLineChange
+                    where CitFileId = @fileId and CustomerId is not null and (OldLineType is distinct from NewLineType or OldLineAmount <> NewLineAmount);
+                    update Customer c set CreditLimit = l.NewLineAmount, LineType = l.NewLineType, RefactorCustomerNo = l.RefactorCustomerNo, ModifiedBy = @UserId, ModifiedDate = now() from CitCreditLineChange l where l.CitFileId = @fileId and l.CustomerId = c.Id;
                     update CitFile f set Status = case when x.Errors > 0 then 'Exception' else 'Processed' end, Message = x.Errors || ' exception(s)'
-                    from (select count(*) filter (where Status = 'Exception') as Errors from CitCreditLineChange where CitFileId = @fileId) x where f.Id = @fileId", new { fileId }, t);
+                    from (select count(*) filter (where Status = 'Exception') as Errors from CitCreditLineChange where CitFileId = @fileId) x where f.Id = @fileId", new { fileId, batchprocess.UserId }, t);
                 return fileId;
             });
             return new ResponseModel { Id = id, Status = 1, Message = lines.Count + " credit line change(s) copied from " + batchprocess.FileName };

@@ -38,6 +38,7 @@ namespace JALRINEX.Tests
             var copy = Api.Post("api/CreditLineChangeStatusApi", new { FileName = fileName, UserId = 1 });
             Assert.Equal(1, (int)copy["Status"]);
             Assert.Equal("5000.00 Increased R1", Api.Scalar<string>("select CreditLimit || ' ' || LineType || ' ' || RefactorCustomerNo from Customer where Id = @customerId", new { customerId }));
+            Assert.Equal("Increased 5000.00 1", Api.Scalar<string>("select LineType || ' ' || CreditLimit || ' ' || UserId from CustomerLineTypeHistory where CustomerId = @customerId", new { customerId }));
             Assert.Equal("Exception", (string)Api.Get("api/CreditLineChangeStatusApi").Single(b => (string)b["FileName"] == fileName)["Status"]);
 
             var search = new
