@@ -36,7 +36,7 @@ namespace JALRINEX.Business
     /// </summary>
     internal static class RefTable
     {
-        public const string CodeText = "Code || ' - ' || Description";
+        public const string CodeText = "Code || COALESCE(' - ' || Description, '')";
         public const string CodeColumns = "Code,Description,IsActive";
 
         public static IEnumerable<T> Lookup<T>(string table, string text, string where = "IsActive", object param = null)

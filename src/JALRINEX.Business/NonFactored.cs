@@ -20,7 +20,7 @@ namespace JALRINEX.Business
 
         public IEnumerable<BaseLookup> GetNonFactoredListForLookup()
         {
-            return RefTable.Lookup<BaseLookup>("NonFactored", "Description");
+            return RefTable.Lookup<BaseLookup>("NonFactored", "COALESCE(Description, Code)");
         }
 
         public ResponseModel Save(NonFactoredModel model)

@@ -196,6 +196,14 @@ namespace JALRINEX.Tests
         }
 
         [Fact]
+        public void CodesWithoutDescriptionKeepTheirTextInLookups()
+        {
+            var code = Unique("E");
+            Assert.True(InLookup("api/CreditCodeLookup", Saved(Api.Post("api/CreditCodeApi", new { Code = code })), code));
+            Assert.True(InLookup("api/NonFactoredLookup", Saved(Api.Post("api/NonFactoredApi", new { Code = code })), code));
+        }
+
+        [Fact]
         public void DuplicateCodeIsRefused()
         {
             var code = Unique("D");
