@@ -25,3 +25,5 @@ INSERT INTO Country (Code, Name) VALUES ('US', 'United States'), ('CA', 'Canada'
 INSERT INTO CompanyType (Name) VALUES ('Corporation'), ('S Corporation'), ('Limited Liability Company'), ('Partnership'), ('Sole Proprietorship') ON CONFLICT DO NOTHING;
 INSERT INTO EligibilityCriteriaType (Id, Name) VALUES (1, 'Client'), (2, 'Participant') ON CONFLICT DO NOTHING;
 INSERT INTO CustomerMaintenanceType (Name) VALUES ('Customer Type'), ('Credit Line Type'), ('Customer Status') ON CONFLICT DO NOTHING;
+INSERT INTO CustomerMaintenance (TypeId, Description) SELECT t.Id, v.Description FROM CustomerMaintenanceType t,
+    (VALUES ('Commercial'), ('Government'), ('Retail'), ('Distributor')) v(Description) WHERE t.Name = 'Customer Type' ON CONFLICT DO NOTHING;

@@ -21,12 +21,6 @@ ALTER TABLE ClientCustomer ADD COLUMN IF NOT EXISTS CreditInsuranceLimit numeric
 
 CREATE SEQUENCE IF NOT EXISTS CustomerNoSeq START 100001;
 
-CREATE TABLE CustomerType (
-    Id serial primary key,
-    Name varchar(100) NOT NULL
-);
-INSERT INTO CustomerType (Name) VALUES ('Commercial'), ('Government'), ('Retail'), ('Distributor');
-
 CREATE TABLE CustomerContact (
     Id serial primary key,
     CustomerId int NOT NULL,

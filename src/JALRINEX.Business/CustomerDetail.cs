@@ -30,7 +30,7 @@ namespace JALRINEX.Business
     /// </summary>
     public class CustomerDetail : ICustomerDetail
     {
-        internal const string Detail = @"SELECT c.*, t.Name AS CustomerType, co.Name AS Country FROM Customer c LEFT JOIN CustomerType t ON t.Id = c.CustomerTypeId
+        internal const string Detail = @"SELECT c.*, t.Description AS CustomerType, co.Name AS Country FROM Customer c LEFT JOIN CustomerMaintenance t ON t.Id = c.CustomerTypeId
             LEFT JOIN Country co ON co.Id = c.CountryId ";
 
         private const string Info = @"SELECT c.Id AS CustomerId, cc.ClientId, c.CustomerNo, c.CustomerName, c.Address1, c.Address2, c.City, c.StateId, c.Zip, c.Phone,
@@ -153,7 +153,8 @@ namespace JALRINEX.Business
 
         public IEnumerable<BaseLookupInt> GetCustomerType()
         {
-            return DbHelper.Query<BaseLookupInt>("SELECT Id AS value, Name AS text FROM CustomerType ORDER BY Name");
+            return DbHelper.Query<BaseLookupInt>(@"SELECT Id AS value, Description AS text FROM CustomerMaintenance
+                WHERE IsActive AND TypeId = (SELECT Id FROM CustomerMaintenanceType WHERE Name = 'Customer Type') ORDER BY Description");
         }
 
         public IEnumerable<BaseLookup> GetCustomerforLookup()

@@ -23,10 +23,10 @@ namespace JALRINEX.Business
     /// </summary>
     public class MasterCustomerList : IMasterCustomerList
     {
-        private const string List = @"SELECT c.Id, c.CustomerNo, c.CustomerName, c.Address1, c.City, c.StateId, c.Zip, c.Phone, t.Name AS CustomerType, c.CreditLimit,
+        private const string List = @"SELECT c.Id, c.CustomerNo, c.CustomerName, c.Address1, c.City, c.StateId, c.Zip, c.Phone, t.Description AS CustomerType, c.CreditLimit,
             (SELECT count(*) FROM ClientCustomer cc WHERE cc.CustomerId = c.Id) AS ClientCount,
             (SELECT COALESCE(sum(i.Amount - i.PaidAmount), 0) FROM Invoice i WHERE i.CustomerId = c.Id) AS Balance
-            FROM Customer c LEFT JOIN CustomerType t ON t.Id = c.CustomerTypeId
+            FROM Customer c LEFT JOIN CustomerMaintenance t ON t.Id = c.CustomerTypeId
             WHERE (@CustomerName IS NULL OR c.CustomerName ILIKE '%' || @CustomerName || '%')
             AND (@CustomerNo IS NULL OR c.CustomerNo ILIKE @CustomerNo || '%')
             AND (@City IS NULL OR c.City ILIKE @City || '%')

@@ -193,6 +193,7 @@ namespace JALRINEX.Tests
             var description = Unique("Retail");
             var id = Saved(Api.Post("api/CustomerMaintenanceApi", new { TypeId = type, Description = description, IsActive = true }));
             Assert.Equal(type, Api.Scalar<int>("SELECT TypeId FROM CustomerMaintenance WHERE Id = @id AND Description = @description", new { id, description }));
+            Assert.Contains(Api.Get("api/CustomerTypeLookupApi"), t => (int)t["value"] == id && (string)t["text"] == description);
         }
 
         [Fact]
