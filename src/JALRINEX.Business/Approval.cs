@@ -87,8 +87,10 @@ namespace JALRINEX.Business
         public IEnumerable<TermChangeApprovalListModel> GetTermChangeApprovalList()
         {
             return DbHelper.Query<TermChangeApprovalListModel>(@"SELECT t.Id, t.InvoiceId, i.InvoiceNo, c.ClientName, cu.CustomerName,
-                    i.Amount AS InvoiceAmount, t.OldTerms, t.NewTerms, u.UserName AS RequestedBy, t.CreatedDate AS RequestDate, t.Comment
+                    i.Amount AS InvoiceAmount, COALESCE(t.OldTerms, ot.TermName) AS OldTerms, COALESCE(t.NewTerms, nt.TermName) AS NewTerms,
+                    u.UserName AS RequestedBy, t.CreatedDate AS RequestDate, t.Comment
                 FROM TermChange t JOIN Invoice i ON i.Id = t.InvoiceId JOIN Client c ON c.Id = i.ClientId
+                LEFT JOIN Terms ot ON ot.Id = t.OldTermsId LEFT JOIN Terms nt ON nt.Id = t.NewTermsId
                 LEFT JOIN Customer cu ON cu.Id = i.CustomerId LEFT JOIN AppUser u ON u.Id = t.CreatedBy
                 WHERE t.Status = 'Pending' ORDER BY t.Id");
         }
@@ -160,8 +162,9 @@ namespace JALRINEX.Business
 
         public ResponseModel AppOrDelClientChargeBacks(ChargeBackApproveDeleteModel rec)
         {
-            return AppOrDel("ChargeBack", rec, @"INSERT INTO LoanTransaction (ClientId, CustomerId, InvoiceId, TransactionType, Amount, Description, CreatedBy)
-                SELECT ClientId, CustomerId, InvoiceId, 'Charge Back', Amount, ReasonCode, @UserId FROM ChargeBack WHERE Id = ANY(@Ids)");
+            return AppOrDel("ChargeBack", rec, @"INSERT INTO LoanTransaction (ClientId, SubLoanId, CustomerId, InvoiceId, TransactionType, ChargeBackType, Amount, Description, CreatedBy)
+                SELECT b.ClientId, i.SubLoanId, b.CustomerId, b.InvoiceId, 'ChargeBack', b.ChargeBackType, b.Amount, COALESCE(r.Description, b.ReasonCode), @UserId
+                FROM ChargeBack b LEFT JOIN Invoice i ON i.Id = b.InvoiceId LEFT JOIN ChargeBackCode r ON r.Code = b.ReasonCode WHERE b.Id = ANY(@Ids)");
         }
 
         private static ResponseModel ApproveClients(ApprovalModel model, int phase)

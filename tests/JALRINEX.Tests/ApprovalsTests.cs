@@ -136,7 +136,7 @@ namespace JALRINEX.Tests
             Assert.Equal(2, Api.Get("api/ChargeBackApprovalApi/GetChargeBackTypeList").Count());
             Api.Post("api/ChargeBackApprovalApi", Approve(true, a));
             Api.Post("api/ChargeBackApprovalApi", Approve(false, b));
-            Assert.Equal(10m, Q<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE ClientId = @c AND TransactionType = 'Charge Back'", new { c }));
+            Assert.Equal(10m, Q<decimal>("SELECT SUM(Amount) FROM LoanTransaction WHERE ClientId = @c AND TransactionType = 'ChargeBack'", new { c }));
             Assert.Null(Row(Api.Get("api/ChargeBackApprovalApi?workFlowRuleId=7"), c, "ClientId"));
         }
 
