@@ -52,14 +52,16 @@ namespace JALRINEX.Business
         public ResponseModel FundingApprovalII(IEnumerable<ClientFundingApprovalIIModel> model)
         {
             return ApproveII("ClientFunding", model, @"INSERT INTO LoanTransaction (ClientId, SubLoanId, TransactionType, FeeTypeId, Amount, Description, CreatedBy, ClientFundingId)
-                SELECT ClientId, SubLoanId, 'Funding', NULL, Amount, 'Client funding ' || Id, @UserId, Id FROM ClientFunding WHERE Id = @Id
+                SELECT ClientId, SubLoanId, 'Advance', NULL, Amount, 'Client funding ' || Id, @UserId, Id FROM ClientFunding WHERE Id = @Id
                 UNION ALL
                 SELECT ClientId, SubLoanId, 'Fee', FeeTypeId, FeeAmount, 'Funding fee ' || Id, @UserId, Id FROM ClientFunding WHERE Id = @Id AND FeeAmount <> 0");
         }
 
         public ResponseModel DeleteClientFund(ClientFundDeleteModel rec)
         {
-            return Delete("ClientFunding", rec, "UPDATE LoanTransaction SET IsReversed = true WHERE ClientFundingId = @Id");
+            return Delete("ClientFunding", rec, @"WITH o AS (UPDATE LoanTransaction SET IsReversed = true WHERE ClientFundingId = @Id AND NOT IsReversed RETURNING *)
+                INSERT INTO LoanTransaction (ClientId, SubLoanId, TransactionType, FeeTypeId, Amount, Description, IsReversed, ReversalOfId, CreatedBy, ClientFundingId)
+                SELECT ClientId, SubLoanId, TransactionType, FeeTypeId, -Amount, 'Reversal: ' || Description, true, Id, @UserId, ClientFundingId FROM o");
         }
 
         public IEnumerable<FundingHistoryListModel> GetClientFundingHistory(FundingHistorySearchModel searchvalues)
@@ -97,10 +99,10 @@ namespace JALRINEX.Business
 
         public decimal GetAvailableAmount(int clientId, int subloanSetupId)
         {
-            return DbHelper.Scalar<decimal>(@"SELECT LEAST(s.CreditLimit, s.AdvanceRate / 100 * COALESCE((SELECT SUM(i.Amount - i.PaidAmount) FROM Invoice i
+            return DbHelper.Scalar<decimal>(@"SELECT ROUND(LEAST(s.CreditLimit, s.AdvanceRate / 100 * COALESCE((SELECT SUM(i.Amount - i.PaidAmount) FROM Invoice i
                     WHERE i.ClientId = s.ClientId AND COALESCE(i.SubLoanId, s.Id) = s.Id AND i.IsFactored AND i.IsEligible AND i.Amount > i.PaidAmount), 0))
                 - COALESCE((SELECT SUM(" + Ledger.Signed + @") FROM LoanTransaction t WHERE t.SubLoanId = s.Id), 0)
-                - COALESCE((SELECT SUM(f.Amount + f.FeeAmount) FROM ClientFunding f WHERE f.SubLoanId = s.Id AND f.Status IN ('Pending', 'ApprovedI')), 0)
+                - COALESCE((SELECT SUM(f.Amount + f.FeeAmount) FROM ClientFunding f WHERE f.SubLoanId = s.Id AND f.Status IN ('Pending', 'ApprovedI')), 0), 2)
                 FROM SubLoan s WHERE s.Id = @Id AND s.ClientId = @ClientId", new { Id = subloanSetupId, ClientId = clientId });
         }
 
