@@ -14,11 +14,9 @@ CREATE TABLE ClientLookupItem (
 INSERT INTO ClientLookupItem (Category, Text) VALUES
     ('Verification', 'Full Verification'), ('Verification', 'Partial Verification'), ('Verification', 'No Verification'),
     ('Suffix', 'Jr.'), ('Suffix', 'Sr.'), ('Suffix', 'II'), ('Suffix', 'III'),
-    ('InterestRateType', 'Fixed'), ('InterestRateType', 'Prime Plus'),
     ('InterestCalcDays', '360'), ('InterestCalcDays', '365'),
     ('CollectionDaysType', 'Business Days'), ('CollectionDaysType', 'Calendar Days'),
     ('CollectedFundsRateType', 'Fixed'), ('CollectedFundsRateType', 'Prime Plus'),
-    ('MinInterestFeeType', 'Monthly'), ('MinInterestFeeType', 'Annual'),
     ('MinCollateralMngmtFeeType', 'Monthly'), ('MinCollateralMngmtFeeType', 'Annual');
 
 CREATE TABLE CorporateInfo (

@@ -44,7 +44,7 @@ namespace JALRINEX.Business
 
         public IEnumerable<BaseLookup> GetInterestRateType()
         {
-            return ClientSql.Lookup("InterestRateType");
+            return new SubLoanSetup().GetInterestRateTypeLookup();
         }
 
         public IEnumerable<BaseLookup> GetMinCollateralMngmtFeeType()
@@ -54,7 +54,7 @@ namespace JALRINEX.Business
 
         public IEnumerable<BaseLookup> GetMinInterestFeeType()
         {
-            return ClientSql.Lookup("MinInterestFeeType");
+            return new SubLoanSetup().GetMinimumInterestFeeTypeLookup();
         }
 
         public PricingLookupModel GetPricingLookupList()
