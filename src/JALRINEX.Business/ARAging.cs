@@ -54,11 +54,12 @@ namespace JALRINEX.Business
             string dateColumn = "i.InvoiceDate")
         {
             var rows = $@"SELECT i.ClientId, c.ClientName, COALESCE(i.CustomerId, 0) CustomerId, cu.CustomerNo, cu.CustomerName,
-                    i.Id InvoiceId, i.InvoiceNo, a.AssignmentNo, i.InvoiceDate, i.DueDate, i.IneligibleCodeId,
+                    i.Id InvoiceId, i.InvoiceNo, a.AssignmentNo, i.InvoiceDate, i.DueDate, i.IneligibleCodeId, ic.Description IneligibleReason,
                     @AsOf::date - {dateColumn} Days, i.Amount, i.Amount - i.PaidAmount Balance
                 FROM Invoice i JOIN Client c ON c.Id = i.ClientId
                 LEFT JOIN Customer cu ON cu.Id = i.CustomerId LEFT JOIN Assignment a ON a.Id = i.AssignmentId
-                WHERE i.Amount > i.PaidAmount AND i.InvoiceDate <= @AsOf
+                LEFT JOIN IneligibleCode ic ON ic.Id = i.IneligibleCodeId
+                WHERE i.IsFactored AND i.Amount > i.PaidAmount AND i.InvoiceDate <= @AsOf
                   AND (@ClientId = 0 OR i.ClientId = @ClientId) AND (@CustomerId = 0 OR i.CustomerId = @CustomerId)
                   AND (COALESCE(@InvoiceNo, '') = '' OR i.InvoiceNo ILIKE @InvoiceNo || '%')
                   AND (COALESCE(@AssignmentNo, '') = '' OR a.AssignmentNo = @AssignmentNo)

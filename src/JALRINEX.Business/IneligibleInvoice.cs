@@ -46,7 +46,7 @@ namespace JALRINEX.Business
         public IEnumerable<BaseLookupInt> GetCustomerNameList(int clientId)
         {
             return DbHelper.Query<BaseLookupInt>(@"SELECT DISTINCT cu.CustomerName text, cu.Id value FROM Invoice i JOIN Customer cu ON cu.Id = i.CustomerId
-                WHERE i.ClientId = @clientId AND i.Amount > i.PaidAmount ORDER BY 1", new { clientId });
+                WHERE i.ClientId = @clientId AND i.IsFactored AND i.Amount > i.PaidAmount ORDER BY 1", new { clientId });
         }
 
         public IEnumerable<ClientAgingListModel> GetCustomerList(int clientId, DateTime asOfDate)

@@ -87,6 +87,7 @@ namespace JALRINEX.Models
         public DateTime? InvoiceDate { get; set; }
         public DateTime? DueDate { get; set; }
         public int? IneligibleCodeId { get; set; }
+        public string IneligibleReason { get; set; }
         public int Days { get; set; }
         public decimal Amount { get; set; }
         public decimal Balance { get; set; }
