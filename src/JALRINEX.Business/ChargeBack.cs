@@ -42,7 +42,7 @@ namespace JALRINEX.Business
                   AND (@FromDate::date IS NULL OR t.TransactionDate >= @FromDate) AND (@ToDate::date IS NULL OR t.TransactionDate <= @ToDate)";
             var sql = perCustomer
                 ? @"SELECT t.ClientId, MIN(c.ClientName) ClientName, COALESCE(t.CustomerId, 0) CustomerId, MIN(cu.CustomerName) CustomerName,
-                    COUNT(*) ChargeBackCount, SUM(t.Amount) Amount " + from + " GROUP BY t.ClientId, t.CustomerId ORDER BY 2, 4"
+                    COUNT(*) ChargeBackCount, SUM(t.Amount) Amount, MAX(t.TransactionDate) TransactionDate " + from + " GROUP BY t.ClientId, t.CustomerId ORDER BY 2, 4"
                 : @"SELECT t.Id, t.ClientId, c.ClientName, COALESCE(t.CustomerId, 0) CustomerId, cu.CustomerName, i.InvoiceNo, t.TransactionDate,
                     COALESCE(t.ChargeBackType, 0) ChargeBackType, CASE t.ChargeBackType WHEN 1 THEN 'Customer Charge-Back' WHEN 2 THEN 'Client Charge-Back' END ChargeBackTypeName,
                     t.Amount, t.Description, 1 ChargeBackCount " + from + " ORDER BY c.ClientName, t.TransactionDate, t.Id";

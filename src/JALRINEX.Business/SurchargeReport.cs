@@ -36,7 +36,7 @@ namespace JALRINEX.Business
             return DbHelper.Query<ClientSurchargeReportModel>(@"SELECT c.Id ClientId, c.ClientNo, c.ClientName, @ToDate AsOfDate,
                     COUNT(*) SurchargeCount, SUM(t.Amount) SurchargeAmount
                 FROM LoanTransaction t JOIN Client c ON c.Id = t.ClientId
-                WHERE t.TransactionType = 'Surcharge' AND (@ClientId = 0 OR t.ClientId = @ClientId)
+                WHERE t.TransactionType = 'Surcharge' AND NOT t.IsReversed AND (@ClientId = 0 OR t.ClientId = @ClientId)
                   AND (@FromDate::date IS NULL OR t.TransactionDate >= @FromDate) AND t.TransactionDate <= @ToDate
                 GROUP BY c.Id, c.ClientNo, c.ClientName ORDER BY c.ClientName",
                 new { ClientId = clientId, FromDate = fromDate, ToDate = (toDate ?? DateTime.Today).Date });
