@@ -1,4 +1,4 @@
--- Ledger: transaction types (Sign: +1 raises the loan balance, -1 lowers it) and their fee and sub types,
+-- Ledger: transaction types (Sign: +1 raises the loan balance, -1 lowers it; Transfer Out rows carry a negative amount) and their fee and sub types,
 -- term changes on invoices, customer verifications, and the date a notice of assignment went out.
 CREATE TABLE IF NOT EXISTS TransactionType (
     Id serial primary key,
@@ -9,7 +9,8 @@ ALTER TABLE TransactionType ADD COLUMN IF NOT EXISTS Sign int NOT NULL DEFAULT 1
 
 INSERT INTO TransactionType (TypeName, Sign)
 SELECT v.TypeName, v.Sign FROM (VALUES ('Advance', 1), ('Collection', -1), ('Fee', 1), ('Interest', 1),
-    ('Surcharge', 1), ('ChargeBack', 1), ('Adjustment', 1)) v(TypeName, Sign)
+    ('Surcharge', 1), ('ChargeBack', 1), ('Adjustment', 1),
+    ('Funding', 1), ('Transfer In', 1), ('Transfer Out', 1)) v(TypeName, Sign)
 WHERE NOT EXISTS (SELECT 1 FROM TransactionType t WHERE t.TypeName = v.TypeName);
 
 CREATE TABLE TransactionSubType (

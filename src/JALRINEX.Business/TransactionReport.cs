@@ -129,7 +129,7 @@ namespace JALRINEX.Business
         {
             var client = perClient ? "t.ClientId, c.ClientName, " : "";
             return DbHelper.Query<TransactionSummaryModel>($@"SELECT {client}t.TransactionType, COUNT(*) TransactionCount, SUM(t.Amount) Amount
-                FROM LoanTransaction t JOIN Client c ON c.Id = t.ClientId WHERE {Ledger.Scope} AND {Ledger.Period}
+                FROM LoanTransaction t JOIN Client c ON c.Id = t.ClientId WHERE NOT t.IsReversed AND {Ledger.Scope} AND {Ledger.Period}
                 GROUP BY {client}t.TransactionType ORDER BY {client}t.TransactionType", Ledger.Param(filter));
         }
 
@@ -176,12 +176,12 @@ namespace JALRINEX.Business
         /// <summary>Collateral, loan balance and availability per sub-loan, per client ("ClientId") or in total ("").</summary>
         public static List<ERS_C01ReportListModel> Position(LedgerFilterModel filter, string groupBy = null)
         {
-            const string open = "SELECT SUM(i.Amount - i.PaidAmount) FROM Invoice i WHERE i.SubLoanId = s.Id AND i.IsFactored AND i.Amount > i.PaidAmount AND i.InvoiceDate <= @AsOf";
-            const string moved = "SELECT SUM(t.Amount) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND NOT t.IsReversed AND (@StartDate::date IS NULL OR t.TransactionDate >= @StartDate) AND t.TransactionDate <= @AsOf AND t.TransactionType = ";
+            const string open = "SELECT SUM(i.Amount - i.PaidAmount) FROM Invoice i WHERE i.ClientId = s.ClientId AND COALESCE(i.SubLoanId, (SELECT m.Id FROM SubLoan m WHERE m.ClientId = i.ClientId ORDER BY m.IsMasterLoan DESC, m.Id LIMIT 1)) = s.Id AND i.IsFactored AND i.Amount > i.PaidAmount AND i.InvoiceDate <= @AsOf";
+            const string moved = "SELECT SUM(t.Amount) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND NOT t.IsReversed AND (@StartDate::date IS NULL OR t.TransactionDate >= @StartDate) AND t.TransactionDate <= @AsOf AND t.TransactionType IN ";
             var rows = $@"SELECT s.ClientId, c.ClientNo, c.ClientName, s.Id SubLoanId, s.SubLoanNo, s.CreditLimit, s.AdvanceRate,
                     COALESCE(({open}), 0) GrossAR, COALESCE(({open} AND NOT i.IsEligible), 0) Ineligible,
                     COALESCE((SELECT SUM({Signed}) FROM LoanTransaction t WHERE t.SubLoanId = s.Id AND t.TransactionDate <= @AsOf), 0) LoanBalance,
-                    COALESCE(({moved}'Collection'), 0) Collections, COALESCE(({moved}'Advance'), 0) Advances
+                    COALESCE(({moved}('Collection')), 0) Collections, COALESCE(({moved}('Advance', 'Funding')), 0) Advances
                 FROM SubLoan s JOIN Client c ON c.Id = s.ClientId
                 WHERE s.IsActive AND (@ClientId = 0 OR s.ClientId = @ClientId) AND (@SubLoanId = 0 OR s.Id = @SubLoanId)";
             var figures = @"SELECT *, GrossAR - Ineligible EligibleAR, ROUND((GrossAR - Ineligible) * AdvanceRate / 100, 2) GrossAvailability,
