@@ -22,8 +22,10 @@ namespace JALRINEX.Business
         public IEnumerable<TermChangeReportModel> GetTermChangesList(TermChangeReportModel filter)
         {
             return DbHelper.Query<TermChangeReportModel>(@"SELECT tc.Id, i.ClientId, c.ClientName, cu.CustomerName, i.InvoiceNo, tc.OldTermsId, tc.NewTermsId,
+                    COALESCE(tc.OldTerms, ot.TermName) OldTerms, COALESCE(tc.NewTerms, nt.TermName) NewTerms,
                     tc.OldDueDate, tc.NewDueDate, tc.Status, tc.ChangeDate
                 FROM TermChange tc JOIN Invoice i ON i.Id = tc.InvoiceId JOIN Client c ON c.Id = i.ClientId LEFT JOIN Customer cu ON cu.Id = i.CustomerId
+                LEFT JOIN Terms ot ON ot.Id = tc.OldTermsId LEFT JOIN Terms nt ON nt.Id = tc.NewTermsId
                 WHERE (@ClientId = 0 OR i.ClientId = @ClientId) AND (COALESCE(@Status, '') = '' OR tc.Status = @Status)
                   AND (@StartDate::date IS NULL OR tc.ChangeDate >= @StartDate) AND (@EndDate::date IS NULL OR tc.ChangeDate <= @EndDate)
                 ORDER BY tc.ChangeDate DESC, tc.Id", filter);

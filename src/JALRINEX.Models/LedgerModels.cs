@@ -182,6 +182,8 @@ namespace JALRINEX.Models
         public string InvoiceNo { get; set; }
         public int? OldTermsId { get; set; }
         public int? NewTermsId { get; set; }
+        public string OldTerms { get; set; }
+        public string NewTerms { get; set; }
         public DateTime? OldDueDate { get; set; }
         public DateTime? NewDueDate { get; set; }
         public string Status { get; set; }
