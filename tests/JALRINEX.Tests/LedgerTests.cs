@@ -66,6 +66,14 @@ namespace JALRINEX.Tests
         }
 
         [Fact]
+        public void Ledger2_SummaryLeavesOutReversals()
+        {
+            var id = Api.Scalar<int>("SELECT Id FROM LoanTransaction WHERE ClientId = @client AND TransactionType = 'Collection'", new { client });
+            Api.Post("api/TransactionReportApi", new { TransactionId = id, UserId = 1 });
+            Assert.DoesNotContain(Data("TransactionSummaryApi"), r => (string)r["TransactionType"] == "Collection");
+        }
+
+        [Fact]
         public void Ledger3_LoanLedger()
         {
             Assert.Equal(4700m, (decimal)Api.Put("api/LoanLedgerReportApi", new { SubLoanId = subLoan })["Data"]["Ledger"].Last()["Balance"]);
@@ -80,6 +88,15 @@ namespace JALRINEX.Tests
             Assert.Equal(3300m, (decimal)row["NetAvailability"]);
             Assert.NotEmpty(Api.Get("api/AvailabilityReportApi")["Data"]["SubLoans"]);
             Assert.Contains("Client " + tag, Export("AvailabilityReportApi"));
+        }
+
+        [Fact]
+        public void Ledger4_InvoiceWithoutSubLoanAndFunding()
+        {
+            Api.Sql("INSERT INTO Invoice (ClientId, InvoiceNo, Amount) VALUES (@client, 'K' || @tag, 500); INSERT INTO LoanTransaction (ClientId, SubLoanId, TransactionType, Amount) VALUES (@client, @subLoan, 'Funding', 100)", new { client, subLoan, tag });
+            var row = Data("AvailabilityReportApi").Single();
+            Assert.Equal(10500m, (decimal)row["EligibleAR"]);
+            Assert.Equal(5100m, (decimal)row["Advances"]);
         }
 
         [Fact]

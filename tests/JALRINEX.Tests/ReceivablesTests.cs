@@ -122,6 +122,16 @@ namespace JALRINEX.Tests
         }
 
         [Fact]
+        public void Receivables7_DiscountOfTermsFactoredOnly()
+        {
+            var terms = Api.Scalar<int>("INSERT INTO Terms (TermName, Days, DiscountPercent, DiscountDays) VALUES (@tag, 30, 2, 10) RETURNING Id", new { tag });
+            Invoice("T", 3, 100, ", TermsId", ", " + terms);
+            Invoice("N", 3, 50, ", IsFactored", ", false");
+            Assert.Equal(2m, (decimal)Data("OpenDiscountApi").Single()["DiscountAmount"]);
+            Assert.Equal(100m, (decimal)Row(Data("ARAgingApi"))["Balance"]);
+        }
+
+        [Fact]
         public void Receivables8_CustomerAging()
         {
             Invoice("A", 150, 40);
