@@ -169,7 +169,7 @@ namespace JALRINEX.Business
 
         private static ResponseModel ApproveClients(ApprovalModel model, int phase)
         {
-            var count = DbHelper.Execute(@"WITH c AS (UPDATE Client SET ApprovalPhase = @Phase, ModifiedBy = @UserId, ModifiedDate = now()
+            var count = DbHelper.Execute(@"WITH c AS (UPDATE Client SET ApprovalPhase = @Phase, Status = CASE WHEN @Phase = 3 THEN 'Active' ELSE Status END, ModifiedBy = @UserId, ModifiedDate = now()
                     WHERE Id = ANY(@Ids) AND ApprovalPhase = @Phase - 1 RETURNING Id)
                 INSERT INTO ClientApproval (ClientId, Phase, UserId, Comment) SELECT Id, @Phase, @UserId, @Comment FROM c",
                 new { Ids = Ids(model.Ids), Phase = phase, model.UserId, model.Comment });

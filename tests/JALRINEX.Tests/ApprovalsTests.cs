@@ -25,7 +25,8 @@ namespace JALRINEX.Tests
 
         internal static int Client(int phase = 3)
         {
-            return Id("INSERT INTO Client (ClientNo, ClientName, ApprovalPhase) VALUES (@N, @N, @Phase)", new { N = Name(), Phase = phase });
+            return Id("INSERT INTO Client (ClientNo, ClientName, ApprovalPhase, Status) VALUES (@N, @N, @Phase, @Status)",
+                new { N = Name(), Phase = phase, Status = phase < 3 ? "Pending" : "Active" });
         }
 
         internal static int SubLoan(int clientId, decimal limit = 1000)
@@ -84,6 +85,7 @@ namespace JALRINEX.Tests
             SubLoan(d);
             Assert.Contains("FinalApprovalDataSet", Export(HttpMethod.Get, "api/FinalApprovalExportApi?reportType=PDF"));
             Assert.Equal(1, (int)Api.Post("api/FinalApprovalApi", Approve(true, c))["Status"]);
+            Assert.Equal("Active", Q<string>("SELECT Status FROM Client WHERE Id = @c", new { c }));
             Api.Post("api/FinalApprovalDeleteApi", Approve(true, d));
             Assert.Equal(0, Q<int>("SELECT count(*) FROM Client WHERE Id = @d", new { d }));
             Assert.Equal(0, (int)Api.Post("api/FinalApprovalDeleteApi", Approve(true, c))["Status"]);
