@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -55,7 +56,18 @@ namespace JALRINEX.Business
 
         public ResponseModel SelectorDeselectOnlineAccess(IEnumerable<ContactEmailSetupModel> emailModel)
         {
-            return Select("IsOnlineAccess", emailModel);
+            var result = Select("IsOnlineAccess", emailModel);
+            var ids = (emailModel ?? Enumerable.Empty<ContactEmailSetupModel>()).Select(m => m.Id).ToArray();
+            var logins = DbHelper.Query<int>(@"INSERT INTO ClientLogin (ClientId, LoginName, Email)
+                SELECT c.ClientId, c.Email, c.Email FROM ClientContact c WHERE c.Id = ANY(@ids) AND c.IsOnlineAccess AND COALESCE(c.Email, '') <> ''
+                  AND NOT EXISTS (SELECT 1 FROM ClientLogin l WHERE l.ClientId = c.ClientId AND l.Email = c.Email) RETURNING Id", new { ids });
+            foreach (var login in logins)
+            {
+                Passwords.Reset("ClientLogin", "LoginName", login, PasswordGenerator.GetRandomPassword(8), 0);
+            }
+            DbHelper.Execute(@"UPDATE ClientLogin l SET IsActive = c.IsOnlineAccess FROM ClientContact c
+                WHERE c.Id = ANY(@ids) AND l.ClientId = c.ClientId AND l.Email = c.Email", new { ids });
+            return result;
         }
 
         private static ResponseModel Select(string column, IEnumerable<ContactEmailSetupModel> emailModel)

@@ -114,9 +114,10 @@ namespace JALRINEX.Tests
 
             Api.Post("api/ClientContactApi/SelectorDeselectEmail", new[] { new { Id = c1, IsSelected = true } });
             Api.Post("api/ClientContactApi/SelectorDeselectCreditEmail", new[] { new { Id = c1, IsSelected = true }, new { Id = c2, IsSelected = true } });
-            Api.Post("api/ClientContactOnlineAccessApi", new[] { new { Id = c2, IsSelected = true } });
+            Api.Post("api/ClientContactOnlineAccessApi", new[] { new { Id = c1, IsSelected = true }, new { Id = c2, IsSelected = true } });
             var flags = Api.Scalar<string>("SELECT string_agg(IsEmail || '/' || IsCreditEmail || '/' || IsOnlineAccess, ' ' ORDER BY Id) FROM ClientContact WHERE ClientId = @id", new { id });
-            Assert.Equal("true/true/false false/true/true", flags);
+            Assert.Equal("true/true/true false/true/true", flags);
+            Assert.Equal(1, Api.Scalar<int>("SELECT count(*) FROM ClientLogin WHERE ClientId = @id AND Email = 'a@x.test' AND PasswordHash IS NOT NULL", new { id }));
 
             Api.Post("api/DeleteClientContactApi", new[] { c1 });
             Assert.Equal(c2, (int)Api.Get("api/ClientContactApi?clientId=" + id)["ClientContacts"].Single()["Id"]);
