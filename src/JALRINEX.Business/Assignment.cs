@@ -38,35 +38,48 @@ namespace JALRINEX.Business
         public ResponseModel SubmitAssignment(AssignmentModel assignment)
         {
             var status = assignment.IsSubmitted ? "Submitted" : "New";
-            var id = DbHelper.Transaction((conn, tx) =>
+            string refused = null;
+            int id;
+            try
             {
-                var assignmentId = assignment.Id;
-                if (assignmentId > 0)
+                id = DbHelper.Transaction((conn, tx) =>
                 {
-                    if (conn.Execute(@"UPDATE Assignment SET ClientId = @ClientId, AssignmentDate = COALESCE(@AssignmentDate, AssignmentDate), DocumentTypeId = @DocumentTypeId,
-                            Comments = @Comments, Status = @status WHERE Id = @Id AND Status IN ('New', 'Rejected') AND NOT IsArchived",
-                            new { assignment.ClientId, assignment.AssignmentDate, assignment.DocumentTypeId, assignment.Comments, status, assignment.Id }, tx) == 0)
+                    var assignmentId = assignment.Id;
+                    if (assignmentId > 0)
                     {
-                        return 0;
+                        if (conn.Execute(@"UPDATE Assignment SET ClientId = @ClientId, AssignmentDate = COALESCE(@AssignmentDate, AssignmentDate), DocumentTypeId = @DocumentTypeId,
+                                Comments = @Comments, Status = @status WHERE Id = @Id AND Status IN ('New', 'Rejected') AND NOT IsArchived",
+                                new { assignment.ClientId, assignment.AssignmentDate, assignment.DocumentTypeId, assignment.Comments, status, assignment.Id }, tx) == 0)
+                        {
+                            return 0;
+                        }
                     }
-                }
-                else
-                {
-                    assignmentId = conn.ExecuteScalar<int>(@"INSERT INTO Assignment (ClientId, SubLoanId, AssignmentDate, DocumentTypeId, Comments, Status, CreatedBy)
-                        VALUES (@ClientId, (SELECT min(Id) FROM SubLoan WHERE ClientId = @ClientId), COALESCE(@AssignmentDate, current_date), @DocumentTypeId, @Comments, @status, @UserId)
-                        RETURNING Id", new { assignment.ClientId, assignment.AssignmentDate, assignment.DocumentTypeId, assignment.Comments, status, assignment.UserId }, tx);
-                    conn.Execute("UPDATE Assignment SET AssignmentNo = COALESCE(@AssignmentNumber, Id::text) WHERE Id = @assignmentId",
-                        new { assignment.AssignmentNumber, assignmentId }, tx);
-                }
-                foreach (var invoice in assignment.Invoices ?? new List<InvoiceModel>())
-                {
-                    invoice.AssignmentId = assignmentId;
-                    invoice.ClientId = assignment.ClientId;
-                    Invoice.Save(conn, tx, invoice);
-                }
-                Invoice.UpdateAssignmentAmount(conn, tx, assignmentId);
-                return assignmentId;
-            });
+                    else
+                    {
+                        assignmentId = conn.ExecuteScalar<int>(@"INSERT INTO Assignment (ClientId, SubLoanId, AssignmentDate, DocumentTypeId, Comments, Status, CreatedBy)
+                            VALUES (@ClientId, (SELECT min(Id) FROM SubLoan WHERE ClientId = @ClientId), COALESCE(@AssignmentDate, current_date), @DocumentTypeId, @Comments, @status, @UserId)
+                            RETURNING Id", new { assignment.ClientId, assignment.AssignmentDate, assignment.DocumentTypeId, assignment.Comments, status, assignment.UserId }, tx);
+                        conn.Execute("UPDATE Assignment SET AssignmentNo = COALESCE(@AssignmentNumber, Id::text) WHERE Id = @assignmentId",
+                            new { assignment.AssignmentNumber, assignmentId }, tx);
+                    }
+                    foreach (var invoice in assignment.Invoices ?? new List<InvoiceModel>())
+                    {
+                        invoice.AssignmentId = assignmentId;
+                        invoice.ClientId = assignment.ClientId;
+                        if (Invoice.Save(conn, tx, invoice) == 0)
+                        {
+                            refused = "Invoice number " + invoice.InvoiceNo + " already exists for this customer or the invoice is paid";
+                            throw new System.OperationCanceledException(refused);
+                        }
+                    }
+                    Invoice.UpdateAssignmentAmount(conn, tx, assignmentId);
+                    return assignmentId;
+                });
+            }
+            catch (System.OperationCanceledException) when (refused != null)
+            {
+                return new ResponseModel { Id = assignment.Id, Status = 0, Message = refused };
+            }
             return id == 0
                 ? new ResponseModel { Status = 0, Message = "Only new or rejected assignments can be changed" }
                 : new ResponseModel { Id = id, Status = 1, Message = "Assignment " + (assignment.IsSubmitted ? "submitted for approval" : "saved") };
