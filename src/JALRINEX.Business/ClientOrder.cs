@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Dapper;
 using JALRINEX.Models;
 using JALRINEX.Repository;
@@ -24,7 +25,9 @@ namespace JALRINEX.Business
         public IEnumerable<ClientOrderModel> GetClientOrderList()
         {
             return DbHelper.Query<ClientOrderModel>("SELECT o.Id, o.ClientId, c.ClientName, " + CustomerColumns + @", o.PONumber, o.OrderDate, o.Amount, o.Status AS StatusName
-                FROM Orders o JOIN Client c ON c.Id = o.ClientId JOIN Customer cu ON cu.Id = o.CustomerId
+                FROM Orders o JOIN Client c ON c.Id = o.ClientId
+                JOIN LATERAL (SELECT Id, CustomerNo, CustomerName, Address1, City, StateId, Zip, Phone FROM Customer WHERE Id = o.CustomerId
+                    UNION ALL SELECT 0, NULL, CustomerName, Address1, City, StateId, Zip, Phone FROM CustomerQueue WHERE OrderId = o.Id AND o.CustomerId IS NULL) cu ON true
                 WHERE o.IsClientOrder AND o.Status = 'Pending' AND NOT o.IsArchived ORDER BY o.CreatedDate, o.Id");
         }
 
@@ -50,24 +53,17 @@ namespace JALRINEX.Business
 
         public ResponseModel Save(ClientOrderDetailModel model)
         {
-            var customerId = DbHelper.Transaction((conn, tx) =>
+            DbHelper.Transaction((conn, tx) =>
             {
-                var id = model.CustomerId;
-                if (id > 0)
-                {
-                    conn.Execute(@"UPDATE Customer SET CustomerName = @CustomerName, Address1 = COALESCE(@Address1, Address1), City = COALESCE(@City, City),
-                        StateId = COALESCE(@StateId, StateId), Zip = COALESCE(@Zip, Zip), Phone = COALESCE(@Phone, Phone) WHERE Id = @CustomerId", model, tx);
-                }
-                else
-                {
-                    id = conn.ExecuteScalar<int>(@"INSERT INTO Customer (CustomerName, Address1, City, StateId, Zip, Phone)
-                        VALUES (@CustomerName, @Address1, @City, @StateId, @Zip, @Phone) RETURNING Id", model, tx);
-                    conn.Execute("INSERT INTO ClientCustomer (ClientId, CustomerId) VALUES (@ClientId, @id)", new { model.ClientId, id }, tx);
-                }
-                Order.InsertOrders(conn, tx, model.ClientId, id, model.UserId, model.Orders, true);
-                return id;
+                conn.Execute(@"UPDATE Customer SET CustomerName = @CustomerName, Address1 = COALESCE(@Address1, Address1), City = COALESCE(@City, City),
+                    StateId = COALESCE(@StateId, StateId), Zip = COALESCE(@Zip, Zip), Phone = COALESCE(@Phone, Phone) WHERE Id = @CustomerId", model, tx);
+                var ids = Order.InsertOrders(conn, tx, model.ClientId, model.CustomerId, model.UserId, model.Orders, true).ToArray();
+                // A customer new to the client waits in the customer queue, one entry per order, until it is matched to a master customer.
+                return conn.Execute(@"INSERT INTO CustomerQueue (ClientId, OrderId, CustomerName, Address1, City, StateId, Zip, Phone, UserId)
+                    SELECT @ClientId, o.Id, @CustomerName, @Address1, @City, @StateId, @Zip, @Phone, @UserId FROM Orders o WHERE o.Id = ANY(@ids) AND @CustomerId = 0",
+                    new { model.ClientId, model.CustomerId, model.CustomerName, model.Address1, model.City, model.StateId, model.Zip, model.Phone, model.UserId, ids }, tx);
             });
-            return new ResponseModel { Id = customerId, Status = 1, Message = model.Orders.Count + " order(s) submitted" };
+            return new ResponseModel { Id = model.CustomerId, Status = 1, Message = model.Orders.Count + " order(s) submitted" };
         }
 
         private static IEnumerable<ClientOrderModel> SelectCustomer(int customerId)

@@ -19,11 +19,12 @@ namespace JALRINEX.Repository
     /// </summary>
     public class OrderListRepository : IOrderListRepository
     {
-        private const string OrderSelect = @"SELECT o.Id, o.ClientId, c.ClientName, o.CustomerId, cu.CustomerName, o.PONumber, o.OrderDate,
+        private const string OrderSelect = @"SELECT o.Id, o.ClientId, c.ClientName, o.CustomerId, COALESCE(cu.CustomerName, q.CustomerName) AS CustomerName, o.PONumber, o.OrderDate,
                 o.ShipDate, o.Amount, t.TermName, o.Status AS StatusName, r.ReasonCode, o.Comments, o.ArchivedDate
             FROM Orders o
             JOIN Client c ON c.Id = o.ClientId
             LEFT JOIN Customer cu ON cu.Id = o.CustomerId
+            LEFT JOIN CustomerQueue q ON q.OrderId = o.Id AND o.CustomerId IS NULL
             LEFT JOIN Terms t ON t.Id = o.TermsId
             LEFT JOIN OrderReasonCode r ON r.Id = o.ReasonCodeId
             WHERE ";

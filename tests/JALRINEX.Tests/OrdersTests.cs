@@ -225,6 +225,19 @@ namespace JALRINEX.Tests
             var invoice = new { ClientId = ids[0], CustomerId = ids[1], InvoiceNo = "I" + Tag(), Amount = 5 };
             Assert.Equal(1, (int)Api.Put("api/InvoiceApi", invoice)["Status"]);
             Assert.Equal(0, (int)Api.Put("api/InvoiceApi", invoice)["Status"]);
+            Assert.Equal(0, (int)Api.Post("api/AssignmentApi", new { ClientId = ids[0], Invoices = new[] { invoice } })["Status"]);
+            Assert.Equal(0, Api.Scalar<int>("SELECT count(*) FROM Assignment WHERE ClientId = @c", new { c = ids[0] }));
+        }
+
+        [Fact]
+        public void Rule_NewCustomerOnClientOrderIsQueued()
+        {
+            var ids = Seed();
+            var name = "New " + Tag();
+            Assert.Equal(1, (int)Api.Post("api/ClientOrderApi", new { ClientId = ids[0], CustomerName = name, Orders = new[] { new { PONumber = "P", OrderDate = "2024-05-01", Amount = 5 } } })["Status"]);
+            Assert.Equal(0, Api.Scalar<int>("SELECT count(*) FROM Customer WHERE CustomerName = @name", new { name }));
+            Assert.Equal(1, Api.Scalar<int>("SELECT count(*) FROM CustomerQueue q JOIN Orders o ON o.Id = q.OrderId AND o.CustomerId IS NULL WHERE q.CustomerName = @name", new { name }));
+            Assert.Contains(Api.Get("api/ClientOrderApi"), o => (string)o["CustomerName"] == name);
         }
 
         [Fact]
