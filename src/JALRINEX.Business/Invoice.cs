@@ -49,11 +49,12 @@ namespace JALRINEX.Business
                 return 0;
             }
             const string values = @"@ClientId, @CustomerId, @AssignmentId, @InvoiceNo, @PONumber, COALESCE(@InvoiceDate::date, current_date),
-                COALESCE(@DueDate, COALESCE(@InvoiceDate::date, current_date) + COALESCE((SELECT Days FROM Terms WHERE Id = @TermId), 0)), @TermId, @Amount";
+                COALESCE(@DueDate, COALESCE(@InvoiceDate::date, current_date) + COALESCE((SELECT Days FROM Terms WHERE Id = @TermId), 0)), @TermId, @Amount,
+                COALESCE((SELECT SubLoanId FROM Assignment WHERE Id = @AssignmentId), (SELECT min(Id) FROM SubLoan WHERE ClientId = @ClientId))";
             invoice.Id = invoice.Id > 0
-                ? conn.ExecuteScalar<int>("UPDATE Invoice SET (ClientId, CustomerId, AssignmentId, InvoiceNo, PONumber, InvoiceDate, DueDate, TermsId, Amount) = (" + values +
+                ? conn.ExecuteScalar<int>("UPDATE Invoice SET (ClientId, CustomerId, AssignmentId, InvoiceNo, PONumber, InvoiceDate, DueDate, TermsId, Amount, SubLoanId) = (" + values +
                     ") WHERE Id = @Id AND PaidAmount = 0 RETURNING Id", invoice, tx)
-                : conn.ExecuteScalar<int>("INSERT INTO Invoice (ClientId, CustomerId, AssignmentId, InvoiceNo, PONumber, InvoiceDate, DueDate, TermsId, Amount) VALUES (" + values +
+                : conn.ExecuteScalar<int>("INSERT INTO Invoice (ClientId, CustomerId, AssignmentId, InvoiceNo, PONumber, InvoiceDate, DueDate, TermsId, Amount, SubLoanId) VALUES (" + values +
                     ") RETURNING Id", invoice, tx);
             return invoice.Id;
         }
