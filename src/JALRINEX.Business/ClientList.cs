@@ -22,9 +22,10 @@ namespace JALRINEX.Business
     {
         internal const string Balances = "(SELECT t.SubLoanId, SUM(" + Ledger.Signed + ") AS Balance FROM LoanTransaction t GROUP BY t.SubLoanId)";
 
-        private const string ListSql = @"SELECT c.Id AS ClientId, c.ClientNo, c.ClientName, s.Id AS SubLoanId, s.SubLoanNo, s.SubLoanName, s.LoanTypeId,
-                c.ClientTypeId, c.AccountExecutiveId, s.CreditLimit, COALESCE(b.Balance, 0) AS LoanBalance, s.Status
-            FROM Client c JOIN SubLoan s ON s.ClientId = c.Id LEFT JOIN " + Balances + @" b ON b.SubLoanId = s.Id
+        private const string ListSql = @"SELECT c.Id AS ClientId, c.ClientNo, c.ClientName, s.Id AS SubLoanId, s.SubLoanNo, s.SubLoanName, s.LoanTypeId, COALESCE(lt.Description, lt.Code) AS LoanTypeName,
+                c.ClientTypeId, ct.Name AS ClientTypeName, c.AccountExecutiveId, ae.Name AS AccountExecutiveName, s.CreditLimit, COALESCE(b.Balance, 0) AS LoanBalance, s.Status
+            FROM Client c JOIN SubLoan s ON s.ClientId = c.Id LEFT JOIN " + Balances + @" b ON b.SubLoanId = s.Id LEFT JOIN LoanType lt ON lt.Id = s.LoanTypeId
+                LEFT JOIN ClientType ct ON ct.Id = c.ClientTypeId LEFT JOIN AccountExecutive ae ON ae.Id = c.AccountExecutiveId
             WHERE (@accountExecutive <= 0 OR c.AccountExecutiveId = @accountExecutive) AND (@loanType <= 0 OR s.LoanTypeId = @loanType)
               AND (@clientType <= 1 OR c.ClientTypeId = @clientType) AND (NOT @activeOnly OR s.IsActive)
             ORDER BY c.ClientName, s.SubLoanNo";
@@ -52,9 +53,9 @@ namespace JALRINEX.Business
         public IEnumerable<ClientListDataModel> GetClientList()
         {
             return DbHelper.Query<ClientListDataModel>(
-                @"SELECT s.LoanTypeId, COUNT(DISTINCT s.ClientId)::int AS ClientCount, COUNT(*)::int AS SubLoanCount, SUM(s.CreditLimit) AS CreditLimit,
+                @"SELECT s.LoanTypeId, MIN(COALESCE(lt.Description, lt.Code)) AS LoanTypeName, COUNT(DISTINCT s.ClientId)::int AS ClientCount, COUNT(*)::int AS SubLoanCount, SUM(s.CreditLimit) AS CreditLimit,
                     COALESCE(SUM(b.Balance), 0) AS LoanBalance
-                  FROM SubLoan s LEFT JOIN " + Balances + @" b ON b.SubLoanId = s.Id GROUP BY s.LoanTypeId ORDER BY s.LoanTypeId");
+                  FROM SubLoan s LEFT JOIN " + Balances + @" b ON b.SubLoanId = s.Id LEFT JOIN LoanType lt ON lt.Id = s.LoanTypeId GROUP BY s.LoanTypeId ORDER BY s.LoanTypeId");
         }
 
         public IEnumerable<ClientListModel> GetClientFilteredList(int accountExecutive, int loanType, int clientType)

@@ -88,7 +88,7 @@ namespace JALRINEX.Business
 
         private static ClientMaintenanceClientLookupModel Lookups(string where, object param, bool? master)
         {
-            var clients = DbHelper.Query<BaseLookup>("SELECT ClientNo || ' - ' || ClientName AS text, Id::text AS value FROM Client c WHERE " + where, param);
+            var clients = DbHelper.Query<BaseLookup>("SELECT concat_ws(' - ', ClientNo, ClientName) AS text, Id::text AS value FROM Client c WHERE " + where, param);
             var clientId = clients.Select(c => int.Parse(c.value)).FirstOrDefault();
             return new ClientMaintenanceClientLookupModel
             {

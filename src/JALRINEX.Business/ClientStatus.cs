@@ -20,14 +20,14 @@ namespace JALRINEX.Business
     public class ClientStatus : IClientStatus
     {
         private const string OpenInvoices = @"SELECT i.*, i.Amount - i.PaidAmount AS Balance, current_date - i.InvoiceDate AS DaysOld,
-                CASE WHEN NOT i.IsEligible THEN 'Marked ineligible' WHEN current_date - i.InvoiceDate > 90 THEN 'Over 90 days' END AS Reason
+                CASE WHEN NOT i.IsEligible THEN COALESCE((SELECT Description FROM IneligibleCode WHERE Id = i.IneligibleCodeId), 'Marked ineligible') WHEN current_date - i.InvoiceDate > 90 THEN 'Over 90 days' END AS Reason
             FROM Invoice i WHERE i.ClientId = @clientId AND i.IsFactored AND i.Amount > i.PaidAmount";
 
         private const string SubLoanSql = @"SELECT *, ROUND(CASE WHEN CreditLimit > 0 THEN LEAST(CreditLimit, Gross) ELSE Gross END - LoanBalance, 2) AS Availability FROM (
-            SELECT s.Id AS SubLoanId, s.SubLoanNo, s.SubLoanName, s.LoanTypeId, s.CreditLimit, s.AdvanceRate,
+            SELECT s.Id AS SubLoanId, s.SubLoanNo, s.SubLoanName, s.LoanTypeId, COALESCE(lt.Description, lt.Code) AS LoanTypeName, s.CreditLimit, s.AdvanceRate,
                 COALESCE(i.Collateral, 0) + COALESCE(a.Amount, 0) AS Collateral, COALESCE(i.Ineligible, 0) AS Ineligible, COALESCE(b.Balance, 0) AS LoanBalance,
                 (COALESCE(i.Collateral, 0) + COALESCE(a.Amount, 0) - COALESCE(i.Ineligible, 0)) * s.AdvanceRate / 100 AS Gross
-            FROM SubLoan s
+            FROM SubLoan s LEFT JOIN LoanType lt ON lt.Id = s.LoanTypeId
             LEFT JOIN (SELECT SubLoanId, SUM(Balance) AS Collateral, SUM(CASE WHEN Reason IS NULL THEN 0 ELSE Balance END) AS Ineligible
                 FROM (" + OpenInvoices + @") o GROUP BY SubLoanId) i ON i.SubLoanId = s.Id
             LEFT JOIN (SELECT m.SubLoanId, SUM(m.Amount) AS Amount FROM ClientMaintenance m JOIN LoanAdjustmentType t ON t.Id = m.AdjustmentTypeId
@@ -91,7 +91,7 @@ namespace JALRINEX.Business
                 ClientId = clientId,
                 Invoices = invoices,
                 Over90 = invoices.Where(i => i.DaysOld > 90).Sum(i => i.Balance),
-                MarkedIneligible = invoices.Where(i => i.Reason == "Marked ineligible").Sum(i => i.Balance),
+                MarkedIneligible = invoices.Where(i => i.Reason != "Over 90 days").Sum(i => i.Balance),
                 TotalIneligible = invoices.Sum(i => i.Balance)
             };
         }

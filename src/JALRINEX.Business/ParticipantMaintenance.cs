@@ -52,7 +52,7 @@ namespace JALRINEX.Business
         {
             return new ParticipantMaintenanceLookupModel
             {
-                ParticipantLookup = DbHelper.Query<BaseLookupInt>("SELECT ParticipantNo || ' - ' || ParticipantName AS text, Id AS value FROM Participant WHERE IsActive ORDER BY ParticipantName"),
+                ParticipantLookup = DbHelper.Query<BaseLookupInt>("SELECT concat_ws(' - ', ParticipantNo, ParticipantName) AS text, Id AS value FROM Participant WHERE IsActive ORDER BY ParticipantName"),
                 AdjustmentTypeLookup = ClientLoanAdjustment.AdjustmentTypes<BaseLookupInt>(true)
             };
         }

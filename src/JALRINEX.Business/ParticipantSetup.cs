@@ -28,11 +28,11 @@ namespace JALRINEX.Business
     public class ParticipantSetup : IParticipantSetup
     {
         internal const string RowsSql = @"SELECT * FROM (SELECT p.Id AS ParticipantId, p.ParticipantNo, p.ParticipantName, p.Status, ps.Id AS ParticipantSubLoanId,
-                c.Id AS ClientId, c.ClientName, c.ClientTypeId, s.Id AS SubLoanId, s.SubLoanNo, s.SubLoanName, s.LoanTypeId, s.CreditLimit,
+                c.Id AS ClientId, c.ClientName, c.ClientTypeId, s.Id AS SubLoanId, s.SubLoanNo, s.SubLoanName, s.LoanTypeId, COALESCE(lt.Description, lt.Code) AS LoanTypeName, s.CreditLimit,
                 COALESCE(ps.ParticipationPercent, 0) AS ParticipationPercent, COALESCE(ps.Amount, 0) AS ParticipationAmount, COALESCE(b.Balance, 0) AS LoanBalance,
                 ROUND(COALESCE(b.Balance, 0) * COALESCE(ps.ParticipationPercent, 0) / 100, 2) AS ParticipantBalance
             FROM Participant p LEFT JOIN ParticipantSubLoan ps ON ps.ParticipantId = p.Id LEFT JOIN SubLoan s ON s.Id = ps.SubLoanId
-            LEFT JOIN Client c ON c.Id = s.ClientId LEFT JOIN " + ClientList.Balances + @" b ON b.SubLoanId = s.Id) r ";
+            LEFT JOIN Client c ON c.Id = s.ClientId LEFT JOIN LoanType lt ON lt.Id = s.LoanTypeId LEFT JOIN " + ClientList.Balances + @" b ON b.SubLoanId = s.Id) r ";
 
         private static List<T> Rows<T>(string where, object param = null)
         {

@@ -46,7 +46,7 @@ namespace JALRINEX.Business
         public IEnumerable<BaseLookup> GetParticipantSubLoanNo(int clientId)
         {
             return DbHelper.Query<BaseLookup>(
-                @"SELECT p.ParticipantNo || ' - ' || s.SubLoanNo AS text, ps.Id::text AS value
+                @"SELECT COALESCE(p.ParticipantNo, p.ParticipantName) || ' - ' || s.SubLoanNo AS text, ps.Id::text AS value
                   FROM ParticipantSubLoan ps JOIN SubLoan s ON s.Id = ps.SubLoanId JOIN Participant p ON p.Id = ps.ParticipantId
                   WHERE s.ClientId = @clientId ORDER BY p.ParticipantNo, s.SubLoanNo", new { clientId });
         }

@@ -14,8 +14,11 @@ namespace JALRINEX.Models
         public string SubLoanNo { get; set; }
         public string SubLoanName { get; set; }
         public int? LoanTypeId { get; set; }
+        public string LoanTypeName { get; set; }
         public int? ClientTypeId { get; set; }
+        public string ClientTypeName { get; set; }
         public int? AccountExecutiveId { get; set; }
+        public string AccountExecutiveName { get; set; }
         public decimal CreditLimit { get; set; }
         public decimal LoanBalance { get; set; }
         public string Status { get; set; }
@@ -24,6 +27,7 @@ namespace JALRINEX.Models
     public class ClientListDataModel
     {
         public int? LoanTypeId { get; set; }
+        public string LoanTypeName { get; set; }
         public int ClientCount { get; set; }
         public int SubLoanCount { get; set; }
         public decimal CreditLimit { get; set; }
@@ -93,6 +97,7 @@ namespace JALRINEX.Models
         public string SubLoanNo { get; set; }
         public string SubLoanName { get; set; }
         public int? LoanTypeId { get; set; }
+        public string LoanTypeName { get; set; }
         public decimal CreditLimit { get; set; }
         public decimal AdvanceRate { get; set; }
         public decimal Collateral { get; set; }

@@ -51,6 +51,7 @@ namespace JALRINEX.Models
         public string SubLoanNo { get; set; }
         public string SubLoanName { get; set; }
         public int? LoanTypeId { get; set; }
+        public string LoanTypeName { get; set; }
         public decimal ParticipationPercent { get; set; }
         public decimal LoanBalance { get; set; }
         public decimal ParticipantBalance { get; set; }
