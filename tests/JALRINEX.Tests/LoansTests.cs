@@ -137,6 +137,16 @@ namespace JALRINEX.Tests
         }
 
         [Fact]
+        public void ListsShowNamesNotIds()
+        {
+            var type = Api.Scalar<int>("INSERT INTO LoanType (Code, Description) VALUES (@tag, 'Type ' || @tag) RETURNING Id", new { tag });
+            Api.Sql(@"UPDATE SubLoan SET LoanTypeId = @type WHERE Id = @subLoan; WITH x AS (INSERT INTO IneligibleCode (Code, Description) VALUES (@tag, 'Disputed') RETURNING Id)
+                INSERT INTO Invoice (ClientId, SubLoanId, InvoiceNo, Amount, IsEligible, IneligibleCodeId) SELECT @client, @subLoan, 'D', 100, false, Id FROM x", new { type, subLoan, client, tag });
+            Assert.Equal("Type " + tag, (string)Api.Get("api/ClientSubLoanListApi").Single(r => (int)r["SubLoanId"] == subLoan)["LoanTypeName"]);
+            Assert.Equal("Disputed", (string)Api.Get("api/DetailIneligibleApi?clientId=" + client)["Invoices"].Single()["Reason"]);
+        }
+
+        [Fact]
         public void SubLoanNumberIsUniquePerClient()
         {
             var saved = Api.Post("api/SubLoanSetupApi", new { ClientId = client, SubLoanNo = "S1", SubLoanName = "Again" });
