@@ -62,9 +62,7 @@ namespace JALRINEX.Business
 
         public XLWorkbook ExportMasterCustomerInExcel(DataSet data)
         {
-            var workbook = new XLWorkbook();
-            workbook.Worksheets.Add(data.Tables[0]);
-            return workbook;
+            return ReportKit.Excel(data);
         }
 
         public void RenderMasterCustomerInPDF(DataSet data, Document doc)
