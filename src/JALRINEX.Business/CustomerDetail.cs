@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -8,7 +9,7 @@ namespace JALRINEX.Business
     {
         ResponseModel Save(CustomerDetailModel model);
         ResponseModel SaveClientCustomer(CustomerDetailModel model);
-        IEnumerable<CustomerDetailModel> SearchCustomer(CustomerDetailModel model);
+        CustomerDetailModel SearchCustomer(CustomerDetailModel model);
         CustomerDetailModel GetCustomerById(string customerID);
         CustomerDetailModel GetCustomerByName(int customerName);
         CustomerInfoModel GetCustomerInfo(int clientId, int customerID);
@@ -84,9 +85,14 @@ namespace JALRINEX.Business
             return new ResponseModel { Id = model.Id, Status = 1, Message = "Client customer saved." };
         }
 
-        public IEnumerable<CustomerDetailModel> SearchCustomer(CustomerDetailModel model)
+        public CustomerDetailModel SearchCustomer(CustomerDetailModel model)
         {
-            return DbHelper.Query<CustomerDetailModel>(Detail + "WHERE c.CustomerName ILIKE '%' || @CustomerName || '%' ORDER BY c.CustomerName", model);
+            var found = DbHelper.Single<object>(Detail + "WHERE c.CustomerName ILIKE '%' || @CustomerName || '%' ORDER BY c.CustomerName LIMIT 1", model) as IDictionary<string, object>;
+            foreach (var column in found ?? new Dictionary<string, object>())
+            {
+                typeof(CustomerDetailModel).GetProperty(column.Key, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance)?.SetValue(model, column.Value);
+            }
+            return model;
         }
 
         public CustomerDetailModel GetCustomerById(string customerID)

@@ -73,11 +73,15 @@ namespace JALRINEX.Tests
         public void Customer2_ClientCustomer()
         {
             var client = Client();
-            var name = Unique("Linked");
+            var name = Unique("Test Linked");
             var saved = Api.Post("api/ClientCustomerApi", new { CustomerName = name, ClientId = client, ClientCustomerNo = "C-77", CreditLimit = 900 });
             Assert.Equal(1, (int)saved["Status"]);
             Assert.Equal("C-77", Api.Scalar<string>("SELECT ClientCustomerNo FROM ClientCustomer WHERE ClientId = @client AND CustomerId = @Id", new { client, Id = (int)saved["Id"] }));
-            Assert.Equal("Test", (string)Api.Get("api/ClientCustomerApi")["CustomerName"]);
+            var found = Api.Get("api/ClientCustomerApi");
+            Assert.Contains("Test", (string)found["CustomerName"]);
+            var stored = Api.Rows("SELECT CustomerNo, CustomerName FROM Customer WHERE Id = @Id", new { Id = (int)found["Id"] }).Single();
+            Assert.Equal((string)stored.customerno, (string)found["CustomerNo"]);
+            Assert.Equal((string)stored.customername, (string)found["CustomerName"]);
         }
 
         [Fact]
