@@ -41,7 +41,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(ClientContact.SelectorDeselectEmail(emailModel));
             }
-            return Ok();
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
            
         }
 
@@ -53,7 +53,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(ClientContact.SelectorDeselectCreditEmail(emailModel));
             }
-            return Ok();
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
           
         }
     }

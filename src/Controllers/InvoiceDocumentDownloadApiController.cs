@@ -29,7 +29,7 @@ namespace JALRINEX.WebAPI.Controllers
             result.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
             return result;
             }
-            return null;
+            return new HttpResponseMessage(HttpStatusCode.NotFound);
         }
     }
 }

@@ -55,11 +55,11 @@ namespace JALRINEX.WebAPI.Controllers
                 {
                     workbook.SaveAs(MyMemoryStream);
                     MyMemoryStream.WriteTo(System.Web.HttpContext.Current.Response.OutputStream);
+                    workbook.Dispose();
                     System.Web.HttpContext.Current.Response.Flush();
                     System.Web.HttpContext.Current.Response.End();
                     MyMemoryStream.Flush();
                     MyMemoryStream.Close();
-                    workbook.Dispose();
                 }
             }
             else
@@ -69,7 +69,6 @@ namespace JALRINEX.WebAPI.Controllers
                 Transaction.RenderTransactionReportInPDF(ds, document);
                 System.Web.HttpContext.Current.Response.ContentType = "application/pdf";
                 System.Web.HttpContext.Current.Response.AddHeader("content-disposition", "attachment; filename= Transaction(" + DateTime.Now.ToShortDateString() + ").pdf");
-                System.Web.HttpContext.Current.Response.Write(document);
                 System.Web.HttpContext.Current.Response.Flush();
                 System.Web.HttpContext.Current.Response.End();
             }

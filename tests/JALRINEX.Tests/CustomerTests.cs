@@ -119,6 +119,15 @@ namespace JALRINEX.Tests
             Assert.Equal(1, (int)Api.Post("api/MasterCustomerBalancesApi", new { ClientId = client, CustomerId = id, CreditCodeId = 3 })["Status"]);
             Assert.Equal(1, (int)Api.Put("api/MasterCustomerBalancesApi", new[] { new { ClientId = client, CustomerId = id, CreditCodeId = 5 } })["Status"]);
             Assert.Equal(5, Api.Scalar<int>("SELECT CreditCodeId FROM ClientCustomer WHERE CustomerId = @id", new { id }));
+            Api.Sql("REVOKE UPDATE ON ClientCustomer FROM jalrinex");
+            try
+            {
+                Assert.Equal(0, (int)Api.Put("api/MasterCustomerBalancesApi", new[] { new { ClientId = client, CustomerId = id, CreditCodeId = 3 } })["Status"]);
+            }
+            finally
+            {
+                Api.Sql("GRANT UPDATE ON ClientCustomer TO jalrinex");
+            }
         }
 
         [Fact]

@@ -28,7 +28,9 @@ namespace JALRINEX.WebAPI.Controllers
             request.Order = searchvalues.Order;
             request.Search = searchvalues.Search;
 
-            var reslt = WrapSearch(Filter(Assignement.GetAssignmentApprovalList(), request.Search.Value).ToList(), request);
+            var list = Assignement.GetAssignmentApprovalList().ToList();
+            var reslt = WrapSearch(Filter(list, request.Search.Value).ToList(), request);
+            reslt.recordsTotal = list.Count;
 
             return Ok(reslt);
         }

@@ -48,12 +48,12 @@ namespace JALRINEX.WebAPI.Controllers
                 }
                 else
                 {
-                    return null;
+                    return new HttpResponseMessage(HttpStatusCode.NotFound);
                 }
             }
             else
             {
-                return null;
+                return new HttpResponseMessage(HttpStatusCode.BadRequest);
             }
         }
     }

@@ -33,9 +33,11 @@ namespace JALRINEX.WebAPI.Controllers
             request.Columns = searchvalues.Columns;
             request.Order = searchvalues.Order;
             request.Search = searchvalues.Search;
-            var QueueList = Filter(ContingentLiability.getContingentQueueList(), request.Search.Value)
+            var allQueue = ContingentLiability.getContingentQueueList().ToList();
+            var QueueList = Filter(allQueue, request.Search.Value)
                         .ToList();
             var mainResponse = WrapSearch(QueueList, request);
+            mainResponse.recordsTotal = allQueue.Count;
 
             return Ok(mainResponse);
 

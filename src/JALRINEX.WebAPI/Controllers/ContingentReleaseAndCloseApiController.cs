@@ -32,7 +32,9 @@ namespace JALRINEX.WebAPI.Controllers
             request.Columns = searchvalues.Columns;
             request.Order = searchvalues.Order;
             request.Search = searchvalues.Search;
-            ContingentLiabilityQueueResponseModel response = WrapSearch(Filter(this.ContingentLiability.getContingentQueueReleaseAndCloseInitiatedList(), request.Search.Value).ToList(), request);
+            var initiated = this.ContingentLiability.getContingentQueueReleaseAndCloseInitiatedList().ToList();
+            ContingentLiabilityQueueResponseModel response = WrapSearch(Filter(initiated, request.Search.Value).ToList(), request);
+            response.recordsTotal = initiated.Count;
             return Ok(response);
         }
 

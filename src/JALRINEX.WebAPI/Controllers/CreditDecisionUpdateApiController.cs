@@ -58,9 +58,9 @@ namespace JALRINEX.WebAPI.Controllers
 
                     return httpResult;
                 }
-                else { return null; }
+                else { return new HttpResponseMessage(HttpStatusCode.NotFound); }
             }
-            return null;
+            return new HttpResponseMessage(HttpStatusCode.NotFound);
         }
     }
 }

@@ -59,6 +59,7 @@ namespace JALRINEX.WebAPI.Controllers
                     {
                         wb.SaveAs(ms);
                         ms.WriteTo(HttpContext.Current.Response.OutputStream);
+                        wb.Dispose();
                         HttpContext.Current.Response.Flush();
                         HttpContext.Current.Response.End();
                     }
@@ -73,7 +74,6 @@ namespace JALRINEX.WebAPI.Controllers
 
                     HttpContext.Current.Response.ContentType = "application/pdf";
                     HttpContext.Current.Response.AddHeader("content-disposition", "attachment; filename= ERS_TOneReport(" + DateTime.Now.ToShortDateString() + ").pdf");
-                    HttpContext.Current.Response.Write(document);
                     HttpContext.Current.Response.Flush();
                     HttpContext.Current.Response.End();
                 }

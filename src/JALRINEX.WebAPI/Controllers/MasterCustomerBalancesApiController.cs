@@ -52,6 +52,7 @@ namespace JALRINEX.WebAPI.Controllers
             catch(Exception ex)
             {
                 Console.Write(ex);
+                responseModel = new ResponseModel { Message = "Error updating credit status", Status = 0 };
             }            
             return Ok(responseModel);
         }

@@ -138,8 +138,6 @@ namespace JALRINEX.WebAPI.Controllers
 
                     HttpContext.Current.Response.AddHeader("content-disposition", "attachment; filename= MasterCustomerList (" + DateTime.Now.ToShortDateString() + ").pdf");
 
-                    HttpContext.Current.Response.Write(doc);
-
                     HttpContext.Current.Response.Flush();
 
                     HttpContext.Current.Response.End();

@@ -106,7 +106,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             else
             {
-                return null;
+                return new HttpResponseMessage(HttpStatusCode.NotFound);
             }
         }
     }

@@ -29,6 +29,10 @@ namespace JALRINEX.WebAPI.Controllers
             var orderByPropertyName = request.Columns[orderColumn].Data.AsPropertyName();
 
             var orderByProperty = typeof(TDetail).GetProperty(orderByPropertyName);
+            if (orderByProperty == null)
+            {
+                return results;
+            }
 
             if (orderDirection == "asc")
             {

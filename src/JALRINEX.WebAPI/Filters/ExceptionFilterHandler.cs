@@ -11,16 +11,16 @@ namespace JALRINEX.WebAPI.Filters
         private log4net.ILog logger = null;
         public override void OnException(HttpActionExecutedContext actionExecutedContext)
         {
-            logger = log4net.LogManager.GetLogger(actionExecutedContext.ActionContext.ControllerContext.Controller.GetType());
+            var logger = log4net.LogManager.GetLogger(actionExecutedContext.ActionContext.ControllerContext.Controller.GetType());
             logger.Error(actionExecutedContext.Exception.Message);
         }
 
         public override Task OnExceptionAsync(HttpActionExecutedContext actionExecutedContext,
                        CancellationToken cancellationToken)
         {            
-            logger = log4net.LogManager.GetLogger(actionExecutedContext.ActionContext.ControllerContext.Controller.GetType());
+            var logger = log4net.LogManager.GetLogger(actionExecutedContext.ActionContext.ControllerContext.Controller.GetType());
             logger.Error(actionExecutedContext.Exception.Message);
-            return base.OnExceptionAsync(actionExecutedContext, cancellationToken);
+            return Task.FromResult(0);
         }
     }
 }

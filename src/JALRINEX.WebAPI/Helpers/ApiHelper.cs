@@ -25,8 +25,8 @@ namespace JALRINEX.WebAPI
                     || x.OldLineType.ContainsIgnoringCase(searchText)
                     || x.NewLineType.ContainsIgnoringCase(searchText)
                     || (searchDateTime != DateTime.MinValue && x.DateOfUpdate.Date.Year == searchDateTime.Date.Year && x.DateOfUpdate.Date.Month == searchDateTime.Date.Month && x.DateOfUpdate.Date.Day == searchDateTime.Date.Day)
-                    || x.OldLineAmount.Value.ToString("#.##").ContainsIgnoringCase(searchText)
-                    || x.NewLineAmount.Value.ToString("#.##").ContainsIgnoringCase(searchText)
+                    || (x.OldLineAmount.HasValue && x.OldLineAmount.Value.ToString("#.##").ContainsIgnoringCase(searchText))
+                    || (x.NewLineAmount.HasValue && x.NewLineAmount.Value.ToString("#.##").ContainsIgnoringCase(searchText))
                     || x.Status.ContainsIgnoringCase(searchText)
                     || x.Exception.ContainsIgnoringCase(searchText));
         }

@@ -35,6 +35,7 @@ namespace JALRINEX.WebAPI.Controllers
 
             var name = request.Columns[wca].Data.AsPropertyName();
             var pi = typeof(TDetail).GetProperty(name);
+            if (pi == null) return results;
 
             return dir == "asc" ?
                 results.OrderBy(pi.GetValue) :

@@ -26,7 +26,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             else
             {
-                return Ok();
+                return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
             }
         }
     }

@@ -94,7 +94,6 @@ namespace JALRINEX.WebAPI.Controllers
                 this.ERS_CO1Report.RenderERS_CO1ReportInPDF(ds, Doc);
                 HttpContext.Current.Response.ContentType = "application/pdf";
                 HttpContext.Current.Response.AddHeader("content-disposition", "attachment; filename= ERS_C01(" + DateTime.Now.ToShortDateString() + ").pdf");
-                HttpContext.Current.Response.Write(Doc);
                 HttpContext.Current.Response.Flush();
                 HttpContext.Current.Response.End();
             }

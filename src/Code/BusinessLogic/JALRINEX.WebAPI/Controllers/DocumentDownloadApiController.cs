@@ -52,7 +52,7 @@ namespace JALRINEX.WebAPI.Controllers
                                    MediaTypeHeaderValue("application/octet-stream");
                 return httpResponseMessage;
             }
-            return null;
+            return new HttpResponseMessage(HttpStatusCode.NotFound);
         }
         #endregion
 
