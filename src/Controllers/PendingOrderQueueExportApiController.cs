@@ -18,7 +18,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpGet]
         public HttpResponseMessage ExportClient(string reportType)
         {
-            var result = Order.GetOrderPendingLookUps().Data;
+            var result = Order.getOrderPendingFilteredList(new OrderSearchModel());
             var reportExportModel = new ReportExportModel
             {
                 FileName = "Pending Order Queue",

@@ -17,7 +17,7 @@ namespace JALRINEX.Business
         public IEnumerable<BaseLookup> GetChargeBackCustomerNameLookUp(int clientId)
         {
             return DbHelper.Query<BaseLookup>(@"SELECT DISTINCT cu.CustomerName text, cu.Id::text value FROM LoanTransaction t JOIN Customer cu ON cu.Id = t.CustomerId
-                WHERE t.TransactionType = 'ChargeBack' AND NOT t.IsReversed AND t.ClientId = @clientId ORDER BY 1", new { clientId });
+                WHERE t.TransactionType = 'ChargeBack' AND NOT t.IsReversed AND t.ReversalOfId IS NULL AND t.ClientId = @clientId ORDER BY 1", new { clientId });
         }
 
         public IEnumerable<ChargeBackReportModelGrid2> GetChargeBackFilteredCustomerList(ChargeBackReportFiltersModel filter)

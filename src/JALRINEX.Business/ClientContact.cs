@@ -23,6 +23,8 @@ namespace JALRINEX.Business
     {
         public ResponseModel DeleteClientContact(int[] contactIds)
         {
+            DbHelper.Execute(@"UPDATE ClientLogin l SET IsActive = false FROM ClientContact c
+                WHERE c.Id = ANY(@contactIds) AND c.IsOnlineAccess AND l.ClientId = c.ClientId AND l.Email = c.Email", new { contactIds });
             return ClientSql.Deleted(DbHelper.Execute("DELETE FROM ClientContact WHERE Id = ANY(@contactIds)", new { contactIds }));
         }
 

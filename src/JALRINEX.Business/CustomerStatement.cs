@@ -41,10 +41,16 @@ namespace JALRINEX.Business
             var name = new string((customerName ?? "Customer").Where(char.IsLetterOrDigit).ToArray());
             var path = Path.Combine(folder, name + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".csv");
             var lines = new List<string> { "Invoice No,Client,Invoice Date,Due Date,Amount,Balance" };
-            lines.AddRange(report.ReportDataCollection[1].ReportData.Cast<ClientAgingListModel>().Select(i => string.Join(",",
-                i.InvoiceNo, i.ClientName, i.InvoiceDate?.ToString("MM/dd/yyyy"), i.DueDate?.ToString("MM/dd/yyyy"), i.Amount, i.Balance)));
+            lines.AddRange(report.ReportDataCollection[1].ReportData.Cast<ClientAgingListModel>().Select(i => string.Join(",", new object[] {
+                i.InvoiceNo, i.ClientName, i.InvoiceDate?.ToString("MM/dd/yyyy"), i.DueDate?.ToString("MM/dd/yyyy"), i.Amount, i.Balance }.Select(Field))));
             File.WriteAllLines(path, lines);
             return path;
+        }
+
+        private static string Field(object value)
+        {
+            var text = Convert.ToString(value);
+            return text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? text : "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
         public void sendCustomerStatementToContacts(int customerId, string customerName, string filePath)

@@ -48,6 +48,7 @@ namespace JALRINEX.Business
             {
                 return 0;
             }
+            var oldAssignmentId = conn.ExecuteScalar<int?>("SELECT AssignmentId FROM Invoice WHERE Id = @Id", invoice, tx);
             const string values = @"@ClientId, @CustomerId, @AssignmentId, @InvoiceNo, @PONumber, COALESCE(@InvoiceDate::date, current_date),
                 COALESCE(@DueDate, COALESCE(@InvoiceDate::date, current_date) + COALESCE((SELECT Days FROM Terms WHERE Id = @TermId), 0)), @TermId, @Amount,
                 COALESCE((SELECT SubLoanId FROM Assignment WHERE Id = @AssignmentId), (SELECT min(Id) FROM SubLoan WHERE ClientId = @ClientId))";
@@ -56,6 +57,7 @@ namespace JALRINEX.Business
                     ") WHERE Id = @Id AND PaidAmount = 0 RETURNING Id", invoice, tx)
                 : conn.ExecuteScalar<int>("INSERT INTO Invoice (ClientId, CustomerId, AssignmentId, InvoiceNo, PONumber, InvoiceDate, DueDate, TermsId, Amount, SubLoanId) VALUES (" + values +
                     ") RETURNING Id", invoice, tx);
+            UpdateAssignmentAmount(conn, tx, oldAssignmentId);
             return invoice.Id;
         }
 

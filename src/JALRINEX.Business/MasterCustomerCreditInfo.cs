@@ -21,7 +21,7 @@ namespace JALRINEX.Business
             {
                 Dapper.SqlMapper.Execute(conn, @"INSERT INTO CustomerLineTypeHistory (CustomerId, LineType, CreditLimit, UserId)
                     SELECT Id, @LineType, @CreditLimit, @UserId FROM Customer
-                    WHERE Id = @CustomerId AND (LineType IS DISTINCT FROM @LineType OR CreditLimit <> @CreditLimit)", cust, tx);
+                    WHERE Id = @CustomerId AND (LineType IS DISTINCT FROM @LineType OR CreditLimit IS DISTINCT FROM @CreditLimit)", cust, tx);
                 return Dapper.SqlMapper.Execute(conn, @"UPDATE Customer SET LineType = @LineType, CreditLimit = @CreditLimit, DunsNo = @DunsNo, CreditRating = @CreditRating,
                     CreditReviewDate = @CreditReviewDate, ModifiedBy = @UserId, ModifiedDate = now() WHERE Id = @CustomerId", cust, tx);
             });

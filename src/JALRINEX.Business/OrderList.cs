@@ -42,7 +42,12 @@ namespace JALRINEX.Business
 
         public ResultModel GetOrderPendingLookUps()
         {
-            return Result(repository.GetOrders<OrderPendingListModel>(Pending, new OrderSearchModel()));
+            return Result(new
+            {
+                ClientLookup = repository.GetOrderLookup("Client", Pending, null),
+                CustomerLookup = repository.GetOrderLookup("Customer", Pending, null),
+                ReasonCodeLookup = repository.GetReasonCodes(true)
+            });
         }
 
         public ResultModel GetClientOrderPendingListLookUps(int clientId)

@@ -3,7 +3,6 @@ using System.Configuration;
 using System.Net.Configuration;
 using System.Net.Mail;
 using System.Security.Cryptography;
-using System.Text;
 using Dapper;
 using JALRINEX.Common;
 using JALRINEX.Models;
@@ -106,9 +105,22 @@ namespace JALRINEX.Business
             {
                 return null;
             }
-            using (var sha = SHA256.Create())
+            using (var kdf = new Rfc2898DeriveBytes(password, 16, 10000, HashAlgorithmName.SHA256))
             {
-                return System.Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(password)));
+                return System.Convert.ToBase64String(kdf.Salt) + ":" + System.Convert.ToBase64String(kdf.GetBytes(32));
+            }
+        }
+
+        internal static bool Verify(string password, string stored)
+        {
+            var parts = (stored ?? "").Split(':');
+            if (string.IsNullOrEmpty(password) || parts.Length != 2)
+            {
+                return false;
+            }
+            using (var kdf = new Rfc2898DeriveBytes(password, System.Convert.FromBase64String(parts[0]), 10000, HashAlgorithmName.SHA256))
+            {
+                return System.Convert.ToBase64String(kdf.GetBytes(32)) == parts[1];
             }
         }
 
@@ -123,8 +135,9 @@ namespace JALRINEX.Business
             {
                 return Result(0, "New password and confirmation do not match", model.UserId);
             }
-            var count = DbHelper.Execute("update " + table + " set PasswordHash = @New, ModifiedBy = @By where Id = @UserId and PasswordHash = @Old",
-                new { New = Hash(model.NewPassword), Old = Hash(model.OldPassword), By = modifiedBy, model.UserId });
+            var old = DbHelper.Scalar<string>("select PasswordHash from " + table + " where Id = @UserId", new { model.UserId });
+            var count = Verify(model.OldPassword, old) ? DbHelper.Execute("update " + table + " set PasswordHash = @New, ModifiedBy = @By where Id = @UserId and PasswordHash = @Old",
+                new { New = Hash(model.NewPassword), Old = old, By = modifiedBy, model.UserId }) : 0;
             return count == 1 ? Result(1, "Password changed", model.UserId) : Result(0, "Old password is incorrect", model.UserId);
         }
 

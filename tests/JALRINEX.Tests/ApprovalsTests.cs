@@ -120,9 +120,11 @@ namespace JALRINEX.Tests
             int p = Id("INSERT INTO Participant (ParticipantName) VALUES ('P1')"), q = Id("INSERT INTO Participant (ParticipantName) VALUES ('P2')");
             Api.Sql("INSERT INTO ParticipantSubLoan (ParticipantId, SubLoanId, Amount) VALUES (@p, @s, 1000)", new { p, s });
             var t = Id("INSERT INTO ParticipantTransfer (SubLoanId, FromParticipantId, ToParticipantId, Amount) VALUES (@s, @p, @q, 400)", new { s, p, q });
+            var back = Id("INSERT INTO ParticipantTransfer (SubLoanId, FromParticipantId, ToParticipantId, Amount) VALUES (@s, @q, @p, 100)", new { s, p, q });
             Assert.Equal("P2", (string)Row(Api.Get("api/ParticipantTransferApprovalApi"), t)["ToParticipantName"]);
-            Api.Post("api/ParticipantTransferApprovalApi", Approve(true, t));
-            Assert.Equal(600m, Q<decimal>("SELECT Amount FROM ParticipantSubLoan WHERE ParticipantId = @p", new { p }));
+            Api.Post("api/ParticipantTransferApprovalApi", Approve(true, t, back));
+            Assert.Equal(700m, Q<decimal>("SELECT Amount FROM ParticipantSubLoan WHERE ParticipantId = @p", new { p }));
+            Assert.Equal(300m, Q<decimal>("SELECT Amount FROM ParticipantSubLoan WHERE ParticipantId = @q", new { q }));
         }
 
         [Fact]

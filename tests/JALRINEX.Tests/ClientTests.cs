@@ -121,6 +121,7 @@ namespace JALRINEX.Tests
 
             Api.Post("api/DeleteClientContactApi", new[] { c1 });
             Assert.Equal(c2, (int)Api.Get("api/ClientContactApi?clientId=" + id)["ClientContacts"].Single()["Id"]);
+            Assert.False(Api.Scalar<bool>("SELECT IsActive FROM ClientLogin WHERE ClientId = @id AND Email = 'a@x.test'", new { id }));
         }
 
         [Fact]

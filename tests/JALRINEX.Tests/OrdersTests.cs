@@ -85,7 +85,10 @@ namespace JALRINEX.Tests
             Order(ids, "PO" + Tag(), "Approved");
             var list = Api.Post("api/OrderPendingListApi", Search(ids[0]));
             Assert.Equal(id, (int)list["data"].Single()["Id"]);
-            Assert.Contains(Api.Get("api/OrderPendingListApi")["Data"], o => (int)o["Id"] == id);
+            var lookups = Api.Get("api/OrderPendingListApi")["Data"];
+            Assert.Contains(lookups["ClientLookup"], c => (string)c["value"] == ids[0].ToString());
+            Assert.Contains(lookups["CustomerLookup"], c => (string)c["value"] == ids[1].ToString());
+            Assert.Contains(lookups["ReasonCodeLookup"], r => (string)r["text"] != null);
             Assert.Single(Api.Get("api/ClientOrderPendingListApi?clientId=" + ids[0])["Data"]["CustomerLookup"]);
             Assert.Equal(1, (int)Api.Post("api/ClientOrderPendingListApi", Search(ids[0]))["recordsTotal"]);
             var reason = Api.Scalar<int>("SELECT Id FROM OrderReasonCode WHERE ReasonCode = 'CL'");
@@ -196,6 +199,11 @@ namespace JALRINEX.Tests
             var open = Api.Put("api/InvoiceApi", new { ClientId = ids[0], CustomerId = ids[1], InvoiceNo = no + "B", Amount = 10 });
             Assert.Equal(1, (int)Api.Get("api/InvoiceApi?InvoiceId=" + open["Id"])["Status"]);
             Assert.Equal(0, (int)Api.Get("api/InvoiceApi?InvoiceId=" + id)["Status"]);
+            var assignment = Api.Scalar<int>("INSERT INTO Assignment (ClientId) VALUES (@c) RETURNING Id", new { c = ids[0] });
+            var moved = (int)Api.Put("api/InvoiceApi", new { ClientId = ids[0], CustomerId = ids[1], InvoiceNo = no + "M", Amount = 70, AssignmentId = assignment })["Id"];
+            Assert.Equal(70m, Api.Scalar<decimal>("SELECT Amount FROM Assignment WHERE Id = @assignment", new { assignment }));
+            Api.Put("api/InvoiceApi", new { Id = moved, ClientId = ids[0], CustomerId = ids[1], InvoiceNo = no + "M", Amount = 70 });
+            Assert.Equal(0m, Api.Scalar<decimal>("SELECT Amount FROM Assignment WHERE Id = @assignment", new { assignment }));
         }
 
         [Fact]

@@ -166,7 +166,10 @@ namespace JALRINEX.Tests
         public void Receivables11_CustomerStatement()
         {
             Invoice("S", 3, 75);
+            Api.Sql("UPDATE Client SET ClientName = 'Client, ' || @tag WHERE Id = @client", new { tag, client });
             Assert.Contains("S" + tag, Export("CustomerStatementApi", new { CustomerId = customer, CustomerName = "Cust " + tag }));
+            var statement = Directory.GetFiles(Path.Combine(Path.GetTempPath(), "jalrinex-statements"), "Cust" + tag + "_*.csv").Single();
+            Assert.StartsWith("S" + tag + ",\"Client, " + tag + "\",", File.ReadAllLines(statement)[1]);
             Assert.Contains(Directory.GetFiles("/tmp/jalrinex-mail"), f => File.ReadAllText(f).Contains(tag + "@example.com"));
         }
     }

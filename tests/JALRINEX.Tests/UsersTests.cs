@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 namespace JALRINEX.Tests
@@ -22,7 +21,16 @@ namespace JALRINEX.Tests
 
         private static string Hash(string password)
         {
-            return Convert.ToBase64String(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(password)));
+            var salt = new byte[16];
+            using (var kdf = new Rfc2898DeriveBytes(password, salt, 10000, HashAlgorithmName.SHA256))
+            {
+                return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(kdf.GetBytes(32));
+            }
+        }
+
+        private static string StoredHash(string table, int id)
+        {
+            return Api.Scalar<string>("select PasswordHash from " + table + " where Id = @id", new { id });
         }
 
         private static int SaveUser(string name, int id, string firstName, int actor, string password = null)
@@ -70,10 +78,11 @@ namespace JALRINEX.Tests
         public void Users2_ChangePassword()
         {
             var id = SaveUser(Unique("u"), 0, "Ann", 0, "Old#Pass1");
+            Assert.NotEqual(StoredHash("AppUser", id), StoredHash("AppUser", SaveUser(Unique("u"), 0, "Ann", 0, "Old#Pass1")));
             var change = new { UserId = id, OldPassword = "Old#Pass1", NewPassword = "New#Pass2", ConfirmPassword = "New#Pass2" };
             Assert.Equal(1, (int)Api.Post("api/ChangePasswordApi", change)["Status"]);
-            Assert.Equal(Hash("New#Pass2"), Api.Scalar<string>("select PasswordHash from AppUser where Id = @id", new { id }));
             Assert.Equal(0, (int)Api.Post("api/ChangePasswordApi", change)["Status"]);
+            Assert.Equal(1, (int)Api.Post("api/ChangePasswordApi", new { UserId = id, OldPassword = "New#Pass2", NewPassword = "Old#Pass1", ConfirmPassword = "Old#Pass1" })["Status"]);
         }
 
         [Fact]
@@ -103,10 +112,11 @@ namespace JALRINEX.Tests
 
             var change = new { UserId = ids[0], OldPassword = "Old#Pass1", NewPassword = "New#Pass2", ConfirmPassword = "New#Pass2" };
             Assert.Equal(1, (int)Api.Post("api/OnlineUserApi/ClientChangePassword", change)["Status"]);
-            Assert.Equal(Hash("New#Pass2"), Api.Scalar<string>("select PasswordHash from ClientLogin where Id = @id", new { id = ids[0] }));
+            Assert.Equal(0, (int)Api.Post("api/OnlineUserApi/ClientChangePassword", change)["Status"]);
+            var changed = StoredHash("ClientLogin", ids[0]);
 
             Assert.Equal(1, (int)Api.Post("api/OnlineUserApi/ResetLoginPassword", new { Id = ids[0], UserId = 1 })["Status"]);
-            Assert.NotEqual(Hash("New#Pass2"), Api.Scalar<string>("select PasswordHash from ClientLogin where Id = @id", new { id = ids[0] }));
+            Assert.NotEqual(changed, StoredHash("ClientLogin", ids[0]));
 
             Assert.Equal(1, (int)Api.Put("api/OnlineUserApi/DeleteClientLogin", new[] { ids[1] })["Status"]);
             Assert.Equal(ids[0], (int)Api.Get("api/OnlineUserApi/GetOnlineUser?clientId=" + clientId)["Data"].Single()["Id"]);
