@@ -135,9 +135,9 @@ namespace JALRINEX.Business
                 SELECT DISTINCT t.ToParticipantId, t.SubLoanId FROM ParticipantTransfer t WHERE t.Id = ANY(@Ids)
                 AND NOT EXISTS (SELECT 1 FROM ParticipantSubLoan p WHERE p.ParticipantId = t.ToParticipantId AND p.SubLoanId = t.SubLoanId);
                 UPDATE ParticipantSubLoan p SET Amount = p.Amount + x.Amount FROM (SELECT ParticipantId, SubLoanId, SUM(Amount) AS Amount FROM
-                (SELECT FromParticipantId AS ParticipantId, SubLoanId, -SUM(Amount) AS Amount FROM ParticipantTransfer WHERE Id = ANY(@Ids) GROUP BY 1, 2
+                (SELECT FromParticipantId AS ParticipantId, SubLoanId, -Amount AS Amount FROM ParticipantTransfer WHERE Id = ANY(@Ids)
                  UNION ALL
-                 SELECT ToParticipantId, SubLoanId, SUM(Amount) FROM ParticipantTransfer WHERE Id = ANY(@Ids) GROUP BY 1, 2) u GROUP BY 1, 2) x
+                 SELECT ToParticipantId, SubLoanId, Amount FROM ParticipantTransfer WHERE Id = ANY(@Ids)) u GROUP BY 1, 2) x
                 WHERE p.ParticipantId = x.ParticipantId AND p.SubLoanId = x.SubLoanId");
         }
 

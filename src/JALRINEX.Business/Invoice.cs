@@ -57,7 +57,10 @@ namespace JALRINEX.Business
                     ") WHERE Id = @Id AND PaidAmount = 0 RETURNING Id", invoice, tx)
                 : conn.ExecuteScalar<int>("INSERT INTO Invoice (ClientId, CustomerId, AssignmentId, InvoiceNo, PONumber, InvoiceDate, DueDate, TermsId, Amount, SubLoanId) VALUES (" + values +
                     ") RETURNING Id", invoice, tx);
-            UpdateAssignmentAmount(conn, tx, oldAssignmentId);
+            if (oldAssignmentId != invoice.AssignmentId)
+            {
+                UpdateAssignmentAmount(conn, tx, oldAssignmentId);
+            }
             return invoice.Id;
         }
 

@@ -99,13 +99,15 @@ namespace JALRINEX.Business
     /// </summary>
     internal static class Passwords
     {
+        private const int Iterations = 10000;
+
         internal static string Hash(string password)
         {
             if (string.IsNullOrEmpty(password))
             {
                 return null;
             }
-            using (var kdf = new Rfc2898DeriveBytes(password, 16, 10000, HashAlgorithmName.SHA256))
+            using (var kdf = new Rfc2898DeriveBytes(password, 16, Iterations, HashAlgorithmName.SHA256))
             {
                 return System.Convert.ToBase64String(kdf.Salt) + ":" + System.Convert.ToBase64String(kdf.GetBytes(32));
             }
@@ -118,7 +120,7 @@ namespace JALRINEX.Business
             {
                 return false;
             }
-            using (var kdf = new Rfc2898DeriveBytes(password, System.Convert.FromBase64String(parts[0]), 10000, HashAlgorithmName.SHA256))
+            using (var kdf = new Rfc2898DeriveBytes(password, System.Convert.FromBase64String(parts[0]), Iterations, HashAlgorithmName.SHA256))
             {
                 return System.Convert.ToBase64String(kdf.GetBytes(32)) == parts[1];
             }

@@ -45,7 +45,7 @@ namespace JALRINEX.Tests
         {
             var name = Unique("u");
             var id = SaveUser(name, 0, "Ann", 0);
-            var hash = Api.Scalar<string>("select PasswordHash from AppUser where Id = @id", new { id });
+            var hash = StoredHash("AppUser", id);
             Assert.NotNull(hash);
             Assert.Contains(Directory.GetFiles("/tmp/jalrinex-mail"), f => File.ReadAllText(f).Contains(name + "@test.local"));
             Assert.Contains(Api.Get("api/UserApi/GetUserList"), u => (string)u["Name"] == name);
@@ -55,10 +55,10 @@ namespace JALRINEX.Tests
 
             SaveUser(name, id, "Bob", 0);
             Assert.Equal("Bob", Api.Scalar<string>("select FirstName from AppUser where Id = @id", new { id }));
-            Assert.Equal(hash, Api.Scalar<string>("select PasswordHash from AppUser where Id = @id", new { id }));
+            Assert.Equal(hash, StoredHash("AppUser", id));
 
             Assert.Equal(1, (int)Api.Post("api/UserApi/ResetLoginPassword", new { Id = id, UserId = 1 })["Status"]);
-            Assert.NotEqual(hash, Api.Scalar<string>("select PasswordHash from AppUser where Id = @id", new { id }));
+            Assert.NotEqual(hash, StoredHash("AppUser", id));
 
             Assert.Equal(1, (int)Api.Put("api/UserApi/deleteUserList", new { Ids = new[] { id }, UserId = 1 })["Status"]);
             Assert.Equal(0, Api.Scalar<int>("select count(*) from AppUser where Id = @id", new { id }));

@@ -8,7 +8,6 @@ namespace JALRINEX.WebAPI.Filters
 {
     public class ExceptionFilterHandler : ExceptionFilterAttribute
     {
-        private log4net.ILog logger = null;
         public override void OnException(HttpActionExecutedContext actionExecutedContext)
         {
             var logger = log4net.LogManager.GetLogger(actionExecutedContext.ActionContext.ControllerContext.Controller.GetType());
