@@ -55,15 +55,13 @@ namespace JALRINEX.WebAPI.Controllers
         /// <param name="details">Result to be filterd</param>
         private static ClientOrderCustomerFilteredResponseModel WrapSearch(ICollection<ClientOrderModel> details, SearchRequest request)
         {
-            var response = new ClientOrderCustomerFilteredResponseModel
+            return new ClientOrderCustomerFilteredResponseModel
             {
                 data = PageResults(details, request),
                 Draw = request.Draw,
                 recordsFiltered = details.Count,
                 recordsTotal = details.Count
             };
-
-            return response;
         }
         #endregion
     }

@@ -59,15 +59,13 @@ namespace JALRINEX.WebAPI.Controllers
         /// <returns>filterd result</returns>
         private static CustomerClientListResponseModel WrapSearch(ICollection<CustomerClientListModel> details, SearchRequest request)
         {
-            var response = new CustomerClientListResponseModel
+            return new CustomerClientListResponseModel
             {
                 data = PageResults(details, request),
                 Draw = request.Draw,
                 recordsFiltered = details.Count,
                 recordsTotal = details.Count
             };
-
-            return response;
         }
 
         /// <summary>

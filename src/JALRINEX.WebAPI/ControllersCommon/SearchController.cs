@@ -13,8 +13,7 @@ namespace JALRINEX.WebAPI.Controllers
             var start = request.Start;           
             var length = request.Length;
             var orderedSummaries = OrderResults(results, request);
-            var pageList = length <= 0 ? orderedSummaries.ToList() : orderedSummaries.Skip(start).Take(length).ToList(); 
-            return pageList;
+            return length <= 0 ? orderedSummaries.ToList() : orderedSummaries.Skip(start).Take(length).ToList(); 
         }
 
         private static IEnumerable<TDetail> OrderResults<TDetail>(IEnumerable<TDetail> results, SearchRequest request) where TDetail : SearchDetail
