@@ -60,9 +60,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpPost]
         public HttpResponseMessage ExportERS_C01Report(ERS_C01ReportModel reportFilter)
         {
-            DataTable dt = new DataTable();
-            dt.Clear();
-            dt = ERS_CO1Report.ExportERS_C01ReportDT(
+            DataTable dt = ERS_CO1Report.ExportERS_C01ReportDT(
                 reportFilter
                );
             System.Data.DataSet ds = new System.Data.DataSet();
@@ -90,7 +88,7 @@ namespace JALRINEX.WebAPI.Controllers
             else
             {
                 iTextSharp.text.Document Doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A1.Rotate(), 1, 1, 25, 1);
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(Doc, HttpContext.Current.Response.OutputStream);
+                iTextSharp.text.pdf.PdfWriter.GetInstance(Doc, HttpContext.Current.Response.OutputStream);
                 this.ERS_CO1Report.RenderERS_CO1ReportInPDF(ds, Doc);
                 HttpContext.Current.Response.ContentType = "application/pdf";
                 HttpContext.Current.Response.AddHeader("content-disposition", "attachment; filename= ERS_C01(" + DateTime.Now.ToShortDateString() + ").pdf");

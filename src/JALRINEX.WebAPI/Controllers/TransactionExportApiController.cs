@@ -33,9 +33,7 @@ namespace JALRINEX.WebAPI.Controllers
 
         public HttpResponseMessage ExportTransactionReport(TransactionFilterModel reportFilter)
         {
-            DataTable dt = new DataTable();
-            dt.Clear();
-            dt = Transaction.ExportTransactionReportDT(reportFilter);
+            DataTable dt = Transaction.ExportTransactionReportDT(reportFilter);
             DataSet ds = new DataSet();
             ds.Tables.Add(dt);
             ds.Tables[0].TableName = "TransactionReport";
