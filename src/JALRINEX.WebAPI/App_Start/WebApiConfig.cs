@@ -10,7 +10,7 @@ namespace JALRINEX.WebAPI
 
         static WebApiConfig()
         {
-            appUrlPrefix = ConfigurationManager.AppSettings["AppURLPrefix"].ToString();
+            appUrlPrefix = ConfigurationManager.AppSettings["AppURLPrefix"];
         }
 
         public static void Register(HttpConfiguration config)
