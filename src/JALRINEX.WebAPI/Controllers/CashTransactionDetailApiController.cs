@@ -30,8 +30,8 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpPost]
         public HttpResponseMessage GetCashTransactionExportReport(CashTransactionSearchModel model)
         {
-            var ReportDataList = CashTransactionDetail.ExportCashTransactionReport(model);
-            return ReportGeneratorWeb.GetReportResult(ReportDataList);
+            var reportExport = CashTransactionDetail.ExportCashTransactionReport(model);
+            return ReportGeneratorWeb.GetReportResult(reportExport);
         }
     }
 }

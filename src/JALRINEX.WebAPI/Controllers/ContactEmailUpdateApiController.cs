@@ -10,9 +10,9 @@ namespace JALRINEX.WebAPI.Controllers
     public class ContactEmailUpdateApiController : ApiController
     {
         public IMasterCustomerContacts contacts;
-        public ContactEmailUpdateApiController(IMasterCustomerContacts rec)
+        public ContactEmailUpdateApiController(IMasterCustomerContacts masterCustomerContacts)
         {
-            contacts = rec;
+            contacts = masterCustomerContacts;
         }
 
         [System.Web.Http.HttpGet]

@@ -34,18 +34,18 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpGet]
         public HttpResponseMessage DownloadFile(int id)
         {
-            DocumentLiteModel Content = Document.GetDocumentbyId(id);
-            if (Content != null)
+            DocumentLiteModel document = Document.GetDocumentbyId(id);
+            if (document != null)
             {
                 // Construct the response message to invoke an automatic download of the file
                 var httpResponseMessage = new HttpResponseMessage(HttpStatusCode.OK)
                 {
-                    Content = new ByteArrayContent(Content.FileData)
+                    Content = new ByteArrayContent(document.FileData)
                 };
                 httpResponseMessage.Content.Headers.ContentDisposition = new 
                                        ContentDispositionHeaderValue("attachment")
                 {
-                    FileName = Content.FileName
+                    FileName = document.FileName
                 };
 
                 httpResponseMessage.Content.Headers.ContentType = new 

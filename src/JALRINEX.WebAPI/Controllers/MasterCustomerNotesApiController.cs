@@ -9,9 +9,9 @@ namespace JALRINEX.WebAPI.Controllers
     public class MasterCustomerNotesApiController : ApiController
     {
         public IMasterCustomerNotes Notes { get; set; }
-        public MasterCustomerNotesApiController(IMasterCustomerNotes note)
+        public MasterCustomerNotesApiController(IMasterCustomerNotes notes)
         {
-            Notes = note;
+            Notes = notes;
         }
         [System.Web.Http.HttpPost]
         public IHttpActionResult AddNotesForCustomer(MasterCustomerNotesModel note)

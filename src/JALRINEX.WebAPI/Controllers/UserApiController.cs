@@ -38,7 +38,7 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (ModelState.IsValid)
             {
-                if (CheckUserAlreadyExist(userLite))
+                if (IsNewUser(userLite))
                 {
                     userLite.Password = string.IsNullOrWhiteSpace(userLite.Password) ? PasswordGenerator.GetRandomPassword(8) : userLite.Password;
                     return Ok(UserAuthority.Save(userLite));
@@ -51,7 +51,7 @@ namespace JALRINEX.WebAPI.Controllers
             return Ok("Fail");
         }
 
-        private bool CheckUserAlreadyExist(UserLiteModel userLite)
+        private bool IsNewUser(UserLiteModel userLite)
         {
             return !UserAuthority.DoesUserExist(userLite.Name) && userLite.Id < 1;
         }
