@@ -40,7 +40,6 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (!string.IsNullOrWhiteSpace(fileName))
             {
-                MemoryStream memoryStream = new MemoryStream();
                 DocumentLiteModel fileData = BatchOrderTransmission.GetBatchOrderFileByName(fileName);
                 if (fileData != null)
                 {

@@ -31,7 +31,6 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (id > 0)
             {
-                MemoryStream strm = new MemoryStream();
                 DocumentLiteModel filedata = CitAximReport.GetAximReportById(id);
                 if (filedata != null)
                 {

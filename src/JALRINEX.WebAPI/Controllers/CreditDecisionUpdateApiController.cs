@@ -40,7 +40,6 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (!string.IsNullOrWhiteSpace(fileName))
             {
-                MemoryStream memoryStream = new MemoryStream();
                 DocumentLiteModel fileData = CreditDecisionUpdate.GetCreditDecisionUpdateFileByName(fileName);
                 if (fileData != null)
                 {
