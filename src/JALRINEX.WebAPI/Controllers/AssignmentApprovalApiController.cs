@@ -80,7 +80,7 @@ namespace JALRINEX.WebAPI.Controllers
                     (p.ClientName != null && p.ClientName.Contains(searchText)) ||
                     (p.StatusName != null && p.StatusName.Contains(searchText)) ||
                     (p.AccountExecutive != null && p.AccountExecutive.Contains(searchText)) ||
-                    (p.AssignmentNumber != null && p.AssignmentNumber.ToString().Contains(searchText)) ||
+                    (p.AssignmentNumber != null && p.AssignmentNumber.Contains(searchText)) ||
                     (string.Format("{0:MM/dd/yyyy}", p.AssignmentDate).Contains(searchText) == true && p.AssignmentDate != null) ||
                     p.TotalAmount.ToString().Contains(searchText));
             }

@@ -17,15 +17,15 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpPut]
         public ResultModel GetIneligbleInoviceReport(IneligibleInvoiceReportModel Client)
         {
-            Client.ReasonCode = Client.ReasonCode == "0" ? string.Empty : (string)Client.ReasonCode;
+            Client.ReasonCode = Client.ReasonCode == "0" ? string.Empty : Client.ReasonCode;
             return IneligibleInvoice.GetIneligbleInoviceReportforClient(Client);
         }
 
         [HttpPost]
         public HttpResponseMessage ExportIneligbleInoviceReport(IneligibleInvoiceReportModel Client)
         {
-            Client.InvoiceNo = Client.InvoiceNo == "null" ? null : (string)(Client.InvoiceNo);
-            Client.ReasonCode = (Client.ReasonCode == "0" || Client.ReasonCode == "null") ? null : (string)(Client.ReasonCode);
+            Client.InvoiceNo = Client.InvoiceNo == "null" ? null : Client.InvoiceNo;
+            Client.ReasonCode = (Client.ReasonCode == "0" || Client.ReasonCode == "null") ? null : Client.ReasonCode;
             return ReportGeneratorWeb.GetReportResult(IneligibleInvoice.ExportIneligbleInoviceReportClient(Client));
         }
     }

@@ -27,7 +27,7 @@ namespace JALRINEX.WebAPI.Controllers
 				var response = new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 };
 				var json = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(response);
 				var responses = Request.CreateResponse(System.Net.HttpStatusCode.OK);
-				responses.Content = new System.Net.Http.StringContent(json.ToString(), System.Text.Encoding.UTF8, "application/json");
+				responses.Content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
 				return responses;
 			}
         }
