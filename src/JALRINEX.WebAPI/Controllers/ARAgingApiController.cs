@@ -37,8 +37,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpPost]
         public HttpResponseMessage ExportArAgingReport(ARAgingSearchModel search)
         {
-            var result = ARAging.ExportARAgingReport(search);
-            return ReportGeneratorWeb.GetReportResult(result, null);
+            return ReportGeneratorWeb.GetReportResult(ARAging.ExportARAgingReport(search), null);
         }
     }
 

@@ -43,22 +43,19 @@ namespace JALRINEX.WebAPI.Controllers
             };
             search.Index = (search.Start / search.Length) + 1;
             search.SortBy = request.Columns[search.Order[0].Column].Data.AsPropertyName() + " " + (request.Columns[search.Order[0].Column].Data == "Id" ? "desc" : request.Order[0].Dir);
-            var auditHeader = WrapSearch(AuditTrial.GetAuditTrailList(search).ToList(), request);
-
-            return Ok(auditHeader);
+            return Ok(WrapSearch(AuditTrial.GetAuditTrailList(search).ToList(), request));
         }
 
         #region private methods
         private static AuditTrialResponseModel WrapSearch(ICollection<AuditTrailListModel> details, SearchRequest request)
         {
-            var s = new AuditTrialResponseModel
+            return new AuditTrialResponseModel
             {
                 data = PageResults(details, request),
                 Draw = request.Draw,
                 recordsFiltered = details.Count > 0 ? details.First().TotalRows : 0,
                 recordsTotal= details.Count > 0 ? details.First().TotalRows : 0,
             };
-            return s;
         }
         #endregion
 

@@ -27,29 +27,26 @@ namespace JALRINEX.WebAPI.Controllers
                 Order = model.Order,
                 Search = model.Search
             };
-            var response = WrapSearch(creditLineChanges.GetCITCreditLineChanges(model).ToList(), searchRequest);
-            return Ok(response);
+            return Ok(WrapSearch(creditLineChanges.GetCITCreditLineChanges(model).ToList(), searchRequest));
         }
 
         private static CITCreditLineChangesResponseModel WrapSearch(ICollection<CITCreditLineChangesModel> details, SearchRequest request)
         {
             //Credit Line Changes Search
             var filteredCreditLineChanges = ApiHelper.FilterCreditLineChanges(details, request.Search.Value).ToList();
-            var result = new CITCreditLineChangesResponseModel
+            return new CITCreditLineChangesResponseModel
             {
                 data = PageResults(filteredCreditLineChanges, request),
                 Draw = request.Draw,
                 recordsFiltered = filteredCreditLineChanges.Count,
                 recordsTotal = details.Count,
             };
-            return result;
         }
 
         [HttpPost]
         public HttpResponseMessage ExportCITCreditLineChanges(CITCreditLineChangesModel creditLineModel)
         {
-            var data = creditLineChanges.ExportCITCreditLineChanges(creditLineModel);
-            return ReportGeneratorWeb.GetReportResult(data);
+            return ReportGeneratorWeb.GetReportResult(creditLineChanges.ExportCITCreditLineChanges(creditLineModel));
         }
     }
 }

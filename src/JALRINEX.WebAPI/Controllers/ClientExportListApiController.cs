@@ -67,11 +67,10 @@ namespace JALRINEX.WebAPI.Controllers
         {
             List<ClientListDataModel> models = ClientList.GetClientList().ToList();
             List<ClientListModel> models1 = ClientList.GetClientFilteredList(accountExecutive, loanType, clientType).ToList();
-            List<ReportDataCollectionModel> datas = new List<ReportDataCollectionModel>(){
+            return new List<ReportDataCollectionModel>(){
                                                         new ReportDataCollectionModel(){DataSetName = "HeaderClientDataSet", ReportData = models},
                                                         new ReportDataCollectionModel(){DataSetName = "ClientListDataSet", ReportData = models1}
                                                     };
-            return datas;
 
         }
     }

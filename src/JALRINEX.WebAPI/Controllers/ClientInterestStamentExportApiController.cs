@@ -19,8 +19,7 @@ namespace JALRINEX.WebAPI.Controllers
         {
 			if (ModelState.IsValid)
 			{
-				var data = ClientList.ExportClientInterestStatementReport(interestsearch);
-				return ReportGeneratorWeb.GetReportResult(data);
+				return ReportGeneratorWeb.GetReportResult(ClientList.ExportClientInterestStatementReport(interestsearch));
 			}
 			else
 			{

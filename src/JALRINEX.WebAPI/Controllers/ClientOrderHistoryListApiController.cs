@@ -32,9 +32,7 @@ namespace JALRINEX.WebAPI.Controllers
             request.Search = searchvalues.Search;
             var History = (OrderList.getOrderHistoryFilteredList(searchvalues))
                         .ToList();
-            var mainResponse = WrapSearch(History, request);
-
-            return Ok(mainResponse);
+            return Ok(WrapSearch(History, request));
         }
 
         private static OrderHistoryResponseModel WrapSearch(ICollection<OrderHistoryListModel> details, GridServerProcess.SearchRequest request)

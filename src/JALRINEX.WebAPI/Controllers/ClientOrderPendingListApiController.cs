@@ -33,9 +33,7 @@ namespace JALRINEX.WebAPI.Controllers
             request.Search = searchvalues.Search;
             var PendingList = (Pendinglist.getOrderPendingFilteredList(searchvalues))
                         .ToList();
-            var mainResponse = WrapSearch(PendingList, request);
-
-            return Ok(mainResponse);
+            return Ok(WrapSearch(PendingList, request));
         }
         private static OrderPendingListResponseModel WrapSearch(ICollection<OrderPendingListModel> details, GridServerProcess.SearchRequest request)
         {

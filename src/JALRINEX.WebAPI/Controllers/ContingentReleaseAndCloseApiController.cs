@@ -42,7 +42,7 @@ namespace JALRINEX.WebAPI.Controllers
         public HttpResponseMessage Export(string reportType)
         {
             IEnumerable<ContingentLiabilityQueueModel> results = this.ContingentLiability.getContingentReleaseList();
-            var ReportData = new ReportExportModel
+            return ReportGeneratorWeb.GetReportResult(new ReportExportModel
             {
                 FileName = "Contingent Liability",
                 ReportType = reportType,
@@ -58,8 +58,7 @@ namespace JALRINEX.WebAPI.Controllers
               "  <MarginRight>0.5in</MarginRight>" +
               "  <MarginBottom>0.3in</MarginBottom>" +
               "</DeviceInfo>"
-            };
-            return ReportGeneratorWeb.GetReportResult(ReportData);
+            });
         }
 
         private static ContingentLiabilityQueueResponseModel WrapSearch(ICollection<ContingentLiabilityQueueModel> details, SearchRequest request)
