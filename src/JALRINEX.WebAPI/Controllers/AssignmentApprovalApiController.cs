@@ -70,11 +70,11 @@ namespace JALRINEX.WebAPI.Controllers
             return resp;
         }
 
-        protected static IEnumerable<AssignmentApprovalModel> Filter(IEnumerable<AssignmentApprovalModel> results, string request)
+        protected static IEnumerable<AssignmentApprovalModel> Filter(IEnumerable<AssignmentApprovalModel> results, string searchValue)
         {
-            if (!string.IsNullOrEmpty(request))
+            if (!string.IsNullOrEmpty(searchValue))
             {
-                var searchText = request.Trim();
+                var searchText = searchValue.Trim();
 
                 return results.Where(p =>
                     (p.ClientName != null && p.ClientName.Contains(searchText)) ||

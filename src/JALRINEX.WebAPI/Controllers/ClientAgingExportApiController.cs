@@ -22,16 +22,16 @@ namespace JALRINEX.WebAPI.Controllers
             param.AssignmentNo = param.AssignmentNo == "null" ? "" : param.AssignmentNo;
             param.InvoiceNo = param.InvoiceNo == "null" ? "" : param.InvoiceNo;
             var export = IneligibleInvoice.GetInvoiceListOnClientAgingFilter(param);
-            List<ReportParametersModel> CollectionReport = new List<ReportParametersModel>();
-            CollectionReport.Add(new ReportParametersModel { ParamaterName = "clientName", Value = export.Select(x => x.ClientName).FirstOrDefault() });
-            CollectionReport.Add(new ReportParametersModel { ParamaterName = "AsOfDate", Value = param.AsOfDate.ToString("MM/dd/yyyy") });
+            List<ReportParametersModel> reportParms = new List<ReportParametersModel>();
+            reportParms.Add(new ReportParametersModel { ParamaterName = "clientName", Value = export.Select(x => x.ClientName).FirstOrDefault() });
+            reportParms.Add(new ReportParametersModel { ParamaterName = "AsOfDate", Value = param.AsOfDate.ToString("MM/dd/yyyy") });
             return ReportGeneratorWeb.GetReportResult(new ReportExportModel()
             {
                 FileName = "Client Aging",
                 ReportType = param.reportType,
                 DataSetName = "ClientAgingDataSet",
                 ReportData = export,
-                ReportParametersCollection = CollectionReport ,
+                ReportParametersCollection = reportParms ,
                 ReportName= param.reportType.ToLower()=="pdf" ? "rptClientAging_Pdf.rdlc" :"rptClientAging.rdlc",
                 DeviceInfo = "<DeviceInfo>" +
                                              "  <OutputFormat></OutputFormat>" +

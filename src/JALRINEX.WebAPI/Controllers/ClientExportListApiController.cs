@@ -66,10 +66,10 @@ namespace JALRINEX.WebAPI.Controllers
         public List<ReportDataCollectionModel> data1(int accountExecutive, int loanType, int clientType)
         {
             List<ClientListDataModel> models = ClientList.GetClientList().ToList();
-            List<ClientListModel> models1 = ClientList.GetClientFilteredList(accountExecutive, loanType, clientType).ToList();
+            List<ClientListModel> filteredModels = ClientList.GetClientFilteredList(accountExecutive, loanType, clientType).ToList();
             return new List<ReportDataCollectionModel>(){
                                                         new ReportDataCollectionModel(){DataSetName = "HeaderClientDataSet", ReportData = models},
-                                                        new ReportDataCollectionModel(){DataSetName = "ClientListDataSet", ReportData = models1}
+                                                        new ReportDataCollectionModel(){DataSetName = "ClientListDataSet", ReportData = filteredModels}
                                                     };
 
         }

@@ -25,9 +25,9 @@ namespace JALRINEX.WebAPI.Controllers
 			{
 				var response = new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 };
 				var json = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(response);
-				var responses = Request.CreateResponse(System.Net.HttpStatusCode.OK);
-				responses.Content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
-				return responses;
+				var httpResponse = Request.CreateResponse(System.Net.HttpStatusCode.OK);
+				httpResponse.Content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
+				return httpResponse;
 			}
         }
     }

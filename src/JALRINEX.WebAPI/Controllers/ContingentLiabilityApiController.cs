@@ -56,11 +56,11 @@ namespace JALRINEX.WebAPI.Controllers
         {
             return ContingentLiability.ContingentLiabilityApproval(cont);
         }
-        protected static IEnumerable<ContingentLiabilityQueueModel> Filter(IEnumerable<ContingentLiabilityQueueModel> results, string request)
+        protected static IEnumerable<ContingentLiabilityQueueModel> Filter(IEnumerable<ContingentLiabilityQueueModel> results, string searchValue)
         {
-            if (request != "" && request !=null)
+            if (searchValue != "" && searchValue !=null)
             {
-                string searchText = request.Trim();
+                string searchText = searchValue.Trim();
                 return results.Where(p =>
                                         (p.ClientName != null && p.ClientName.Contains(searchText))
                                      || (p.Beneficiary != null && p.Beneficiary.Contains(searchText))

@@ -71,11 +71,11 @@ namespace JALRINEX.WebAPI.Controllers
                 recordsTotal = details.Count
             };
         }
-        protected static IEnumerable<ContingentLiabilityQueueModel> Filter(IEnumerable<ContingentLiabilityQueueModel> results, string request)
+        protected static IEnumerable<ContingentLiabilityQueueModel> Filter(IEnumerable<ContingentLiabilityQueueModel> results, string searchValue)
         {
-            if (request != "" && request != null)
+            if (searchValue != "" && searchValue != null)
             {
-                string searchText = request.Trim();
+                string searchText = searchValue.Trim();
                 return results.Where(p => p.ClientName != null && p.ClientName.Contains(searchText) == true
                  || p.Beneficiary != null && p.Beneficiary.Contains(searchText) == true
                  || p.ControlNumber != null && p.ControlNumber.Contains(searchText) == true
