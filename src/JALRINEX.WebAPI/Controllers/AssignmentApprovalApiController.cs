@@ -70,17 +70,17 @@ namespace JALRINEX.WebAPI.Controllers
             return resp;
         }
 
-        protected static IEnumerable<AssignmentApprovalModel> Filter(IEnumerable<AssignmentApprovalModel> results, string request)
+        protected static IEnumerable<AssignmentApprovalModel> Filter(IEnumerable<AssignmentApprovalModel> results, string searchValue)
         {
-            if (!string.IsNullOrEmpty(request))
+            if (!string.IsNullOrEmpty(searchValue))
             {
-                var searchText = request.Trim();
+                var searchText = searchValue.Trim();
 
                 return results.Where(p =>
                     (p.ClientName != null && p.ClientName.Contains(searchText)) ||
                     (p.StatusName != null && p.StatusName.Contains(searchText)) ||
                     (p.AccountExecutive != null && p.AccountExecutive.Contains(searchText)) ||
-                    (p.AssignmentNumber != null && p.AssignmentNumber.ToString().Contains(searchText)) ||
+                    (p.AssignmentNumber != null && p.AssignmentNumber.Contains(searchText)) ||
                     (string.Format("{0:MM/dd/yyyy}", p.AssignmentDate).Contains(searchText) == true && p.AssignmentDate != null) ||
                     p.TotalAmount.ToString().Contains(searchText));
             }

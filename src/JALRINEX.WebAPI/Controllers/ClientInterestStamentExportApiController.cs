@@ -19,16 +19,15 @@ namespace JALRINEX.WebAPI.Controllers
         {
 			if (ModelState.IsValid)
 			{
-				var data = ClientList.ExportClientInterestStatementReport(interestsearch);
-				return ReportGeneratorWeb.GetReportResult(data);
+				return ReportGeneratorWeb.GetReportResult(ClientList.ExportClientInterestStatementReport(interestsearch));
 			}
 			else
 			{
 				var response = new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 };
 				var json = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(response);
-				var responses = Request.CreateResponse(System.Net.HttpStatusCode.OK);
-				responses.Content = new System.Net.Http.StringContent(json.ToString(), System.Text.Encoding.UTF8, "application/json");
-				return responses;
+				var httpResponse = Request.CreateResponse(System.Net.HttpStatusCode.OK);
+				httpResponse.Content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
+				return httpResponse;
 			}
         }
     }

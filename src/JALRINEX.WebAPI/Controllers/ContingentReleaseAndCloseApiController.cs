@@ -42,7 +42,7 @@ namespace JALRINEX.WebAPI.Controllers
         public HttpResponseMessage Export(string reportType)
         {
             IEnumerable<ContingentLiabilityQueueModel> results = this.ContingentLiability.getContingentReleaseList();
-            var ReportData = new ReportExportModel
+            return ReportGeneratorWeb.GetReportResult(new ReportExportModel
             {
                 FileName = "Contingent Liability",
                 ReportType = reportType,
@@ -58,8 +58,7 @@ namespace JALRINEX.WebAPI.Controllers
               "  <MarginRight>0.5in</MarginRight>" +
               "  <MarginBottom>0.3in</MarginBottom>" +
               "</DeviceInfo>"
-            };
-            return ReportGeneratorWeb.GetReportResult(ReportData);
+            });
         }
 
         private static ContingentLiabilityQueueResponseModel WrapSearch(ICollection<ContingentLiabilityQueueModel> details, SearchRequest request)
@@ -72,11 +71,11 @@ namespace JALRINEX.WebAPI.Controllers
                 recordsTotal = details.Count
             };
         }
-        protected static IEnumerable<ContingentLiabilityQueueModel> Filter(IEnumerable<ContingentLiabilityQueueModel> results, string request)
+        protected static IEnumerable<ContingentLiabilityQueueModel> Filter(IEnumerable<ContingentLiabilityQueueModel> results, string searchValue)
         {
-            if (request != "" && request != null)
+            if (searchValue != "" && searchValue != null)
             {
-                string searchText = request.Trim();
+                string searchText = searchValue.Trim();
                 return results.Where(p => p.ClientName != null && p.ClientName.Contains(searchText) == true
                  || p.Beneficiary != null && p.Beneficiary.Contains(searchText) == true
                  || p.ControlNumber != null && p.ControlNumber.Contains(searchText) == true
