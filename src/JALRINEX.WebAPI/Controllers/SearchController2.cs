@@ -7,8 +7,6 @@ using JALRINEX.Business;
 using JALRINEX.Common;
 using JALRINEX.Models.GridServerProcess;
 using JALRINEX.Repository;
-using Controller = System.Web.Mvc.Controller;
-using Task = System.Threading.Tasks.Task;
 
 namespace JALRINEX.WebAPI.Controllers
 {
@@ -17,9 +15,6 @@ namespace JALRINEX.WebAPI.Controllers
         protected static IList<TDetail> PageResults<TDetail>(IEnumerable<TDetail> results, SearchRequest request)
            where TDetail : SearchDetail
         {
-            int start = request.Start;
-            int length = request.Length;
-
             var pagedResults = OrderResults(results, request).ToList();
 
             return pagedResults;
