@@ -25,16 +25,16 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (request.Order == null) return results;
 
-            var wca = request.Order[0].Column;
+            var orderColumn = request.Order[0].Column;
             var dir = request.Order[0].Dir;
 
-            var name = request.Columns[wca].Data.AsPropertyName();
-            var pi = typeof(TDetail).GetProperty(name);
-            if (pi == null) return results;
+            var name = request.Columns[orderColumn].Data.AsPropertyName();
+            var orderByProperty = typeof(TDetail).GetProperty(name);
+            if (orderByProperty == null) return results;
 
             return dir == "asc" ?
-                results.OrderBy(pi.GetValue) :
-                results.OrderByDescending(pi.GetValue);
+                results.OrderBy(orderByProperty.GetValue) :
+                results.OrderByDescending(orderByProperty.GetValue);
         }
     }
 }
