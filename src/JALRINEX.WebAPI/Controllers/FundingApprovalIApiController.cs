@@ -43,14 +43,13 @@ namespace JALRINEX.WebAPI.Controllers
 
         private static ClientFundingApprovalResponseModel WrapSearch(ICollection<ClientFundingApprovalModel> details, SearchRequest request)
         {
-            var s = new ClientFundingApprovalResponseModel
+            return new ClientFundingApprovalResponseModel
             {
                 data = PageResults(details, request),
                 Draw = request.Draw,
                 recordsFiltered = details.Count,
                 recordsTotal = details.Count,
             };
-            return s;
         }
 
         #endregion

@@ -66,15 +66,13 @@ namespace JALRINEX.WebAPI.Controllers
         /// <returns>Returns the result in form of  MasterCustomerListResponseModel.</returns>
         private static MasterCustomerListResponseModel WrapSearch(ICollection<MasterCustomerListModel> details, SearchRequest request)
         {
-            var response = new MasterCustomerListResponseModel
+            return new MasterCustomerListResponseModel
             {
                 data = PageResults(details, request),
                 Draw = request.Draw,
                 recordsFiltered = details.Count,
                 recordsTotal = details.Count
             };
-
-            return response;
         }
 
         /// <summary>

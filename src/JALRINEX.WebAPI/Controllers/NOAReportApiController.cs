@@ -71,14 +71,13 @@ namespace JALRINEX.WebAPI.Controllers
         #region private methods
         private static NOAReportResponseModel WrapSearch(ICollection<NOAReportListModel> details, SearchRequest request)
         {
-            var s = new NOAReportResponseModel
+            return new NOAReportResponseModel
             {
                 data = PageResults(details, request),
                 Draw = request.Draw,
                 recordsFiltered = details.Count,
                 recordsTotal = details.Count,
             };
-            return s;
         }
         #endregion
     }

@@ -42,14 +42,13 @@ namespace JALRINEX.WebAPI.Controllers
         #region private methods
         private static ParticipantFundingApprovalResponseModel WrapSearch(ICollection<ParticipantFundingApprovalModel> details, SearchRequest request)
         {
-            var s = new ParticipantFundingApprovalResponseModel
+            return new ParticipantFundingApprovalResponseModel
             {
                 data = PageResults(details, request),
                 Draw = request.Draw,
                 recordsFiltered = details.Count,
                 recordsTotal=details.Count,
             };
-            return s;
         }
         #endregion
     }

@@ -35,14 +35,13 @@ namespace JALRINEX.WebAPI.Controllers
 
         private static FundingHistoryResponseModel WrapSearch(ICollection<FundingHistoryListModel> details, SearchRequest request)
         {
-            var result = new FundingHistoryResponseModel
+            return new FundingHistoryResponseModel
             {
                 data = PageResults(details, request),
                 Draw = request.Draw,
                 recordsFiltered = details.Count,
                 recordsTotal = details.Count
             };
-            return result;
         }
     }
 }

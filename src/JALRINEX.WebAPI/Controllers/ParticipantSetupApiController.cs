@@ -60,8 +60,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpGet]
         public ParticipantModel GetParticipantById(int participantId)
         {
-            ParticipantModel model = ParticipantSetup.GetParticipantById(participantId);
-            return model;
+            return ParticipantSetup.GetParticipantById(participantId);
         }
     }
 }

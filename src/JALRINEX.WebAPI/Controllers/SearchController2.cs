@@ -15,9 +15,7 @@ namespace JALRINEX.WebAPI.Controllers
         protected static IList<TDetail> PageResults<TDetail>(IEnumerable<TDetail> results, SearchRequest request)
            where TDetail : SearchDetail
         {
-            var pagedResults = OrderResults(results, request).ToList();
-
-            return pagedResults;
+            return OrderResults(results, request).ToList();
         }
 
         private static IEnumerable<TDetail> OrderResults<TDetail>(IEnumerable<TDetail> results, SearchRequest request)

@@ -34,8 +34,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpGet]
         public IEnumerable<BaseLookup> GetStateListforLookup()
         {
-            var list = State.GetStatesForLookup();
-            return list;
+            return State.GetStatesForLookup();
         }
     }
 }

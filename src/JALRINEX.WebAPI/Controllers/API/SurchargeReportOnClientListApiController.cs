@@ -46,7 +46,7 @@ namespace JALRINEX.WebAPI.Controllers
 
                     List<ReportParametersModel> reportParms = new List<ReportParametersModel>();
                     reportParms.Add(new ReportParametersModel { ParamaterName = "AsOfDate", Value = surchargeSearch.AsOfDate == null ? DateTimeOffset.Now.ToString("MM/dd/yyyy") : surchargeSearch.AsOfDate.Value.ToString("MM/dd/yyyy") });
-                    var response = ReportGeneratorWeb.GetReportResult(new ReportExportModel
+                    return ReportGeneratorWeb.GetReportResult(new ReportExportModel
                     {
                         FileName = "Surcharge Report",
                         ReportType = surchargeSearch.ReportType,
@@ -63,7 +63,6 @@ namespace JALRINEX.WebAPI.Controllers
                               "  <MarginBottom>0.25in</MarginBottom>" +
                                "</DeviceInfo>"
                     });
-                    return response;
                 }
                 catch (Exception)
                 {
