@@ -36,7 +36,7 @@ namespace JALRINEX.WebAPI.Controllers
                 };
                 var objJSON = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(responsemessage);
                 HttpResponseMessage errorResponse = Request.CreateResponse(HttpStatusCode.OK);
-                errorResponse.Content = new StringContent(objJSON.ToString(), Encoding.UTF8, "application/json");
+                errorResponse.Content = new StringContent(objJSON, Encoding.UTF8, "application/json");
                 return errorResponse;
             }
         }

@@ -79,7 +79,7 @@ namespace JALRINEX.WebAPI.Controllers
                 };
                 var objJSON = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(responsemessage);
                 HttpResponseMessage errorResponse = Request.CreateResponse(HttpStatusCode.OK);
-                errorResponse.Content = new StringContent(objJSON.ToString(), System.Text.Encoding.UTF8, "application/json");              
+                errorResponse.Content = new StringContent(objJSON, System.Text.Encoding.UTF8, "application/json");              
                 return  errorResponse;
             }
         }
