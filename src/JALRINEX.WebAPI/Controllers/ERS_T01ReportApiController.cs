@@ -67,7 +67,7 @@ namespace JALRINEX.WebAPI.Controllers
                 else
                 {
                     Document document = new Document(PageSize.A1.Rotate(), 1f, 1f, 25f, 1f);
-                    PdfWriter writer = PdfWriter.GetInstance(document, HttpContext.Current.Response.OutputStream);
+                    PdfWriter.GetInstance(document, HttpContext.Current.Response.OutputStream);
 
 
                     this.ERS_TO1Report.RenderERS_TO1ReportInPDF(dataSetRecord,document);
