@@ -9,9 +9,9 @@ namespace JALRINEX.WebAPI.Controllers
     public class MasterCustomerContactsApiController : ApiController
     {
         public IMasterCustomerContacts contacts;
-        public MasterCustomerContactsApiController(IMasterCustomerContacts rec)
+        public MasterCustomerContactsApiController(IMasterCustomerContacts masterCustomerContacts)
         {
-            contacts = rec;
+            contacts = masterCustomerContacts;
         }
         [System.Web.Http.HttpPost]
         public IHttpActionResult SaveContact(MasterCustomerContactsModel contact)

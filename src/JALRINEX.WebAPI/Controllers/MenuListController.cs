@@ -18,8 +18,8 @@ namespace JALRINEX.WebAPI.Controllers
         }
         public List<TreeViewItemModel> GetMenuList(int userId)
         {
-            var user = ScreenAccess.GetMenuList(userId);
-            return user.Childs;
+            var menu = ScreenAccess.GetMenuList(userId);
+            return menu.Childs;
         }
     }
 }

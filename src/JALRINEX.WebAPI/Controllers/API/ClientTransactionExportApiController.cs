@@ -26,8 +26,8 @@ namespace JALRINEX.WebAPI.Controllers
             List<TransactionListModel> list = Transaction.GetTransactionReportList(reportFilter).ToList(); ;
 
             List<ReportParametersModel> reportParms = new List<ReportParametersModel>();
-            string s = reportFilter.ClientId == 0 || list == null ? "All Clients" : list.Where(f => f.ClientId == reportFilter.ClientId).Select(f => f.ClientName).FirstOrDefault();
-            reportParms.Add(new ReportParametersModel { ParamaterName = "clientName", Value = s });
+            string clientName = reportFilter.ClientId == 0 || list == null ? "All Clients" : list.Where(f => f.ClientId == reportFilter.ClientId).Select(f => f.ClientName).FirstOrDefault();
+            reportParms.Add(new ReportParametersModel { ParamaterName = "clientName", Value = clientName });
             if (reportFilter.StartDate != null && reportFilter.EndDate != null)
             {
                 reportParms.Add(new ReportParametersModel { ParamaterName = "DateRange", Value = "Date Range : " + ((DateTime)reportFilter.StartDate).ToString("MM/dd/yyyy") + " to " + ((DateTime)reportFilter.EndDate).ToString("MM/dd/yyyy") });

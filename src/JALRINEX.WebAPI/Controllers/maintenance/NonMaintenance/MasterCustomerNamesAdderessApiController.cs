@@ -10,9 +10,9 @@ namespace JALRINEX.WebAPI.Controllers
     public class MasterCustomerNamesAdderessApiController : SearchController
     {
         public IMasterCustomerNamesAdderess nameaddress;
-        public MasterCustomerNamesAdderessApiController(IMasterCustomerNamesAdderess rec)
+        public MasterCustomerNamesAdderessApiController(IMasterCustomerNamesAdderess masterCustomerNamesAdderess)
         {
-            nameaddress = rec;
+            nameaddress = masterCustomerNamesAdderess;
         }
 
         [HttpPost]
