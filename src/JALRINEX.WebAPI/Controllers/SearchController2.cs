@@ -7,8 +7,6 @@ using JALRINEX.Business;
 using JALRINEX.Common;
 using JALRINEX.Models.GridServerProcess;
 using JALRINEX.Repository;
-using Controller = System.Web.Mvc.Controller;
-using Task = System.Threading.Tasks.Task;
 
 namespace JALRINEX.WebAPI.Controllers
 {
@@ -17,12 +15,7 @@ namespace JALRINEX.WebAPI.Controllers
         protected static IList<TDetail> PageResults<TDetail>(IEnumerable<TDetail> results, SearchRequest request)
            where TDetail : SearchDetail
         {
-            int start = request.Start;
-            int length = request.Length;
-
-            var pagedResults = OrderResults(results, request).ToList();
-
-            return pagedResults;
+            return OrderResults(results, request).ToList();
         }
 
         private static IEnumerable<TDetail> OrderResults<TDetail>(IEnumerable<TDetail> results, SearchRequest request)
@@ -30,16 +23,16 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (request.Order == null) return results;
 
-            var wca = request.Order[0].Column;
+            var orderColumn = request.Order[0].Column;
             var dir = request.Order[0].Dir;
 
-            var name = request.Columns[wca].Data.AsPropertyName();
-            var pi = typeof(TDetail).GetProperty(name);
-            if (pi == null) return results;
+            var name = request.Columns[orderColumn].Data.AsPropertyName();
+            var orderByProperty = typeof(TDetail).GetProperty(name);
+            if (orderByProperty == null) return results;
 
             return dir == "asc" ?
-                results.OrderBy(pi.GetValue) :
-                results.OrderByDescending(pi.GetValue);
+                results.OrderBy(orderByProperty.GetValue) :
+                results.OrderByDescending(orderByProperty.GetValue);
         }
     }
 }
