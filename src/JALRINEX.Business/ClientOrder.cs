@@ -10,7 +10,7 @@ namespace JALRINEX.Business
     {
         IEnumerable<ClientOrderModel> GetClientOrderList();
         IEnumerable<ClientOrderModel> GetCustomerFilteredList(ClientOrderCustomerFilteredModel searchvalues);
-        IEnumerable<ClientOrderModel> SelectCustomerByName(int customerName);
+        IEnumerable<ClientOrderModel> SelectCustomerByName(int customerId);
         IEnumerable<ClientOrderModel> SelectCustomerByNumber(int customerId);
         ResponseModel Save(ClientOrderDetailModel model);
     }
@@ -41,9 +41,9 @@ namespace JALRINEX.Business
                 ORDER BY cu.CustomerName", new { searchvalues.ClientId, searchvalues.CustomerName, searchvalues.CustomerNo });
         }
 
-        public IEnumerable<ClientOrderModel> SelectCustomerByName(int customerName)
+        public IEnumerable<ClientOrderModel> SelectCustomerByName(int customerId)
         {
-            return SelectCustomer(customerName);
+            return SelectCustomer(customerId);
         }
 
         public IEnumerable<ClientOrderModel> SelectCustomerByNumber(int customerId)

@@ -11,7 +11,7 @@ namespace JALRINEX.Business
         ResponseModel SaveClientCustomer(CustomerDetailModel model);
         CustomerDetailModel SearchCustomer(CustomerDetailModel model);
         CustomerDetailModel GetCustomerById(string customerID);
-        CustomerDetailModel GetCustomerByName(int customerName);
+        CustomerDetailModel GetCustomerByName(int customerId);
         CustomerInfoModel GetCustomerInfo(int clientId, int customerID);
         OrderCustomerInformationModel GetCustomerInformation(int CustomerId, int ClientId);
         string GetCustomerAddress(int id);
@@ -101,9 +101,9 @@ namespace JALRINEX.Business
             return int.TryParse(customerID, out id) ? GetCustomerByName(id) : null;
         }
 
-        public CustomerDetailModel GetCustomerByName(int customerName)
+        public CustomerDetailModel GetCustomerByName(int customerId)
         {
-            return DbHelper.Single<CustomerDetailModel>(Detail + "WHERE c.Id = @Id", new { Id = customerName });
+            return DbHelper.Single<CustomerDetailModel>(Detail + "WHERE c.Id = @Id", new { Id = customerId });
         }
 
         public CustomerInfoModel GetCustomerInfo(int clientId, int customerID)
