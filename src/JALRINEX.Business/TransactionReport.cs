@@ -147,17 +147,17 @@ namespace JALRINEX.Business
             AND (@CustomerId = 0 OR t.CustomerId = @CustomerId) AND t.TransactionDate <= @EndDate";
         public const string Period = "(COALESCE(@TransactionType, '') = '' OR t.TransactionType = @TransactionType) AND (@StartDate::date IS NULL OR t.TransactionDate >= @StartDate)";
 
-        public static object Param(LedgerFilterModel f)
+        public static object Param(LedgerFilterModel filter)
         {
             return new
             {
-                f.ClientId,
-                f.SubLoanId,
-                f.CustomerId,
-                f.TransactionType,
-                StartDate = f.StartDate?.Date,
-                EndDate = (f.EndDate ?? f.AsOfDate ?? DateTime.Today).Date,
-                AsOf = (f.AsOfDate ?? f.EndDate ?? DateTime.Today).Date
+                filter.ClientId,
+                filter.SubLoanId,
+                filter.CustomerId,
+                filter.TransactionType,
+                StartDate = filter.StartDate?.Date,
+                EndDate = (filter.EndDate ?? filter.AsOfDate ?? DateTime.Today).Date,
+                AsOf = (filter.AsOfDate ?? filter.EndDate ?? DateTime.Today).Date
             };
         }
 
