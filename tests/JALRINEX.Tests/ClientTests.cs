@@ -108,19 +108,19 @@ namespace JALRINEX.Tests
         public void Client4_ClientContacts()
         {
             var id = NewClient(Tag());
-            var c1 = (int)Api.Put("api/ClientContactApi", new { ClientId = id, FirstName = "Ann", LastName = "A", Email = "a@x.test" })["Id"];
-            var c2 = (int)Api.Put("api/ClientContactApi", new { ClientId = id, FirstName = "Bob", LastName = "B" })["Id"];
+            var ann = (int)Api.Put("api/ClientContactApi", new { ClientId = id, FirstName = "Ann", LastName = "A", Email = "a@x.test" })["Id"];
+            var bob = (int)Api.Put("api/ClientContactApi", new { ClientId = id, FirstName = "Bob", LastName = "B" })["Id"];
             Assert.Equal(2, Api.Get("api/ClientContactApi?clientId=" + id)["ClientContacts"].Count());
 
-            Api.Post("api/ClientContactApi/SelectorDeselectEmail", new[] { new { Id = c1, IsSelected = true } });
-            Api.Post("api/ClientContactApi/SelectorDeselectCreditEmail", new[] { new { Id = c1, IsSelected = true }, new { Id = c2, IsSelected = true } });
-            Api.Post("api/ClientContactOnlineAccessApi", new[] { new { Id = c1, IsSelected = true }, new { Id = c2, IsSelected = true } });
+            Api.Post("api/ClientContactApi/SelectorDeselectEmail", new[] { new { Id = ann, IsSelected = true } });
+            Api.Post("api/ClientContactApi/SelectorDeselectCreditEmail", new[] { new { Id = ann, IsSelected = true }, new { Id = bob, IsSelected = true } });
+            Api.Post("api/ClientContactOnlineAccessApi", new[] { new { Id = ann, IsSelected = true }, new { Id = bob, IsSelected = true } });
             var flags = Api.Scalar<string>("SELECT string_agg(IsEmail || '/' || IsCreditEmail || '/' || IsOnlineAccess, ' ' ORDER BY Id) FROM ClientContact WHERE ClientId = @id", new { id });
             Assert.Equal("true/true/true false/true/true", flags);
             Assert.Equal(1, Api.Scalar<int>("SELECT count(*) FROM ClientLogin WHERE ClientId = @id AND Email = 'a@x.test' AND PasswordHash IS NOT NULL", new { id }));
 
-            Api.Post("api/DeleteClientContactApi", new[] { c1 });
-            Assert.Equal(c2, (int)Api.Get("api/ClientContactApi?clientId=" + id)["ClientContacts"].Single()["Id"]);
+            Api.Post("api/DeleteClientContactApi", new[] { ann });
+            Assert.Equal(bob, (int)Api.Get("api/ClientContactApi?clientId=" + id)["ClientContacts"].Single()["Id"]);
             Assert.False(Api.Scalar<bool>("SELECT IsActive FROM ClientLogin WHERE ClientId = @id AND Email = 'a@x.test'", new { id }));
         }
 

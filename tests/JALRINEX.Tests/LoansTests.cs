@@ -104,8 +104,8 @@ namespace JALRINEX.Tests
             Assert.Single(Api.Get("api/ClientMaintenanceSubloanLookup?clientId=" + client));
             Assert.Single(Api.Get("api/ClientMaintenanceSubloanLookupbyNo?clientNo=" + tag)["SubLoanLookup"]);
             var contingent = Api.Post("api/ClientMaintenanceApi", new { ClientId = client, SubLoanId = subLoan, AdjustmentTypeId = 4, LiabilityTypeId = 1, Beneficiary = tag, LiabilityAmount = 300, UserId = 1 });
-            var funding = Api.Get("api/ClientMaintenanceContingentApi?maintenanceId=" + contingent["Id"] + "&contingentId=0");
-            Assert.Equal(tag, (string)funding["Data"]["Beneficiary"]);
+            var liability = Api.Get("api/ClientMaintenanceContingentApi?maintenanceId=" + contingent["Id"] + "&contingentId=0");
+            Assert.Equal(tag, (string)liability["Data"]["Beneficiary"]);
         }
 
         [Fact]
