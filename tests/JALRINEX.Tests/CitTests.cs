@@ -52,7 +52,7 @@ namespace JALRINEX.Tests
             Assert.Equal(new[] { 1000m, 5000m }, new[] { (decimal)row["OldLineAmount"], (decimal)row["NewLineAmount"] });
             Assert.Contains("Nobody", Api.Send(HttpMethod.Post, "api/CITCreditLineChangesApi", search).Content.ReadAsStringAsync().Result);
 
-            var userId = Api.Scalar<int>("insert into AppUser (UserName) values (@n) returning Id", new { n = Unique("u") });
+            var userId = Api.Scalar<int>("insert into AppUser (UserName) values (@name) returning Id", new { name = Unique("u") });
             Api.Sql("insert into ScreenAccess (UserId, ScreenId) values (@userId, 14)", new { userId });
             Assert.Equal("Credit Line Changes", (string)Api.Get("api/RefactorMaintenanceTypeLookup?userId=" + userId).Single()["text"]);
         }

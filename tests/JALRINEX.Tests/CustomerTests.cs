@@ -211,7 +211,7 @@ namespace JALRINEX.Tests
             var master = Customer(Unique("Master"));
             var names = new[] { Unique("QAssign"), Unique("QCreate"), Unique("QDba"), Unique("QDelete") };
             var order = Api.Scalar<int>("INSERT INTO Orders (ClientId, Amount) VALUES (@client, 10) RETURNING Id", new { client });
-            var ids = names.Select((n, i) => Api.Scalar<int>("INSERT INTO CustomerQueue (ClientId, CustomerName, OrderId) VALUES (@client, @n, @o) RETURNING Id", new { client, n, o = i == 0 ? order : (int?)null })).ToArray();
+            var ids = names.Select((name, i) => Api.Scalar<int>("INSERT INTO CustomerQueue (ClientId, CustomerName, OrderId) VALUES (@client, @name, @orderId) RETURNING Id", new { client, name, orderId = i == 0 ? order : (int?)null })).ToArray();
             Assert.Contains(Api.Get("api/CustomerQueueApi"), x => (int)x["Id"] == ids[0]);
             Assert.Single(Api.Post("api/CustomerQueueApi", new { ClientId = client, CustomerName = names[1] }));
             Assert.NotEmpty(Api.Get("api/CustomerQueueSearchListApi?name=Master&phone=&cityStateZip=Dallas"));

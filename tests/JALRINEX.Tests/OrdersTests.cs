@@ -25,8 +25,8 @@ namespace JALRINEX.Tests
 
         private static int Order(int[] ids, string po, string status = "Pending", bool archived = false)
         {
-            return Api.Scalar<int>(@"INSERT INTO Orders (ClientId, CustomerId, PONumber, Amount, Status, IsArchived) VALUES (@c, @cu, @po, 150, @status, @archived) RETURNING Id",
-                new { c = ids[0], cu = ids[1], po, status, archived });
+            return Api.Scalar<int>(@"INSERT INTO Orders (ClientId, CustomerId, PONumber, Amount, Status, IsArchived) VALUES (@clientId, @customerId, @po, 150, @status, @archived) RETURNING Id",
+                new { clientId = ids[0], customerId = ids[1], po, status, archived });
         }
 
         private static int Assignment(int clientId, string status, bool archived = false)
@@ -199,7 +199,7 @@ namespace JALRINEX.Tests
             var open = Api.Put("api/InvoiceApi", new { ClientId = ids[0], CustomerId = ids[1], InvoiceNo = no + "B", Amount = 10 });
             Assert.Equal(1, (int)Api.Get("api/InvoiceApi?InvoiceId=" + open["Id"])["Status"]);
             Assert.Equal(0, (int)Api.Get("api/InvoiceApi?InvoiceId=" + id)["Status"]);
-            var assignment = Api.Scalar<int>("INSERT INTO Assignment (ClientId) VALUES (@c) RETURNING Id", new { c = ids[0] });
+            var assignment = Api.Scalar<int>("INSERT INTO Assignment (ClientId) VALUES (@clientId) RETURNING Id", new { clientId = ids[0] });
             var moved = (int)Api.Put("api/InvoiceApi", new { ClientId = ids[0], CustomerId = ids[1], InvoiceNo = no + "M", Amount = 70, AssignmentId = assignment })["Id"];
             Assert.Equal(70m, Api.Scalar<decimal>("SELECT Amount FROM Assignment WHERE Id = @assignment", new { assignment }));
             Api.Put("api/InvoiceApi", new { Id = moved, ClientId = ids[0], CustomerId = ids[1], InvoiceNo = no + "M", Amount = 70 });
@@ -218,8 +218,8 @@ namespace JALRINEX.Tests
             Assert.Equal(1.5m, (decimal)Api.Get("api/TermsApi?TermId=" + termId));
             Assert.Equal(0, (int)Api.Post("api/TermsApi", new { TermName = name.ToUpper(), Days = 10 })["Status"]);
             var no = "I" + Tag();
-            Api.Sql("INSERT INTO Invoice (ClientId, CustomerId, InvoiceNo, Amount, TermsId) VALUES (@c, @cu, @no, 90, @termId), (@c, @cu, @paid, 50, @termId)",
-                new { c = ids[0], cu = ids[1], no, paid = no + "P", termId });
+            Api.Sql("INSERT INTO Invoice (ClientId, CustomerId, InvoiceNo, Amount, TermsId) VALUES (@clientId, @customerId, @no, 90, @termId), (@clientId, @customerId, @paid, 50, @termId)",
+                new { clientId = ids[0], customerId = ids[1], no, paid = no + "P", termId });
             Api.Sql("UPDATE Invoice SET PaidAmount = Amount WHERE InvoiceNo = @paid", new { paid = no + "P" });
             var invoices = Api.Get("api/TermChangeInvoiceApi?clientId=" + ids[0] + "&customerId=" + ids[1]);
             Assert.Equal(name, (string)invoices.Single()["TermName"]);
@@ -234,7 +234,7 @@ namespace JALRINEX.Tests
             Assert.Equal(1, (int)Api.Put("api/InvoiceApi", invoice)["Status"]);
             Assert.Equal(0, (int)Api.Put("api/InvoiceApi", invoice)["Status"]);
             Assert.Equal(0, (int)Api.Post("api/AssignmentApi", new { ClientId = ids[0], Invoices = new[] { invoice } })["Status"]);
-            Assert.Equal(0, Api.Scalar<int>("SELECT count(*) FROM Assignment WHERE ClientId = @c", new { c = ids[0] }));
+            Assert.Equal(0, Api.Scalar<int>("SELECT count(*) FROM Assignment WHERE ClientId = @clientId", new { clientId = ids[0] }));
         }
 
         [Fact]

@@ -57,7 +57,7 @@ namespace JALRINEX.Tests
         [Fact]
         public void Ref2_States()
         {
-            var country = Seed("INSERT INTO Country (Code, Name) VALUES (@c, @c)", new { c = Unique("K") });
+            var country = Seed("INSERT INTO Country (Code, Name) VALUES (@code, @code)", new { code = Unique("K") });
             var name = Unique("State");
             var id = Saved(Api.Post("api/StateApi", new { Code = "ST", Name = name, CountryId = country, IsActive = true }));
             Assert.Contains(Api.Get("api/StateApi"), t => (int)t["Id"] == id && (int)t["CountryId"] == country && (string)t["CountryName"] != null);
@@ -162,7 +162,7 @@ namespace JALRINEX.Tests
         [Fact]
         public void Ref14_SystemMaintenance()
         {
-            var state = Seed("INSERT INTO State (Code, Name) VALUES (@n, @n)", new { n = Unique("") });
+            var state = Seed("INSERT INTO State (Code, Name) VALUES (@code, @code)", new { code = Unique("") });
             Assert.Contains(Api.Get("api/SystemMaintenanceLookup")["StateLookup"], t => (string)t["value"] == state.ToString());
             var company = Unique("Office");
             var id = Saved(Api.Post("api/SystemMaintenanceApi", new { CompanyName = company, StateId = state, PrimeRate = 8.5m, ProcessingDate = "2024-03-01" }));

@@ -105,9 +105,9 @@ namespace JALRINEX.Tests
         [Fact]
         public void Users4_ClientOnlineUsers()
         {
-            var clientId = Api.Scalar<int>("insert into Client (ClientName) values (@n) returning Id", new { n = Unique("c") });
-            var ids = Enumerable.Range(0, 2).Select(i => Api.Scalar<int>("insert into ClientLogin (ClientId, LoginName, Email, PasswordHash) values (@clientId, @n, 'x@test.local', @h) returning Id",
-                new { clientId, n = Unique("l"), h = Hash("Old#Pass1") })).ToArray();
+            var clientId = Api.Scalar<int>("insert into Client (ClientName) values (@name) returning Id", new { name = Unique("c") });
+            var ids = Enumerable.Range(0, 2).Select(i => Api.Scalar<int>("insert into ClientLogin (ClientId, LoginName, Email, PasswordHash) values (@clientId, @login, 'x@test.local', @hash) returning Id",
+                new { clientId, login = Unique("l"), hash = Hash("Old#Pass1") })).ToArray();
             Assert.Equal(2, Api.Get("api/OnlineUserApi/GetOnlineUser?clientId=" + clientId)["Data"].Count());
 
             var change = new { UserId = ids[0], OldPassword = "Old#Pass1", NewPassword = "New#Pass2", ConfirmPassword = "New#Pass2" };
