@@ -177,7 +177,7 @@ namespace JALRINEX.Tests
         public void Customer9_CustomerClientList()
         {
             var client = Client();
-            var paid = Customer(Unique("Paid"), client);
+            Customer(Unique("Paid"), client);
             var owing = Customer(Unique("Unpaid"), client);
             Invoice(client, owing, 50, 0, 1);
             var list = Api.Put("api/CustomerClientListApi", new { ClientId = client, Draw = 1 });
