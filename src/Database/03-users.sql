@@ -82,19 +82,19 @@ DECLARE
     o jsonb := CASE WHEN TG_OP <> 'INSERT' THEN to_jsonb(OLD) END;
     n jsonb := CASE WHEN TG_OP <> 'DELETE' THEN to_jsonb(NEW) END;
     r jsonb := coalesce(n, o);
-    u text := coalesce(r->>'modifiedby', r->>'createdby');
-    h int := (SELECT Id FROM AuditHeader WHERE lower(TableName) = TG_TABLE_NAME LIMIT 1);
-    uid int := CASE WHEN u ~ '^\d+$' THEN u::int END;
+    actor text := coalesce(r->>'modifiedby', r->>'createdby');
+    headerId int := (SELECT Id FROM AuditHeader WHERE lower(TableName) = TG_TABLE_NAME LIMIT 1);
+    uid int := CASE WHEN actor ~ '^\d+$' THEN actor::int END;
 BEGIN
     IF TG_OP = 'UPDATE' THEN
         INSERT INTO AuditTrail (AuditHeaderId, RecordId, Action, FieldName, OldValue, NewValue, UserId)
-        SELECT h, (r->>'id')::int, 'Update', k,
+        SELECT headerId, (r->>'id')::int, 'Update', k,
             CASE WHEN k = 'passwordhash' THEN '***' ELSE o->>k END,
             CASE WHEN k = 'passwordhash' THEN '***' ELSE n->>k END, uid
         FROM jsonb_object_keys(n) k
         WHERE o->k IS DISTINCT FROM n->k AND k NOT IN ('modifiedby', 'modifieddate');
     ELSE
-        INSERT INTO AuditTrail (AuditHeaderId, RecordId, Action, UserId) VALUES (h, (r->>'id')::int, initcap(TG_OP), uid);
+        INSERT INTO AuditTrail (AuditHeaderId, RecordId, Action, UserId) VALUES (headerId, (r->>'id')::int, initcap(TG_OP), uid);
     END IF;
     RETURN NULL;
 END $$ LANGUAGE plpgsql;
