@@ -3,6 +3,7 @@ using System.Linq;
 using System.Web.Http;
 using System.Collections.Generic;
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Models.GridServerProcess;
 
@@ -54,7 +55,7 @@ namespace JALRINEX.WebAPI.Controllers
                 result = new ResponseModel
                 {
                     Message = ExtensionHelper.GetErrorMessages(ModelState),
-                    Status = 0
+                    Status = (int)Status.Fail
                 };
             }
             return Ok(result);

@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,7 +23,7 @@ namespace JALRINEX.WebAPI.Controllers
             return Ok(new ResponseModel()
             {
                 Message = ExtensionHelper.GetErrorMessages(ModelState),
-                Status = 0
+                Status = (int)Status.Fail
             });
         }
 

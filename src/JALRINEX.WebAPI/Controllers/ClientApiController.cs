@@ -49,7 +49,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(ClientDetail.Save(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(ClientDetail.UpdateIsEmail(model.ClientId, model.IsNotEmail)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
     }
 }

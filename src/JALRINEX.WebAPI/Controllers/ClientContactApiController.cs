@@ -29,7 +29,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return Ok(ClientContact.Save(clientContact));
             }
 
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
 
 
@@ -41,7 +41,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(ClientContact.SelectorDeselectEmail(emailModel));
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
            
         }
 
@@ -53,7 +53,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(ClientContact.SelectorDeselectCreditEmail(emailModel));
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
           
         }
     }

@@ -26,7 +26,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             else
             {
-                return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+                return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
             }
         }
     }

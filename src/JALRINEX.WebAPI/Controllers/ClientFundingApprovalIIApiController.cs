@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http;
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 
 namespace JALRINEX.WebAPI.Controllers
@@ -29,7 +30,7 @@ namespace JALRINEX.WebAPI.Controllers
             return Ok(new ResponseModel()
             {
                 Message = ExtensionHelper.GetErrorMessages(ModelState),
-                Status = 0
+                Status = (int)Status.Fail
             });
         }
     }

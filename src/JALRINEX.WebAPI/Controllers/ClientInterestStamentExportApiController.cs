@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Net.Http;
 using System.Web;
@@ -23,7 +24,7 @@ namespace JALRINEX.WebAPI.Controllers
 			}
 			else
 			{
-				var response = new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 };
+				var response = new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail };
 				var json = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(response);
 				var httpResponse = Request.CreateResponse(System.Net.HttpStatusCode.OK);
 				httpResponse.Content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");

@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.WebAPI;
 using JALRINEX.Models;
 using log4net;
@@ -29,12 +30,12 @@ namespace JALRINEX.WebAPI.Controllers
                 return Ok(new ResponseModel
                 {
                     Message = string.Empty,
-                    Status = 1
+                    Status = (int)Status.Success
                 });
             return Ok(new ResponseModel
             {
                 Message = ModelState.GetErrorMessages(),
-                Status = 0
+                Status = (int)Status.Fail
             });
         }
         [HttpPost]

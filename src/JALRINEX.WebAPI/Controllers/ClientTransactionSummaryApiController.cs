@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.WebAPI;
 using JALRINEX.Models;
 using log4net;
@@ -30,7 +31,7 @@ namespace JALRINEX.WebAPI.Controllers
             return Ok(new ResponseModel
             {
                 Message = ModelState.GetErrorMessages(),
-                Status = 0
+                Status = (int)Status.Fail
             });
         }
        

@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Web.Http;
 
@@ -33,7 +34,7 @@ namespace JALRINEX.WebAPI.Controllers
             return Ok(new ResponseModel()
             {
                 Message = ExtensionHelper.GetErrorMessages(ModelState),
-                Status = 0
+                Status = (int)Status.Fail
             });
         }
 
@@ -45,13 +46,13 @@ namespace JALRINEX.WebAPI.Controllers
                 return Ok(new ResponseModel()
                 {
                     Message = "datas entered",
-                    Status = 1
+                    Status = (int)Status.Success
                 });
             }
             return Ok(new ResponseModel()
             {
                 Message = ExtensionHelper.GetErrorMessages(ModelState),
-                Status = 0
+                Status = (int)Status.Fail
             });
         }
     }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Web.Http;
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 
 namespace JALRINEX.WebAPI.Controllers
@@ -32,7 +33,7 @@ namespace JALRINEX.WebAPI.Controllers
                 result = new ResponseModel
                 {
                     Message = ExtensionHelper.GetErrorMessages(ModelState),
-                    Status = 0
+                    Status = (int)Status.Fail
                 };
             }
             return Ok(result);

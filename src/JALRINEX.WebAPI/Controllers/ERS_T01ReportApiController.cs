@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System;
 using System.Net;
@@ -27,9 +28,9 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if(ModelState.IsValid)
             {
-                return Ok(new ResponseModel { ResponseObject = this.ERS_TO1Report.GetERS_T01Report(filters), Status = 1 });
+                return Ok(new ResponseModel { ResponseObject = this.ERS_TO1Report.GetERS_T01Report(filters), Status = (int)Status.Success });
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
 
         [HttpPost]

@@ -49,7 +49,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(EligibilityCriteria.SaveEligiblityCriteria(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
     }
 }

@@ -47,10 +47,10 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (ModelState.IsValid)
             {
-                return (Ok(new ResponseModel { Message = "Success", Status = 1 }));
+                return (Ok(new ResponseModel { Message = "Success", Status = (int)Status.Success }));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
     }
 }

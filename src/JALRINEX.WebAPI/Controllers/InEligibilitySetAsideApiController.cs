@@ -39,7 +39,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(InEligibleSetAside.Save(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System.Web.Http;
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 namespace JALRINEX.WebAPI.Controllers
 {
@@ -22,7 +23,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             else
             {
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
 
             }
             

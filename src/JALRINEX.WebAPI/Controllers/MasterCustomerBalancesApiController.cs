@@ -28,7 +28,7 @@ namespace JALRINEX.WebAPI.Controllers
             else
             {// some error occurred while saving - return message
                 responseModel.Message = ExtensionHelper.GetErrorMessages(ModelState);
-                responseModel.Status = 0;
+                responseModel.Status = (int)Status.Fail;
             }
             return Ok(responseModel);
         }
@@ -46,13 +46,13 @@ namespace JALRINEX.WebAPI.Controllers
                 {// some error occurred while saving - return message
                     responseModel = new ResponseModel();
                     responseModel.Message = ExtensionHelper.GetErrorMessages(ModelState);
-                    responseModel.Status = 0;
+                    responseModel.Status = (int)Status.Fail;
                 }
             }
             catch(Exception ex)
             {
                 Console.Write(ex);
-                responseModel = new ResponseModel { Message = "Error updating credit status", Status = 0 };
+                responseModel = new ResponseModel { Message = "Error updating credit status", Status = (int)Status.Fail };
             }            
             return Ok(responseModel);
         }

@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Web.Http;
 
@@ -26,7 +27,7 @@ namespace JALRINEX.WebAPI.Controllers
             else
             {// some error occurred while saving - return message
                 responseModel.Message = ExtensionHelper.GetErrorMessages(ModelState);
-                responseModel.Status = 0;
+                responseModel.Status = (int)Status.Fail;
             }
             return Ok(responseModel);
         }

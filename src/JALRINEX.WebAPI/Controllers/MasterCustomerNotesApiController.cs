@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Collections.Generic;
 using System.Web;
@@ -24,7 +25,7 @@ namespace JALRINEX.WebAPI.Controllers
             else
             {
                 responseModel.Message = ExtensionHelper.GetErrorMessages(ModelState);
-                responseModel.Status = 0;
+                responseModel.Status = (int)Status.Fail;
             }
             return Ok(responseModel);
             

@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Web.Http;
 
@@ -22,7 +23,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(OnAccountCash.ApproveNonFactoredCash(approvalModel));
             }
-            return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+            return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
         }
 
         [HttpPut]
@@ -32,7 +33,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(OnAccountCash.DeleteNonFactoredCash(approvalModel));
             }
-            return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+            return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
         }
 
     }

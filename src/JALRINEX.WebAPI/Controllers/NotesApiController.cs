@@ -5,6 +5,7 @@ using System.Web.Http;
 using System.Collections;
 using JALRINEX.Models;
 using JALRINEX.Business;
+using JALRINEX.Common;
 
 namespace JALRINEX.WebAPI.Controllers
 {
@@ -25,7 +26,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return Ok(Noteshistory.SaveNotes(model));
             }
 
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
 
         //get list of notes

@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.Http;
 using JALRINEX.Models;
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Repository;
 
 namespace JALRINEX.WebAPI.Controllers
@@ -32,7 +33,7 @@ namespace JALRINEX.WebAPI.Controllers
             else
             {// some error occurred while saving - return message
                 responseModel.Message = ExtensionHelper.GetErrorMessages(ModelState);
-                responseModel.Status = 0;
+                responseModel.Status = (int)Status.Fail;
             }
             return Ok(responseModel);    
         }
@@ -47,7 +48,7 @@ namespace JALRINEX.WebAPI.Controllers
             else
             {// some error occurred while saving - return message
                 responseModel.Message = ExtensionHelper.GetErrorMessages(ModelState);
-                responseModel.Status = 0;
+                responseModel.Status = (int)Status.Fail;
             }
             return Ok(responseModel);
         }

@@ -3,6 +3,7 @@ using System.Net.Http;
 using System.Web;
 using System.Web.Http;
 using JALRINEX.Business;
+using JALRINEX.Common;
 
 namespace JALRINEX.WebAPI.Controllers
 {
@@ -31,7 +32,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(ClientLogin.DeleteClientLogin(Ids));
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
 
         //Change user login password
@@ -43,7 +44,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(ClientLogin.ClientChangePassword(model));
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
 
         //Reset User Password to default password
@@ -55,7 +56,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(ClientLogin.ResetLoginPassword(model));
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
     }
 }

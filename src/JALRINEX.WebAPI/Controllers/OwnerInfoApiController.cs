@@ -40,7 +40,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(OwnerInfo.Save(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(OwnerInfo.UpdatefromClientContact(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
 
         /// <summary>

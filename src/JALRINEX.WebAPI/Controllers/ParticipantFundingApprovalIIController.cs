@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Collections.Generic;
 using System.Linq;
@@ -28,7 +29,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             else
             {
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
 
             }
         }

@@ -1,6 +1,7 @@
 namespace JALRINEX.WebAPI.Controllers
 {
     using JALRINEX.Business;
+    using JALRINEX.Common;
     using JALRINEX.Models;
 
     using System.Web.Http;
@@ -35,7 +36,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             else
             {
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
             }
         }
     }

@@ -38,7 +38,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(ParticipantSetup.Save(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
 
         /// <summary>
@@ -51,10 +51,10 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (ModelState.IsValid)
             {
-                return (Ok(new ResponseModel { Message = "All Ok", Status = 1 }));
+                return (Ok(new ResponseModel { Message = "All Ok", Status = (int)Status.Success }));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
 
         [HttpGet]

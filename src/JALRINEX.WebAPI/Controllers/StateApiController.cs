@@ -50,7 +50,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(State.Save(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
     }
 }

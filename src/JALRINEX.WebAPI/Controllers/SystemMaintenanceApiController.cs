@@ -48,7 +48,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (this.Ok(SystemMaintenance.Save(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
     }
 }

@@ -5,6 +5,8 @@ namespace JALRINEX.WebAPI.Controllers
     using System.Web.Http;
 
     using JALRINEX.Business;
+
+    using JALRINEX.Common;
     using JALRINEX.Models;
 
     /// <summary>
@@ -43,7 +45,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return (Ok(Terms.Save(model)));
             }
 
-            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = 0 }));
+            return (Ok(new ResponseModel { Message = this.ModelState.GetErrorMessages(), Status = (int)Status.Fail }));
         }
     }
 }

@@ -71,7 +71,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(UserAuthority.ResetLoginPassword(model));
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });          
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });          
         }
 
     }

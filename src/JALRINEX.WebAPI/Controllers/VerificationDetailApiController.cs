@@ -28,7 +28,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(VerificationDetail.GetVerificationDetail(verificationDetailSearch));
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
 
         [HttpPost]

@@ -36,7 +36,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 return Ok(VerificationReport.GetVerificationReport(verificationReportSearch));
             }
-            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = 0 });
+            return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
 
         [HttpPost]

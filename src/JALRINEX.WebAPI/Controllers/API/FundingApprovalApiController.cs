@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Net.Http;
 using System.Web.Http;
@@ -25,11 +26,11 @@ namespace JALRINEX.WebAPI.Controllers
 		{
             if (ModelState.IsValid)
             {
-                return Ok(new ResponseModel { Message = "Success", Status = 1 });
+                return Ok(new ResponseModel { Message = "Success", Status = (int)Status.Success });
             }
             else
             {
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
             }
         }
 
@@ -38,11 +39,11 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (ModelState.IsValid)
             {
-                return Ok(new ResponseModel { Message = "Success", Status = 1 });
+                return Ok(new ResponseModel { Message = "Success", Status = (int)Status.Success });
             }
             else
             {
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
             }
         }
     }

@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 using System.Net.Http;
@@ -25,7 +26,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             else
             {
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
             }
         }             
 

@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System.Net;
 using System.Net.Http;
@@ -32,7 +33,7 @@ namespace JALRINEX.WebAPI.Controllers
                 var responsemessage = new ResponseModel
                 {
                     Message = ExtensionHelper.GetErrorMessages(ModelState),
-                    Status = 0
+                    Status = (int)Status.Fail
                 };
                 var objJSON = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(responsemessage);
                 HttpResponseMessage errorResponse = Request.CreateResponse(HttpStatusCode.OK);

@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System;
 using System.Web.Http;
@@ -23,7 +24,7 @@ namespace JALRINEX.WebAPI.Controllers
             }
             catch (Exception)
             {
-                return Ok(new ResponseModel { Message = "Error Fetching Details", Status = 0 });
+                return Ok(new ResponseModel { Message = "Error Fetching Details", Status = (int)Status.Fail });
             }
         }
         [HttpPost]

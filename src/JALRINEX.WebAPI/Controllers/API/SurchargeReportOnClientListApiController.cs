@@ -1,4 +1,5 @@
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using System;
 using System.Collections.Generic;
@@ -24,14 +25,14 @@ namespace JALRINEX.WebAPI.Controllers
                 var resmodel = new ResponseModel
                 {
                     ResponseObject = Surcharge.GetSurchargeReportOnClientList(surchargeSearch),
-                    Status = 1
+                    Status = (int)Status.Success
                 };
                 return Ok(resmodel);
             }
 
             else
             {
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(ModelState), Status = (int)Status.Fail });
             }
         }
 
@@ -75,7 +76,7 @@ namespace JALRINEX.WebAPI.Controllers
                 var responsemessage = new ResponseModel
                 {
                     Message = ExtensionHelper.GetErrorMessages(ModelState),
-                    Status = 0
+                    Status = (int)Status.Fail
                 };
                 var objJSON = new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(responsemessage);
                 HttpResponseMessage errorResponse = Request.CreateResponse(HttpStatusCode.OK);

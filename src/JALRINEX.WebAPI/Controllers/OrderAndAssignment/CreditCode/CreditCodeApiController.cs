@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http;
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 
 
@@ -30,7 +31,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return Ok(CreditCode.Save(model));
             }
             else
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(this.ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(this.ModelState), Status = (int)Status.Fail });
         }
 
     }

@@ -1,5 +1,6 @@
 using System.Web.Http;
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 
 
@@ -22,7 +23,7 @@ namespace JALRINEX.WebAPI.Controllers
                 return Ok(Order.SubmitOrder(model));
             }
             else
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(this.ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(this.ModelState), Status = (int)Status.Fail });
             
         }
 
@@ -31,10 +32,10 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if (ModelState.IsValid)
             {
-                return Ok(new ResponseModel { Message = "datas entered", Status = 1 });
+                return Ok(new ResponseModel { Message = "datas entered", Status = (int)Status.Success });
             }
             else
-                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(this.ModelState), Status = 0 });
+                return Ok(new ResponseModel { Message = ExtensionHelper.GetErrorMessages(this.ModelState), Status = (int)Status.Fail });
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web.Http;
 using JALRINEX.Business;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Models.GridServerProcess;
 
@@ -68,7 +69,7 @@ namespace JALRINEX.WebAPI.Controllers
                 result = new ResponseModel()
                 {
                     Message = ExtensionHelper.GetErrorMessages(this.ModelState),
-                    Status = 0
+                    Status = (int)Status.Fail
                 };
             }
 
