@@ -5,6 +5,7 @@ using System.Data;
 using ClosedXML.Excel;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -92,7 +93,7 @@ namespace JALRINEX.Business
     {
         public static ResultModel Ok(object data)
         {
-            return new ResultModel { Status = 1, Data = data };
+            return new ResultModel { Status = (int)Status.Success, Data = data };
         }
 
         public static ResultModel Lookups(object extra = null)

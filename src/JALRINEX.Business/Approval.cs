@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -199,8 +200,8 @@ namespace JALRINEX.Business
         internal static ResponseModel Result(int count, string action)
         {
             return count > 0
-                ? new ResponseModel { Id = count, Status = 1, Message = count + " record(s) " + action }
-                : new ResponseModel { Status = 0, Message = "No pending record found" };
+                ? new ResponseModel { Id = count, Status = (int)Status.Success, Message = count + " record(s) " + action }
+                : new ResponseModel { Status = (int)Status.Fail, Message = "No pending record found" };
         }
     }
 }

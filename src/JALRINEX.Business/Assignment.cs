@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -78,11 +79,11 @@ namespace JALRINEX.Business
             }
             catch (System.OperationCanceledException) when (refused != null)
             {
-                return new ResponseModel { Id = assignment.Id, Status = 0, Message = refused };
+                return new ResponseModel { Id = assignment.Id, Status = (int)Status.Fail, Message = refused };
             }
             return id == 0
-                ? new ResponseModel { Status = 0, Message = "Only new or rejected assignments can be changed" }
-                : new ResponseModel { Id = id, Status = 1, Message = "Assignment " + (assignment.IsSubmitted ? "submitted for approval" : "saved") };
+                ? new ResponseModel { Status = (int)Status.Fail, Message = "Only new or rejected assignments can be changed" }
+                : new ResponseModel { Id = id, Status = (int)Status.Success, Message = "Assignment " + (assignment.IsSubmitted ? "submitted for approval" : "saved") };
         }
 
         public AssignmentModel GetAssignmentById(int assignmentId, string screenAccessbility)
@@ -99,8 +100,8 @@ namespace JALRINEX.Business
         {
             var assignment = GetAssignmentById(assignmentId, null);
             return assignment == null
-                ? new ResultModel { Status = 0, Message = "Assignment not found" }
-                : new ResultModel { Status = 1, Data = assignment };
+                ? new ResultModel { Status = (int)Status.Fail, Message = "Assignment not found" }
+                : new ResultModel { Status = (int)Status.Success, Data = assignment };
         }
 
         public IEnumerable<InvoiceModel> GetInvoicesForAssignment(int assignmentId)
@@ -134,8 +135,8 @@ namespace JALRINEX.Business
             var count = DbHelper.Execute(@"UPDATE Assignment SET Status = @status, ApproverNotes = @Notes, ApprovedBy = @UserId, ApprovedDate = now()
                 WHERE Id = @AssignmentId AND Status = 'Submitted'", new { status, approveraction.Notes, approveraction.UserId, approveraction.AssignmentId });
             return count == 0
-                ? new ResponseModel { Id = approveraction.AssignmentId, Status = 0, Message = "Assignment is not awaiting approval" }
-                : new ResponseModel { Id = approveraction.AssignmentId, Status = 1, Message = "Assignment " + status.ToLower() };
+                ? new ResponseModel { Id = approveraction.AssignmentId, Status = (int)Status.Fail, Message = "Assignment is not awaiting approval" }
+                : new ResponseModel { Id = approveraction.AssignmentId, Status = (int)Status.Success, Message = "Assignment " + status.ToLower() };
         }
 
         private static IEnumerable<BaseLookup> NumberLookup(string condition)

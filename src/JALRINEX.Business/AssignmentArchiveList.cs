@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -48,12 +49,12 @@ namespace JALRINEX.Business
         {
             if (ids == null || ids.Count == 0)
             {
-                return new ResponseModel { Status = 0, Message = "Select at least one assignment" };
+                return new ResponseModel { Status = (int)Status.Fail, Message = "Select at least one assignment" };
             }
             var count = DbHelper.Transaction((conn, tx) => change(conn, tx, ids.ToArray()));
             return count == 0
-                ? new ResponseModel { Status = 0, Message = "No archived assignment was " + done }
-                : new ResponseModel { Status = 1, Message = count + " assignment(s) " + done };
+                ? new ResponseModel { Status = (int)Status.Fail, Message = "No archived assignment was " + done }
+                : new ResponseModel { Status = (int)Status.Success, Message = count + " assignment(s) " + done };
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -25,7 +26,7 @@ namespace JALRINEX.Business
         {
             return new ResultModel
             {
-                Status = 1,
+                Status = (int)Status.Success,
                 Data = new
                 {
                     Screens = DbHelper.Query<BaseLookup>("select Name as text, Id::text as value from Screen s where exists (select 1 from AuditHeader h where h.ScreenId = s.Id) order by Name"),

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -22,7 +23,7 @@ namespace JALRINEX.Business
         {
             var rows = DbHelper.Execute("UPDATE BankRelationship SET IsApproved = true, ApprovedBy = @createdBy, ApprovedDate = now() WHERE Id = ANY(@ids) AND NOT IsApproved",
                 new { ids = (ids ?? new List<int>()).ToArray(), createdBy });
-            return rows > 0 ? new ResponseModel { Status = 1, Message = rows + " bank relationship(s) approved." } : ClientSql.Failed("Nothing to approve.");
+            return rows > 0 ? new ResponseModel { Status = (int)Status.Success, Message = rows + " bank relationship(s) approved." } : ClientSql.Failed("Nothing to approve.");
         }
 
         public ResponseModel Delete(int[] ids)

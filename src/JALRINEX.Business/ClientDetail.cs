@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -102,17 +103,17 @@ namespace JALRINEX.Business
 
         public static ResponseModel Saved(int id)
         {
-            return new ResponseModel { Id = id, Status = 1, Message = "Saved successfully." };
+            return new ResponseModel { Id = id, Status = (int)Status.Success, Message = "Saved successfully." };
         }
 
         public static ResponseModel Failed(string message)
         {
-            return new ResponseModel { Status = 0, Message = message };
+            return new ResponseModel { Status = (int)Status.Fail, Message = message };
         }
 
         public static ResponseModel Deleted(int rows)
         {
-            return rows > 0 ? new ResponseModel { Status = 1, Message = rows + " record(s) deleted." } : Failed("Nothing to delete.");
+            return rows > 0 ? new ResponseModel { Status = (int)Status.Success, Message = rows + " record(s) deleted." } : Failed("Nothing to delete.");
         }
 
         /// <summary>Inserts when id is 0 (the insert gets RETURNING Id), otherwise runs the update for that Id.</summary>

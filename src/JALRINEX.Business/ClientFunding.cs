@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -83,7 +84,7 @@ namespace JALRINEX.Business
         {
             return new ResultModel
             {
-                Status = 1,
+                Status = (int)Status.Success,
                 Data = new
                 {
                     FeeTypeLookup = DbHelper.Query<BaseLookup>("SELECT FeeTypeName || ' (' || FeeAmount || ')' AS text, Id::text AS value FROM FundingFeeType ORDER BY Id"),

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -47,7 +48,7 @@ namespace JALRINEX.Business
 
         public ResultModel GetClientList(int accountExecutive, int loanType, int clientType)
         {
-            return new ResultModel { Status = 1, Data = List(accountExecutive, loanType, clientType, false) };
+            return new ResultModel { Status = (int)Status.Success, Data = List(accountExecutive, loanType, clientType, false) };
         }
 
         public IEnumerable<ClientListDataModel> GetClientList()

@@ -21,7 +21,7 @@ namespace JALRINEX.Business
         public ResultModel GetOnlineUser(int clientId)
         {
             var logins = DbHelper.Query<ClientLoginModel>("select Id, ClientId, LoginName, Email, IsActive, LastLoginDate from ClientLogin where ClientId = @clientId order by LoginName", new { clientId });
-            return new ResultModel { Status = 1, Message = logins.Count + " online user(s)", Data = logins };
+            return new ResultModel { Status = (int)Status.Success, Message = logins.Count + " online user(s)", Data = logins };
         }
 
         public ResponseModel DeleteClientLogin(int[] ids)

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -33,12 +34,12 @@ namespace JALRINEX.Business
             var kind = DbHelper.Scalar<string>("SELECT Kind FROM LoanAdjustmentType WHERE Id = @AdjustmentTypeId AND NOT IsParticipant", model);
             if (kind == null)
             {
-                return new ResponseModel { Status = 0, Message = "Select an adjustment type" };
+                return new ResponseModel { Status = (int)Status.Fail, Message = "Select an adjustment type" };
             }
             if (kind == "Contingent" && model.ContingentId > 0 && ((model.ContingentAction != "Release" && model.ContingentAction != "Close")
                 || !DbHelper.Scalar<bool>("SELECT EXISTS (SELECT 1 FROM ContingentLiability WHERE Id = @ContingentId AND ClientId = @ClientId AND Status = 'Active')", model)))
             {
-                return new ResponseModel { Status = 0, Message = "Select release or close of an active contingent liability" };
+                return new ResponseModel { Status = (int)Status.Fail, Message = "Select release or close of an active contingent liability" };
             }
             return DbHelper.Transaction((conn, tx) =>
             {
@@ -57,7 +58,7 @@ namespace JALRINEX.Business
                 {
                     Dapper.SqlMapper.Execute(conn, sql, model, tx);
                 }
-                return new ResponseModel { Id = id, Status = 1, Message = "Client maintenance saved successfully" };
+                return new ResponseModel { Id = id, Status = (int)Status.Success, Message = "Client maintenance saved successfully" };
             });
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -63,7 +64,7 @@ namespace JALRINEX.Business
                     SELECT @ClientId, o.Id, @CustomerName, @Address1, @City, @StateId, @Zip, @Phone, @UserId FROM Orders o WHERE o.Id = ANY(@ids) AND @CustomerId = 0",
                     new { model.ClientId, model.CustomerId, model.CustomerName, model.Address1, model.City, model.StateId, model.Zip, model.Phone, model.UserId, ids }, tx);
             });
-            return new ResponseModel { Id = model.CustomerId, Status = 1, Message = model.Orders.Count + " order(s) submitted" };
+            return new ResponseModel { Id = model.CustomerId, Status = (int)Status.Success, Message = model.Orders.Count + " order(s) submitted" };
         }
 
         private static IEnumerable<ClientOrderModel> SelectCustomer(int customerId)

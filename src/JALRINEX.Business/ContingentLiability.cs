@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -57,8 +58,8 @@ namespace JALRINEX.Business
                                   ELSE CASE Status WHEN 'Pending' THEN 'Rejected' ELSE 'Active' END END
                   WHERE Id = ANY(@Ids) AND Status IN ('Pending', 'Release Initiated', 'Close Initiated')", model);
             return count == 0
-                ? new ResponseModel { Status = 0, Message = "No contingent liability awaiting approval was selected" }
-                : new ResponseModel { Status = 1, Message = count + (model.IsApproved ? " contingent liability(s) approved" : " contingent liability(s) rejected") };
+                ? new ResponseModel { Status = (int)Status.Fail, Message = "No contingent liability awaiting approval was selected" }
+                : new ResponseModel { Status = (int)Status.Success, Message = count + (model.IsApproved ? " contingent liability(s) approved" : " contingent liability(s) rejected") };
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 using Npgsql;
@@ -55,12 +56,12 @@ namespace JALRINEX.Business
             {
                 var saved = DbHelper.Scalar<int?>(sql, model);
                 return saved == null
-                    ? new ResponseModel { Id = id, Status = 0, Message = table + " not found." }
-                    : new ResponseModel { Id = saved.Value, Status = 1, Message = table + " saved successfully." };
+                    ? new ResponseModel { Id = id, Status = (int)Status.Fail, Message = table + " not found." }
+                    : new ResponseModel { Id = saved.Value, Status = (int)Status.Success, Message = table + " saved successfully." };
             }
             catch (PostgresException ex)
             {
-                return new ResponseModel { Id = id, Status = 0, Message = ex.SqlState == "23505" ? table + " already exists." : ex.MessageText };
+                return new ResponseModel { Id = id, Status = (int)Status.Fail, Message = ex.SqlState == "23505" ? table + " already exists." : ex.MessageText };
             }
         }
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -40,7 +41,7 @@ namespace JALRINEX.Business
         {
             return new ResultModel
             {
-                Status = 1,
+                Status = (int)Status.Success,
                 Data = new
                 {
                     ClientLookup = DbHelper.Query<BaseLookupInt>("SELECT Id AS value, ClientName AS text FROM Client WHERE IsActive ORDER BY ClientName"),

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -53,13 +54,13 @@ namespace JALRINEX.Business
             {
                 if (CheckCustomerClientRelationshipExists(model.ClientId, model.CustomerId))
                 {
-                    return new ResponseModel { Status = 0, Message = "The customer is already linked to this client." };
+                    return new ResponseModel { Status = (int)Status.Fail, Message = "The customer is already linked to this client." };
                 }
                 model.Id = DbHelper.Scalar<int>(@"INSERT INTO ClientCustomer (ClientId, CustomerId, ClientCustomerNo, CreditLimit, CreditCodeId, BillingAddress1, BillingAddress2, BillingCity,
                     BillingStateId, BillingZip, BillingPhone, BillingEmail, CreditInsuranceCarrier, CreditInsuranceLimit)
                     VALUES (@ClientId, @CustomerId, @ClientCustomerNo, @CreditLimit, @CreditCodeId, @BillingAddress1, @BillingAddress2, @BillingCity,
                     @BillingStateId, @BillingZip, @BillingPhone, @BillingEmail, @CreditInsuranceCarrier, @CreditInsuranceLimit) RETURNING Id", model);
-                return new ResponseModel { Id = model.Id, Status = 1, Message = "Relationship saved." };
+                return new ResponseModel { Id = model.Id, Status = (int)Status.Success, Message = "Relationship saved." };
             }
             var rows = DbHelper.Execute(@"UPDATE ClientCustomer SET ClientCustomerNo = @ClientCustomerNo, CreditLimit = @CreditLimit, CreditCodeId = @CreditCodeId,
                 BillingAddress1 = @BillingAddress1, BillingAddress2 = @BillingAddress2, BillingCity = @BillingCity, BillingStateId = @BillingStateId, BillingZip = @BillingZip,

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Reflection;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -49,13 +50,13 @@ namespace JALRINEX.Business
             var duplicate = DbHelper.Scalar<int>("SELECT count(*) FROM Customer WHERE lower(CustomerName) = lower(@CustomerName) AND Id <> @Id AND COALESCE(Zip, '') = COALESCE(@Zip, '')", model);
             if (duplicate > 0)
             {
-                return new ResponseModel { Id = model.Id, Status = 0, Message = "A customer with this name and zip already exists." };
+                return new ResponseModel { Id = model.Id, Status = (int)Status.Fail, Message = "A customer with this name and zip already exists." };
             }
             if (model.Id == 0)
             {
                 model.Id = DbHelper.Scalar<int>(@"INSERT INTO Customer (CustomerNo, CustomerName, DBAName, Address1, Address2, City, StateId, Zip, CountryId, Phone, Fax, Email, Website, CustomerTypeId, CreditLimit, IsActive)
                     VALUES (COALESCE(NULLIF(@CustomerNo, ''), nextval('CustomerNoSeq')::text), @CustomerName, @DBAName, @Address1, @Address2, @City, @StateId, @Zip, @CountryId, @Phone, @Fax, @Email, @Website, @CustomerTypeId, @CreditLimit, @IsActive) RETURNING Id", model);
-                return new ResponseModel { Id = model.Id, Status = 1, Message = "Customer saved." };
+                return new ResponseModel { Id = model.Id, Status = (int)Status.Success, Message = "Customer saved." };
             }
             var rows = DbHelper.Execute(@"UPDATE Customer SET CustomerNo = COALESCE(NULLIF(@CustomerNo, ''), CustomerNo), CustomerName = @CustomerName, DBAName = @DBAName, Address1 = @Address1, Address2 = @Address2,
                 City = @City, StateId = @StateId, Zip = @Zip, CountryId = @CountryId, Phone = @Phone, Fax = @Fax, Email = @Email, Website = @Website, CustomerTypeId = @CustomerTypeId,
@@ -82,7 +83,7 @@ namespace JALRINEX.Business
             {
                 DbHelper.Execute("UPDATE ClientCustomer SET ClientCustomerNo = @ClientCustomerNo, CreditLimit = @CreditLimit WHERE ClientId = @ClientId AND CustomerId = @Id", model);
             }
-            return new ResponseModel { Id = model.Id, Status = 1, Message = "Client customer saved." };
+            return new ResponseModel { Id = model.Id, Status = (int)Status.Success, Message = "Client customer saved." };
         }
 
         public CustomerDetailModel SearchCustomer(CustomerDetailModel model)

@@ -1,3 +1,4 @@
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -31,7 +32,7 @@ namespace JALRINEX.Business
         {
             if (model.CustomerId == model.MergeToCustomerId || DbHelper.Scalar<int>("SELECT count(*) FROM Customer WHERE Id IN (@CustomerId, @MergeToCustomerId) AND IsActive", model) != 2)
             {
-                return new ResponseModel { Id = model.CustomerId, Status = 0, Message = "Select two different active customers." };
+                return new ResponseModel { Id = model.CustomerId, Status = (int)Status.Fail, Message = "Select two different active customers." };
             }
             return DbHelper.Transaction((conn, tx) =>
             {
@@ -43,7 +44,7 @@ namespace JALRINEX.Business
                     AND EXISTS (SELECT 1 FROM ClientCustomer s WHERE s.CustomerId = @MergeToCustomerId AND s.ClientId = d.ClientId)", model, tx);
                 Dapper.SqlMapper.Execute(conn, "UPDATE ClientCustomer SET CustomerId = @MergeToCustomerId WHERE CustomerId = @CustomerId", model, tx);
                 Dapper.SqlMapper.Execute(conn, "UPDATE Customer SET IsActive = false, ParentCustomerId = @MergeToCustomerId, ModifiedBy = @UserId, ModifiedDate = now() WHERE Id = @CustomerId", model, tx);
-                return new ResponseModel { Id = model.MergeToCustomerId, Status = 1, Message = "Customer merged." };
+                return new ResponseModel { Id = model.MergeToCustomerId, Status = (int)Status.Success, Message = "Customer merged." };
             });
         }
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -76,11 +77,11 @@ namespace JALRINEX.Business
             var queued = DbHelper.Single<CustomerQueueModel>("SELECT * FROM CustomerQueue WHERE Id = @Id AND Status = 'Pending'", new { model.Id });
             if (queued == null)
             {
-                return new ResponseModel { Id = model.Id, Status = 0, Message = "Queued customer not found." };
+                return new ResponseModel { Id = model.Id, Status = (int)Status.Fail, Message = "Queued customer not found." };
             }
             if (status != "Created" && DbHelper.Scalar<int>("SELECT count(*) FROM Customer WHERE Id = @CustomerId", model) == 0)
             {
-                return new ResponseModel { Id = model.Id, Status = 0, Message = "Select a master customer." };
+                return new ResponseModel { Id = model.Id, Status = (int)Status.Fail, Message = "Select a master customer." };
             }
             var source = string.IsNullOrEmpty(model.CustomerName) ? queued : model;
             source.CustomerId = model.CustomerId;
@@ -93,7 +94,7 @@ namespace JALRINEX.Business
                     WHERE NOT EXISTS (SELECT 1 FROM ClientCustomer WHERE ClientId = @ClientId AND CustomerId = @CustomerId)", args, tx);
                 conn.Execute("UPDATE Orders SET CustomerId = @CustomerId WHERE Id = @OrderId", args, tx);
                 conn.Execute("UPDATE CustomerQueue SET CustomerId = @CustomerId, Status = @Status, UserId = @UserId WHERE Id = @Id", args, tx);
-                return new ResponseModel { Id = customerId, Status = 1, Message = "Customer " + status.ToLower() + "." };
+                return new ResponseModel { Id = customerId, Status = (int)Status.Success, Message = "Customer " + status.ToLower() + "." };
             });
         }
     }

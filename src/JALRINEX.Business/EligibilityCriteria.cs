@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -36,7 +37,7 @@ namespace JALRINEX.Business
                   ConcentrationPercent = EXCLUDED.ConcentrationPercent, ContraIneligible = EXCLUDED.ContraIneligible, ForeignIneligible = EXCLUDED.ForeignIneligible,
                   GovernmentIneligible = EXCLUDED.GovernmentIneligible, AffiliateIneligible = EXCLUDED.AffiliateIneligible
                   RETURNING Id", model);
-            return new ResponseModel { Id = id, Status = 1, Message = "Eligibility criteria saved successfully." };
+            return new ResponseModel { Id = id, Status = (int)Status.Success, Message = "Eligibility criteria saved successfully." };
         }
     }
 }

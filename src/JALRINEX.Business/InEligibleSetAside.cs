@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -24,8 +25,8 @@ namespace JALRINEX.Business
                 : @"UPDATE InEligibleSetAside SET ClientId = @ClientId, CustomerId = @CustomerId, Description = @Description, Amount = @Amount,
                     EffectiveDate = @EffectiveDate, ExpiryDate = @ExpiryDate, ModifiedBy = @UserId, ModifiedDate = now() WHERE Id = @Id RETURNING Id", model);
             return id.HasValue
-                ? new ResponseModel { Id = id.Value, Status = 1, Message = "Saved successfully" }
-                : new ResponseModel { Id = model.Id, Status = 0, Message = "Record not found" };
+                ? new ResponseModel { Id = id.Value, Status = (int)Status.Success, Message = "Saved successfully" }
+                : new ResponseModel { Id = model.Id, Status = (int)Status.Fail, Message = "Record not found" };
         }
 
         public IEnumerable<InEligibleSetAsideModel> GetInEligibleSetAsideList(int clientId)

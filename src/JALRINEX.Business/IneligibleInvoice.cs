@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -29,7 +30,7 @@ namespace JALRINEX.Business
         public ResultModel GetIneligbleInoviceReportforClient(IneligibleInvoiceReportModel filter)
         {
             return filter.ClientId == 0
-                ? new ResultModel { Status = 0, Message = "Client is required" }
+                ? new ResultModel { Status = (int)Status.Fail, Message = "Client is required" }
                 : GetIneligbleInoviceReport(filter);
         }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -78,8 +79,8 @@ namespace JALRINEX.Business
                 return saved;
             });
             return id == 0
-                ? new ResponseModel { Status = 0, Message = "Invoice number " + invoicedata.InvoiceNo + " already exists for this customer or the invoice is paid" }
-                : new ResponseModel { Id = id, Status = 1, Message = "Invoice saved" };
+                ? new ResponseModel { Status = (int)Status.Fail, Message = "Invoice number " + invoicedata.InvoiceNo + " already exists for this customer or the invoice is paid" }
+                : new ResponseModel { Id = id, Status = (int)Status.Success, Message = "Invoice saved" };
         }
 
         public ResponseModel DeleteInvoice(int invoiceId)
@@ -91,8 +92,8 @@ namespace JALRINEX.Business
                 return assignmentId != null;
             });
             return deleted
-                ? new ResponseModel { Id = invoiceId, Status = 1, Message = "Invoice deleted" }
-                : new ResponseModel { Id = invoiceId, Status = 0, Message = "Invoice not found or already paid" };
+                ? new ResponseModel { Id = invoiceId, Status = (int)Status.Success, Message = "Invoice deleted" }
+                : new ResponseModel { Id = invoiceId, Status = (int)Status.Fail, Message = "Invoice not found or already paid" };
         }
 
         public IEnumerable<BaseLookup> getInvoiceNoLookup(int clientId, int customerId)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -27,7 +28,7 @@ namespace JALRINEX.Business
             {
                 contact.Id = DbHelper.Scalar<int>(@"INSERT INTO CustomerContact (CustomerId, FirstName, LastName, Title, Phone, Fax, Email, IsEmail, UserId)
                     VALUES (@CustomerId, @FirstName, @LastName, @Title, @Phone, @Fax, @Email, @IsEmail, @UserId) RETURNING Id", contact);
-                return new ResponseModel { Id = contact.Id, Status = 1, Message = "Contact saved." };
+                return new ResponseModel { Id = contact.Id, Status = (int)Status.Success, Message = "Contact saved." };
             }
             var rows = DbHelper.Execute(@"UPDATE CustomerContact SET FirstName = @FirstName, LastName = @LastName, Title = @Title, Phone = @Phone, Fax = @Fax,
                 Email = @Email, IsEmail = @IsEmail, UserId = @UserId WHERE Id = @Id", contact);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -21,7 +22,7 @@ namespace JALRINEX.Business
             {
                 cust.Id = DbHelper.Scalar<int>(@"INSERT INTO CustomerNameAddress (CustomerId, Name, Address1, Address2, City, StateId, Zip, CountryId, Phone, IsDBA, UserId)
                     VALUES (@CustomerId, @Name, @Address1, @Address2, @City, @StateId, @Zip, @CountryId, @Phone, @IsDBA, @UserId) RETURNING Id", cust);
-                return new ResponseModel { Id = cust.Id, Status = 1, Message = "Name and address added." };
+                return new ResponseModel { Id = cust.Id, Status = (int)Status.Success, Message = "Name and address added." };
             }
             var rows = DbHelper.Execute(@"UPDATE CustomerNameAddress SET Name = @Name, Address1 = @Address1, Address2 = @Address2, City = @City, StateId = @StateId,
                 Zip = @Zip, CountryId = @CountryId, Phone = @Phone, IsDBA = @IsDBA, UserId = @UserId WHERE Id = @Id", cust);

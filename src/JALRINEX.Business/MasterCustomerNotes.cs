@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -18,7 +19,7 @@ namespace JALRINEX.Business
         public ResponseModel AddNotesForCustomer(MasterCustomerNotesModel note)
         {
             var id = DbHelper.Scalar<int>("INSERT INTO CustomerNote (CustomerId, Notes, UserId) VALUES (@CustomerId, @Notes, @UserId) RETURNING Id", note);
-            return new ResponseModel { Id = id, Status = 1, Message = "Note added." };
+            return new ResponseModel { Id = id, Status = (int)Status.Success, Message = "Note added." };
         }
 
         public IEnumerable<MasterCustomerNotesModel> GetCustomerNotesList(int CustomerId)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -19,7 +20,7 @@ namespace JALRINEX.Business
         public ResponseModel SubmitOrder(OrderSubmissionModel model)
         {
             var count = DbHelper.Transaction((conn, tx) => InsertOrders(conn, tx, model.ClientId, model.CustomerId, model.UserId, model.Orders, false).Count);
-            return new ResponseModel { Id = model.CustomerId, Status = 1, Message = count + " order(s) submitted" };
+            return new ResponseModel { Id = model.CustomerId, Status = (int)Status.Success, Message = count + " order(s) submitted" };
         }
 
         internal static List<int> InsertOrders(IDbConnection conn, IDbTransaction tx, int clientId, int customerId, int userId, List<OrderDetailModel> orders, bool isClientOrder)

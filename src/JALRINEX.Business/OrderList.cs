@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -143,19 +144,19 @@ namespace JALRINEX.Business
 
         private static ResultModel Result(object data)
         {
-            return new ResultModel { Status = 1, Data = data };
+            return new ResultModel { Status = (int)Status.Success, Data = data };
         }
 
         private static ResponseModel Changed(List<int> ids, System.Func<int[], int> change, string done)
         {
             if (ids == null || ids.Count == 0)
             {
-                return new ResponseModel { Status = 0, Message = "Select at least one order" };
+                return new ResponseModel { Status = (int)Status.Fail, Message = "Select at least one order" };
             }
             var count = change(ids.ToArray());
             return count == 0
-                ? new ResponseModel { Status = 0, Message = "No selected order could be " + done }
-                : new ResponseModel { Status = 1, Message = count + " order(s) " + done };
+                ? new ResponseModel { Status = (int)Status.Fail, Message = "No selected order could be " + done }
+                : new ResponseModel { Status = (int)Status.Success, Message = count + " order(s) " + done };
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -38,7 +39,7 @@ namespace JALRINEX.Business
 
         public ResultModel GetSubLoanForParticipant(int participantId, int clientId)
         {
-            return new ResultModel { Status = 1, Data = ParticipantMaintenance.SubLoans(participantId, clientId) };
+            return new ResultModel { Status = (int)Status.Success, Data = ParticipantMaintenance.SubLoans(participantId, clientId) };
         }
     }
 }

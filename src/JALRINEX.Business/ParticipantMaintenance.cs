@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -33,7 +34,7 @@ namespace JALRINEX.Business
             var share = DbHelper.Scalar<int>("SELECT ps.Id " + ShareSql + "AND s.Id = @subLoanId", new { participantId = model.ParticipantId, clientId = model.ClientId, subLoanId = model.SubLoanId });
             if (kind == null || share == 0)
             {
-                return new ResponseModel { Status = 0, Message = kind == null ? "Select a participant adjustment type" : "The participant has no share in this sub-loan" };
+                return new ResponseModel { Status = (int)Status.Fail, Message = kind == null ? "Select a participant adjustment type" : "The participant has no share in this sub-loan" };
             }
             var id = DbHelper.Transaction((conn, tx) =>
             {
@@ -45,7 +46,7 @@ namespace JALRINEX.Business
                 }
                 return saved;
             });
-            return new ResponseModel { Id = id, Status = 1, Message = "Participant maintenance saved successfully" };
+            return new ResponseModel { Id = id, Status = (int)Status.Success, Message = "Participant maintenance saved successfully" };
         }
 
         public ParticipantMaintenanceLookupModel GetLookup(int userId)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -43,7 +44,7 @@ namespace JALRINEX.Business
         {
             if (!string.IsNullOrEmpty(model.ParticipantNo) && DbHelper.Scalar<bool>("SELECT EXISTS (SELECT 1 FROM Participant WHERE ParticipantNo = @ParticipantNo AND Id <> @Id)", model))
             {
-                return new ResponseModel { Id = model.Id, Status = 0, Message = "Participant number already exists" };
+                return new ResponseModel { Id = model.Id, Status = (int)Status.Fail, Message = "Participant number already exists" };
             }
             model.Status = model.Status ?? "Active";
             model.IsActive = model.Status == "Active";

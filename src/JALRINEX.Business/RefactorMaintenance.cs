@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 using Renci.SshNet;
@@ -47,7 +48,7 @@ namespace JALRINEX.Business
                 sftp.Connect();
                 if (string.IsNullOrWhiteSpace(batchprocess.FileName) || !sftp.Exists(path))
                 {
-                    return new ResponseModel { Status = 0, Message = "File " + batchprocess.FileName + " not found on the SFTP server" };
+                    return new ResponseModel { Status = (int)Status.Fail, Message = "File " + batchprocess.FileName + " not found on the SFTP server" };
                 }
                 data = sftp.ReadAllBytes(path);
             }
@@ -67,7 +68,7 @@ namespace JALRINEX.Business
                     from (select count(*) filter (where Status = 'Exception') as Errors from CitCreditLineChange where CitFileId = @fileId) x where f.Id = @fileId", new { fileId, batchprocess.UserId }, t);
                 return fileId;
             });
-            return new ResponseModel { Id = id, Status = 1, Message = lines.Count + " credit line change(s) copied from " + batchprocess.FileName };
+            return new ResponseModel { Id = id, Status = (int)Status.Success, Message = lines.Count + " credit line change(s) copied from " + batchprocess.FileName };
         }
 
         public IEnumerable<CITCreditLineChangesModel> GetCITCreditLineChanges(CITCreditLineChangesModel model)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Dapper;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -47,7 +48,7 @@ namespace JALRINEX.Business
             DbHelper.Transaction((c, t) =>
                 c.Execute("delete from ScreenAccess where UserId = @userId and ScreenId <> all(@Ids)", param, t)
                 + c.Execute("insert into ScreenAccess (UserId, ScreenId) select @userId, s.Id from Screen s where s.Id = any(@Ids) and not exists (select 1 from ScreenAccess a where a.UserId = @userId and a.ScreenId = s.Id)", param, t));
-            return new ResponseModel { Id = userId, Status = 1, Message = "Screen access saved" };
+            return new ResponseModel { Id = userId, Status = (int)Status.Success, Message = "Screen access saved" };
         }
 
         private static List<ScreenRow> Screens(int userId)

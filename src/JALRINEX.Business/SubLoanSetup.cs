@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -70,7 +71,7 @@ namespace JALRINEX.Business
         {
             if (DbHelper.Scalar<bool>("SELECT EXISTS (SELECT 1 FROM SubLoan WHERE ClientId = @ClientId AND SubLoanNo = @SubLoanNo AND Id <> @Id)", model))
             {
-                return new ResponseModel { Id = model.Id, Status = 0, Message = "Sub-loan number already exists for this client" };
+                return new ResponseModel { Id = model.Id, Status = (int)Status.Fail, Message = "Sub-loan number already exists for this client" };
             }
             model.Status = model.Status ?? "Active";
             var id = DbHelper.Scalar<int>(LoanSql.Upsert("SubLoan", model.Id > 0, "ClientId", "SubLoanNo", "SubLoanName", "LoanTypeId", "IsMasterLoan", "CreditLimit", "AdvanceRate",

@@ -1,3 +1,4 @@
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -19,8 +20,8 @@ namespace JALRINEX.Business
         {
             var current = DbHelper.Single<SystemMaintenanceModel>("SELECT * FROM SystemMaintenance ORDER BY Id DESC LIMIT 1");
             return current == null
-                ? new ResultModel { Status = 0, Message = "No system settings saved." }
-                : new ResultModel { Status = 1, Message = "Success", Data = current };
+                ? new ResultModel { Status = (int)Status.Fail, Message = "No system settings saved." }
+                : new ResultModel { Status = (int)Status.Success, Message = "Success", Data = current };
         }
 
         public SystemMaintenanceLookupModel GetSystemMaintenanceLookupList()

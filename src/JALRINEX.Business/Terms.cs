@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -38,7 +39,7 @@ namespace JALRINEX.Business
         {
             if (DbHelper.Scalar<bool>("SELECT EXISTS (SELECT 1 FROM Terms WHERE lower(TermName) = lower(@TermName) AND Id <> @Id)", model))
             {
-                return new ResponseModel { Id = model.Id, Status = 0, Message = "Term " + model.TermName + " already exists" };
+                return new ResponseModel { Id = model.Id, Status = (int)Status.Fail, Message = "Term " + model.TermName + " already exists" };
             }
             var id = model.Id > 0
                 ? DbHelper.Scalar<int>(@"UPDATE Terms SET TermName = @TermName, Days = @Days, DiscountPercent = @DiscountPercent, DiscountDays = @DiscountDays,
@@ -46,8 +47,8 @@ namespace JALRINEX.Business
                 : DbHelper.Scalar<int>(@"INSERT INTO Terms (TermName, Days, DiscountPercent, DiscountDays, IsActive)
                     VALUES (@TermName, @Days, @DiscountPercent, @DiscountDays, @IsActive) RETURNING Id", model);
             return id == 0
-                ? new ResponseModel { Id = model.Id, Status = 0, Message = "Term not found" }
-                : new ResponseModel { Id = id, Status = 1, Message = "Term saved" };
+                ? new ResponseModel { Id = model.Id, Status = (int)Status.Fail, Message = "Term not found" }
+                : new ResponseModel { Id = id, Status = (int)Status.Success, Message = "Term saved" };
         }
 
         public IEnumerable<TermChangeListModel> GetInvoiceforTermChanges(int clientId, int customerId, string invoiceNo)

@@ -5,6 +5,7 @@ using System.Linq;
 using ClosedXML.Excel;
 using iTextSharp.text;
 using JALRINEX.Extensions;
+using JALRINEX.Common;
 using JALRINEX.Models;
 using JALRINEX.Repository;
 
@@ -121,8 +122,8 @@ namespace JALRINEX.Business
                 SELECT ClientId, SubLoanId, CustomerId, InvoiceId, TransactionType, FeeTypeId, -Amount, 'Reversal: ' || COALESCE(@Reason, Description, ''), true, Id, @UserId FROM o
                 RETURNING Id", reversal);
             return id == null
-                ? new ResponseModel { Status = 0, Message = "Transaction not found or already reversed" }
-                : new ResponseModel { Id = id.Value, Status = 1, Message = "Transaction reversed" };
+                ? new ResponseModel { Status = (int)Status.Fail, Message = "Transaction not found or already reversed" }
+                : new ResponseModel { Id = id.Value, Status = (int)Status.Success, Message = "Transaction reversed" };
         }
 
         private static List<TransactionSummaryModel> Summary(LedgerFilterModel filter, bool perClient)
