@@ -36,9 +36,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpPost]
         public HttpResponseMessage ExportERS_T01Report (ERS_T01ReportModel reportFilter)
         {
-            DataTable dataTableRecord = new DataTable();
-            dataTableRecord.Clear();
-            dataTableRecord = this.ERS_TO1Report.ExportERS_T01ReportDT(reportFilter);
+            DataTable dataTableRecord = this.ERS_TO1Report.ExportERS_T01ReportDT(reportFilter);
                  
                 DataSet dataSetRecord = new DataSet();
                 dataSetRecord.Tables.Add(dataTableRecord);

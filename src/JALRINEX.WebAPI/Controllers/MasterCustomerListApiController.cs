@@ -86,11 +86,7 @@ namespace JALRINEX.WebAPI.Controllers
         {           
             if (ModelState.IsValid)
             {
-                var dt = new DataTable();
-
-                dt.Clear();
-
-                dt = MasterCustomerList.ExportMasterCustomerReportDT(cust);
+                var dt = MasterCustomerList.ExportMasterCustomerReportDT(cust);
 
                 DataSet objDS = new DataSet();
 
