@@ -12,7 +12,7 @@ namespace JALRINEX.Business
         IEnumerable<ERS_C01ReportListModel> GetERS_C01Report(ERS_C01ReportModel filter);
         DataTable ExportERS_C01ReportDT(ERS_C01ReportModel filter);
         XLWorkbook ExportERS_C01ReportDTInExcel(DataSet dataSet);
-        void RenderERS_CO1ReportInPDF(DataSet dataSet, Document document);
+        void RenderERS_C01ReportInPDF(DataSet dataSet, Document document);
     }
 
     /// <summary>ERS C01: the collateral and loan position of every sub-loan at a date.</summary>
@@ -33,7 +33,7 @@ namespace JALRINEX.Business
             return ReportKit.Excel(dataSet);
         }
 
-        public void RenderERS_CO1ReportInPDF(DataSet dataSet, Document document)
+        public void RenderERS_C01ReportInPDF(DataSet dataSet, Document document)
         {
             ReportKit.Pdf(dataSet, document);
         }

@@ -12,7 +12,7 @@ namespace JALRINEX.Business
         IEnumerable<TransactionListModel> GetERS_T01Report(ERS_T01ReportModel filter);
         DataTable ExportERS_T01ReportDT(ERS_T01ReportModel filter);
         XLWorkbook ExportERS_T01ReportDTInExcel(DataSet dataSet);
-        void RenderERS_TO1ReportInPDF(DataSet dataSet, Document document);
+        void RenderERS_T01ReportInPDF(DataSet dataSet, Document document);
     }
 
     /// <summary>ERS T01: the loan transactions of a period with running balances.</summary>
@@ -33,7 +33,7 @@ namespace JALRINEX.Business
             return ReportKit.Excel(dataSet);
         }
 
-        public void RenderERS_TO1ReportInPDF(DataSet dataSet, Document document)
+        public void RenderERS_T01ReportInPDF(DataSet dataSet, Document document)
         {
             ReportKit.Pdf(dataSet, document);
         }

@@ -20,10 +20,10 @@ namespace JALRINEX.WebAPI.Controllers
 {
     public class ERS_C01ReportApiController : SearchController
     {
-        public IERS_C01Report ERS_CO1Report { get; set; }
-        public ERS_C01ReportApiController(IERS_C01Report eRS_CO1Report)
+        public IERS_C01Report ERS_C01Report { get; set; }
+        public ERS_C01ReportApiController(IERS_C01Report eRS_C01Report)
         {
-            ERS_CO1Report = eRS_CO1Report;
+            ERS_C01Report = eRS_C01Report;
         }
         [HttpPut]
         public IHttpActionResult GetERS_C01Report(ERS_C01ReportModel filters)
@@ -37,7 +37,7 @@ namespace JALRINEX.WebAPI.Controllers
                 request.Columns = filters.Columns;
                 request.Order = filters.Order;
                 request.Search = filters.Search;
-                ERS_C01ReportListResponseModel response = WrapSearch(ERS_CO1Report.GetERS_C01Report(filters).ToList(), request);
+                ERS_C01ReportListResponseModel response = WrapSearch(ERS_C01Report.GetERS_C01Report(filters).ToList(), request);
                 return Ok(response);
             }
             else
@@ -60,7 +60,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpPost]
         public HttpResponseMessage ExportERS_C01Report(ERS_C01ReportModel reportFilter)
         {
-            DataTable dt = ERS_CO1Report.ExportERS_C01ReportDT(
+            DataTable dt = ERS_C01Report.ExportERS_C01ReportDT(
                 reportFilter
                );
             System.Data.DataSet ds = new System.Data.DataSet();
@@ -69,7 +69,7 @@ namespace JALRINEX.WebAPI.Controllers
 
             if (reportFilter.reportType == "Excel")
             {
-                XLWorkbook wb = ERS_CO1Report.ExportERS_C01ReportDTInExcel(ds);
+                XLWorkbook wb = ERS_C01Report.ExportERS_C01ReportDTInExcel(ds);
                 HttpContext.Current.Response.Clear();
                 HttpContext.Current.Response.Buffer = true;
                 HttpContext.Current.Response.Charset = "";
@@ -89,7 +89,7 @@ namespace JALRINEX.WebAPI.Controllers
             {
                 iTextSharp.text.Document Doc = new iTextSharp.text.Document(iTextSharp.text.PageSize.A1.Rotate(), 1, 1, 25, 1);
                 iTextSharp.text.pdf.PdfWriter.GetInstance(Doc, HttpContext.Current.Response.OutputStream);
-                this.ERS_CO1Report.RenderERS_CO1ReportInPDF(ds, Doc);
+                this.ERS_C01Report.RenderERS_C01ReportInPDF(ds, Doc);
                 HttpContext.Current.Response.ContentType = "application/pdf";
                 HttpContext.Current.Response.AddHeader("content-disposition", "attachment; filename= ERS_C01(" + DateTime.Now.ToShortDateString() + ").pdf");
                 HttpContext.Current.Response.Flush();

@@ -16,11 +16,11 @@ namespace JALRINEX.WebAPI.Controllers
 {
     public class ERS_T01ReportApiController : ApiController
     {
-        public IERS_T01Report ERS_TO1Report { get; set; }
+        public IERS_T01Report ERS_T01Report { get; set; }
 
-        public ERS_T01ReportApiController(IERS_T01Report eRS_TO1Report)
+        public ERS_T01ReportApiController(IERS_T01Report eRS_T01Report)
         {
-            ERS_TO1Report = eRS_TO1Report;
+            ERS_T01Report = eRS_T01Report;
         }
 
         [HttpPut]
@@ -28,7 +28,7 @@ namespace JALRINEX.WebAPI.Controllers
         {
             if(ModelState.IsValid)
             {
-                return Ok(new ResponseModel { ResponseObject = this.ERS_TO1Report.GetERS_T01Report(filters), Status = (int)Status.Success });
+                return Ok(new ResponseModel { ResponseObject = this.ERS_T01Report.GetERS_T01Report(filters), Status = (int)Status.Success });
             }
             return Ok(new ResponseModel { Message = ModelState.GetErrorMessages(), Status = (int)Status.Fail });
         }
@@ -36,7 +36,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpPost]
         public HttpResponseMessage ExportERS_T01Report (ERS_T01ReportModel reportFilter)
         {
-            DataTable dataTableRecord = this.ERS_TO1Report.ExportERS_T01ReportDT(reportFilter);
+            DataTable dataTableRecord = this.ERS_T01Report.ExportERS_T01ReportDT(reportFilter);
                  
                 DataSet dataSetRecord = new DataSet();
                 dataSetRecord.Tables.Add(dataTableRecord);
@@ -47,7 +47,7 @@ namespace JALRINEX.WebAPI.Controllers
 
                 if (reportFilter.reportType == "Excel")
                 {
-                    XLWorkbook wb = this.ERS_TO1Report.ExportERS_T01ReportDTInExcel(dataSetRecord);
+                    XLWorkbook wb = this.ERS_T01Report.ExportERS_T01ReportDTInExcel(dataSetRecord);
                     HttpContext.Current.Response.Clear();
                     HttpContext.Current.Response.Buffer = true;
                     HttpContext.Current.Response.Charset = "";
@@ -69,7 +69,7 @@ namespace JALRINEX.WebAPI.Controllers
                     PdfWriter.GetInstance(document, HttpContext.Current.Response.OutputStream);
 
 
-                    this.ERS_TO1Report.RenderERS_TO1ReportInPDF(dataSetRecord,document);
+                    this.ERS_T01Report.RenderERS_T01ReportInPDF(dataSetRecord,document);
 
                     HttpContext.Current.Response.ContentType = "application/pdf";
                     HttpContext.Current.Response.AddHeader("content-disposition", "attachment; filename= ERS_TOneReport(" + DateTime.Now.ToShortDateString() + ").pdf");
