@@ -30,8 +30,7 @@ namespace JALRINEX.WebAPI.Controllers
         [HttpPost]
         public HttpResponseMessage GetCashTransactionExportReport(CashTransactionSearchModel model)
         {
-            var reportExport = CashTransactionDetail.ExportCashTransactionReport(model);
-            return ReportGeneratorWeb.GetReportResult(reportExport);
+            return ReportGeneratorWeb.GetReportResult(CashTransactionDetail.ExportCashTransactionReport(model));
         }
     }
 }
